@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using TalrinixLibInterface;
-using TalrinixUtils;
+using static TalrinixLibInterface;
+using static TalrinixUtils;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.UI;
-using static TalrinixUtils.TalrinixUtils;
 namespace PririRia
 {
     public partial class Utils
@@ -203,7 +202,7 @@ namespace PririRia
                     ref settings,
                     _TessellateDetail,
                     ref RevitToTalrinixMaterialMap,
-                    TalrinixLibInterface.eComponentType.CADMesh,
+                    TalrinixLibInterface.eComponentType.CADObject,
                     WorksetUniqueId,
                     transform, DocumentUniqueId,
                     SystemUniqueIdList,

@@ -865,11 +865,12 @@ namespace PririRia
                 int nLastUngroupCount;
                 do
                 {
-                    // The loop ends only when a full pass adds nothing to the count. A null entry
-                    // in the list throws on GroupId, which rolls back all ungrouping.
+                    // The loop ends only when a full pass adds nothing to the count. Null entries
+                    // and groups deleted by an earlier ungroup are skipped.
                     nLastUngroupCount = UngroupCount;
                     foreach (Element e in elements)
                     {
+                        if (e == null || !e.IsValidObject) continue;
                         if(!e.GroupId.Equals(ElementId.InvalidElementId))
                         {
                             // Ids that no longer resolve to a Group are skipped.

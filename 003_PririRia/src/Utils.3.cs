@@ -647,10 +647,10 @@ namespace PririRia
                                                         , List< uint > SystemUniqueIdList
                                                         , ref Dictionary<string, uint> RevitToTalrinixParameterMap
                                                         , ref Dictionary<string, uint> RevitToTalrinixFamilyMap
-                                                        , bool _ForceWorldSpace
-                                                        , bool _SplitVolumes,
-                                                        uint CADFileId,
-                                                        string uniqueId)
+                                                        , bool _ForceWorldSpace = false
+                                                        , bool _SplitVolumes = true,
+                                                        uint CADFileId = 0,
+                                                        string uniqueId = "")
         {
             // A fresh list is built per element. When it ends up empty, false is returned and
             // nothing is opened in the library.

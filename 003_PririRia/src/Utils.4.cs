@@ -1,6 +1,6 @@
 using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Runtime.InteropServices;
 using    Autodesk.Revit.UI;using    Autodesk.Revit.DB;
-using   TalrinixLibInterface;
+using   static TalrinixLibInterface;
 using    Autodesk.Revit.DB.Structure;
 using    Autodesk.Revit.DB.Visual;
 

@@ -1,6 +1,6 @@
 using System;
 
-using TalrinixLibInterface;
+using static TalrinixLibInterface;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 

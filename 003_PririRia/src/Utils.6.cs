@@ -9,8 +9,8 @@ using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Selection;
 using System.Windows.Forms;
-using TalrinixUtils;
-using TalrinixLibInterface;
+using static TalrinixUtils;
+using static TalrinixLibInterface;
 
 namespace PririRia
 {
@@ -311,7 +311,7 @@ namespace PririRia
                 // material without a document. A result of 0 stands for nothing exported.
                 return 0;
             }
-            uint MaterialId = TalrinixLibInterface.TalrinixLibInterface.VLIBBeginMaterial(m.Name
+            uint MaterialId = TalrinixLibInterface.VLIBBeginMaterial(m.Name
                 , GetMaterialType(m)
                 , GetMaterialColor(m).ToRGBA8()
                 , m.UniqueId);
@@ -354,7 +354,7 @@ namespace PririRia
                     XYZ shearMod = new XYZ(UnitUtils.ConvertFromInternalUnits(asset.ShearModulus.X, UnitTypeId.Pascals)
                         , UnitUtils.ConvertFromInternalUnits(asset.ShearModulus.Y, UnitTypeId.Pascals)
                         , UnitUtils.ConvertFromInternalUnits(asset.ShearModulus.Z, UnitTypeId.Pascals));
-                    TalrinixLibInterface.TalrinixLibInterface.VLIBSetMaterialMechanicalProperties(
+                    TalrinixLibInterface.VLIBSetMaterialMechanicalProperties(
                         (asset.Behavior == StructuralBehavior.Isotropic) ? eMaterialPhysicalBehavior.Isotropic :
                         ((asset.Behavior == StructuralBehavior.Orthotropic) ? eMaterialPhysicalBehavior.Orthotropic : eMaterialPhysicalBehavior.TransverseIsotropic),
                         UnitUtils.ConvertFromInternalUnits(density, UnitTypeId.KilogramsPerCubicMeter),
@@ -362,13 +362,13 @@ namespace PririRia
                         ConvertVector(asset.PoissonRatio),
                         ConvertVector(shearMod)
                         );
-                    TalrinixLibInterface.TalrinixLibInterface.VLIBSetMaterialStrengthProperties(
+                    TalrinixLibInterface.VLIBSetMaterialStrengthProperties(
                         UnitUtils.ConvertFromInternalUnits(asset.MinimumYieldStress, UnitTypeId.Pascals),
                         UnitUtils.ConvertFromInternalUnits(asset.MinimumTensileStrength, UnitTypeId.Pascals)
                         );
                     if (asset.StructuralAssetClass == StructuralAssetClass.Concrete)
                     {
-                        TalrinixLibInterface.TalrinixLibInterface.VLIBSetMaterialConcreteProperties(
+                        TalrinixLibInterface.VLIBSetMaterialConcreteProperties(
                             UnitUtils.ConvertFromInternalUnits(asset.ConcreteCompression, UnitTypeId.Pascals),
                             asset.ConcreteShearStrengthReduction,
                             asset.Lightweight
@@ -403,7 +403,7 @@ namespace PririRia
                         {
                             woodConstr = (eMaterialWoodConstruction)((byte)woodConstrType);
                         }
-                        TalrinixLibInterface.TalrinixLibInterface.VLIBSetMaterialWoodProperties(
+                        TalrinixLibInterface.VLIBSetMaterialWoodProperties(
                             asset.WoodSpecies,
                             asset.WoodGrade,
                             UnitUtils.ConvertFromInternalUnits(asset.WoodBendingStrength, UnitTypeId.Pascals),
@@ -425,7 +425,7 @@ namespace PririRia
                     // three axes.
                     XYZ ThermalConductivity = new XYZ(d, d, d);
                     double Permeability = UnitUtils.ConvertFromInternalUnits(asset2.Permeability, UnitTypeId.NanogramsPerPascalSecondSquareMeter);
-                    TalrinixLibInterface.TalrinixLibInterface.VLIBSetMaterialThermalProperties(
+                    TalrinixLibInterface.VLIBSetMaterialThermalProperties(
                         (asset2.Behavior == StructuralBehavior.Isotropic) ? eMaterialThermalBehavior.Isotropic : eMaterialThermalBehavior.Orthotropic,
                         ConvertVector(thermalExpansion),
                         asset2.TransmitsLight,
@@ -443,7 +443,7 @@ namespace PririRia
                 }
             }
             catch { }
-            TalrinixLibInterface.TalrinixLibInterface.VLIBEndMaterial();
+            TalrinixLibInterface.VLIBEndMaterial();
             return MaterialId;
         }
 
@@ -526,7 +526,7 @@ namespace PririRia
             if (false == RevitToTalrinixParameterMap.TryGetValue(nm, out ParId))
             {
                 eUnitType UnitType = GetTalrinixUnitType(myPar);
-                ParId = TalrinixLibInterface.TalrinixLibInterface.VLIBCreateParameter(GetBuiltInParameterGroupName(myPar.Definition.ParameterGroup), myPar.Definition.Name, UnitType);
+                ParId = TalrinixLibInterface.VLIBCreateParameter(GetBuiltInParameterGroupName(myPar.Definition.ParameterGroup), myPar.Definition.Name, UnitType);
                 RevitToTalrinixParameterMap.Add(nm, ParId);
             }
             // The two lists grow in step, so index i in one always matches index i in the other.
@@ -671,31 +671,31 @@ namespace PririRia
                         , ref RevitToTalrinixParameterMap
                         );
                 }
-                uint LocalObjectId = TalrinixLibInterface.TalrinixLibInterface.VLIBBeginFloor();
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetName(n3, "", mark, comments); // object name
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetGeometryName(n1);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetLevels(
+                uint LocalObjectId = TalrinixLibInterface.VLIBBeginFloor();
+                TalrinixLibInterface.VLIBSetName(n3, "", mark, comments); // object name
+                TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
+                TalrinixLibInterface.VLIBSetGeometryName(n1);
+                TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
+                TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
+                TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
+                TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
+                TalrinixLibInterface.VLIBSetLevels(
                     // bottom level
                     (uint)(bottomLevel),
                     // top level
                     topLevel
                     );
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetFloorNormal(normal);
+                TalrinixLibInterface.VLIBSetFloorNormal(normal);
 
                 // A material id of 0 means no material was found, and nothing is set for it.
                 if (core_mat_id > 0)
                 {
-                    TalrinixLibInterface.TalrinixLibInterface.VLIBSetCoreMaterial(core_mat_id);
+                    TalrinixLibInterface.VLIBSetCoreMaterial(core_mat_id);
                 }
 
                 if (surf_mat_id > 0)
                 {
-                    TalrinixLibInterface.TalrinixLibInterface.VLIBSetSurfaceMaterial(surf_mat_id);
+                    TalrinixLibInterface.VLIBSetSurfaceMaterial(surf_mat_id);
                 }
 
                 for (int iExportedParameters = 0; iExportedParameters < ExportedParameterUniqueIDs.Count; iExportedParameters++)
@@ -704,8 +704,8 @@ namespace PririRia
                 }
                 // An element without a unique id gets one built from the component class and its
                 // name.
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, n3).ToString(), false);
-                TalrinixLibInterface.TalrinixLibInterface.VLIBSetRevitId(elem.Id.IntegerValue);
+                TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, n3).ToString(), false);
+                TalrinixLibInterface.VLIBSetRevitId(elem.Id.IntegerValue);
 
                 {
                     ExportElementFamily(elem
@@ -719,7 +719,7 @@ namespace PririRia
                 {
                     meshes[i].Export();
                 }
-                TalrinixLibInterface.TalrinixLibInterface.VLIBEndFloor();
+                TalrinixLibInterface.VLIBEndFloor();
                 // The object id is recorded only after the floor block was closed without an
                 // exception.
                 FE.TalrinixObjectId = LocalObjectId;

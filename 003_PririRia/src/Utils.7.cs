@@ -289,7 +289,7 @@ namespace PririRia
         /// Exports one FamilyInstance as Beam, StructuralBeam, Girder, Joist or Truss. The return
         /// values follow the same rules as ExportWall.
         /// </summary>
-        public static bool ExportBeam(CRevitCommand mCmd, Options opt, ref TalrinixUtils.FILTEREDELEMENT FE,
+        public static bool ExportBeam(object mCmd, Options opt, ref TalrinixUtils.FILTEREDELEMENT FE,
             ref System.Collections.Generic.Dictionary<long, uint> RevitToTalrinixLevelMap,
             Autodesk.Revit.ApplicationServices.Application app,
             ref AppSettings settings,
@@ -475,7 +475,7 @@ namespace PririRia
         /// false when neither a line nor a point can be taken from the column, and otherwise
         /// follows the rules of ExportWall.
         /// </summary>
-        public static bool ExportColumn(CRevitCommand mCmd, Options opt, ref TalrinixUtils.FILTEREDELEMENT FE,
+        public static bool ExportColumn(object mCmd, Options opt, ref TalrinixUtils.FILTEREDELEMENT FE,
             ref System.Collections.Generic.Dictionary<long, uint> RevitToTalrinixLevelMap,
             ref AppSettings settings,
             double _TessellateDetail,

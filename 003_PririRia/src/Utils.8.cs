@@ -7,7 +7,6 @@ using Autodesk.Revit.DB;
 
 using talrinix = TalrinixLibInterface;
 using vutils = TalrinixUtils;
-using Talrinix;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Mechanical;

@@ -81,7 +81,7 @@ namespace PririRia
                     }
 
                     TalrinixLibInterface.VLIBBeginMarkup3D(FE.ObjectClass);
-                    TalrinixLibInterface.VLIBSetName(strName);
+                    TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
                     TalrinixLibInterface.VLIBSetMarkup3DPointToPointDimension(ConvertVector(start), ConvertVector(end), 0xFF000000);
@@ -100,7 +100,7 @@ namespace PririRia
                     TalrinixLibInterface.VLIBSetRevitId(dim.Id.IntegerValue);
                     // When the element has no UniqueId, one is generated from the component type
                     // and the name.
-                    TalrinixLibInterface.VLIBSetUniqueId(dim.UniqueId != null && dim.UniqueId.Length > 0 ? dim.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString());
+                    TalrinixLibInterface.VLIBSetUniqueId(dim.UniqueId != null && dim.UniqueId.Length > 0 ? dim.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
                     TalrinixLibInterface.VLIBEndMarkup3D();
                 }
                 else
@@ -260,14 +260,14 @@ namespace PririRia
                     }
 
                     UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
-                    TalrinixLibInterface.VLIBSetName(strName);
+                    TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
                     TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                     TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                     TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
                     TalrinixLibInterface.VLIBSetRevitId(spatialElement.Id.IntegerValue);
-                    TalrinixLibInterface.VLIBSetUniqueId(spatialElement.UniqueId != null && spatialElement.UniqueId.Length > 0 ? spatialElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString());
+                    TalrinixLibInterface.VLIBSetUniqueId(spatialElement.UniqueId != null && spatialElement.UniqueId.Length > 0 ? spatialElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
                     // ExportElementFamily runs inside the open drawing in the spatial, fabric
                     // sheet and wire exports. The dimension and scope box exports do not call it.
                     ExportElementFamily(spatialElement, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
@@ -375,7 +375,7 @@ namespace PririRia
                 }
 
                 uint TalrinixObjectId = TalrinixLibInterface.VLIBBeginBox();
-                TalrinixLibInterface.VLIBSetName(strName);
+                TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
                 TalrinixLibInterface.VLIBSetBoxLines(Vertices.Count, Vertices.ToArray(), EdgesIndices.Count, EdgesIndices.ToArray());
@@ -387,7 +387,7 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(el.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(el.UniqueId != null && el.UniqueId.Length > 0 ? el.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString());
+                TalrinixLibInterface.VLIBSetUniqueId(el.UniqueId != null && el.UniqueId.Length > 0 ? el.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
                 TalrinixLibInterface.VLIBEndBox();
                 FE.TalrinixObjectId = TalrinixObjectId;
             }
@@ -471,7 +471,7 @@ namespace PririRia
 
                 ElementId revitElementId = fs.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
-                TalrinixLibInterface.VLIBSetName(strName);
+                TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
@@ -489,7 +489,7 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(fs.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(fs.UniqueId != null && fs.UniqueId.Length > 0 ? fs.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString());
+                TalrinixLibInterface.VLIBSetUniqueId(fs.UniqueId != null && fs.UniqueId.Length > 0 ? fs.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
                 ExportElementFamily(fs, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
                 TalrinixLibInterface.VLIBEndLineDrawing();
                 FE.TalrinixObjectId = TalrinixObjectId;
@@ -569,7 +569,7 @@ namespace PririRia
 
                 ElementId revitElementId = w.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
-                TalrinixLibInterface.VLIBSetName(strName);
+                TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
@@ -587,7 +587,7 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(w.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(w.UniqueId != null && w.UniqueId.Length > 0 ? w.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString());
+                TalrinixLibInterface.VLIBSetUniqueId(w.UniqueId != null && w.UniqueId.Length > 0 ? w.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
                 ExportElementFamily(w, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
                 TalrinixLibInterface.VLIBEndLineDrawing();
                 FE.TalrinixObjectId = TalrinixObjectId;

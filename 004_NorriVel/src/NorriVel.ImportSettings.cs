@@ -1,7 +1,5 @@
 using System.ComponentModel;
 
-using TalrinixRevitCommonLib;
-using TalrinixLibInterface;
 
 namespace NorriVel
 {

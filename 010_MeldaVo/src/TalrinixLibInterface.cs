@@ -3,6 +3,9 @@ using System.Runtime.InteropServices;
 
 //----------------------------------------------------------------------------
 
+namespace MeldaVo
+{
+
 /// <summary>
 /// The native library functions
 /// </summary>
@@ -2786,4 +2789,5 @@ public static class TalrinixLibInterface
 		/// </summary>
 		COUNT, // exclusive
 	};
+}
 }

@@ -13,8 +13,6 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI.Events;
 
-using TalrinixLibInterface = DalsaLia.TalrinixLibInterface;
-
 namespace DalsaLia
 {
   [Transaction(TransactionMode.Manual)]

@@ -14,7 +14,7 @@ using DalsaLia;
 
 namespace DalsaLia
 {
-    public class ExportSettings : AppSettings
+    public class ExportSettings : PririRia.AppSettings
     {
 
         /// <summary>
@@ -55,6 +55,34 @@ namespace DalsaLia
         public void SetFromRegistry()
         {
             HelperSet();
+        }
+
+        /// <summary>
+        /// Writes every setting back to the sticky settings, the inverse of HelperSet.
+        /// </summary>
+        public void SetToRegistry()
+        {
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.IncludeHidden, IncludeHidden);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.OriginalGeometry, OriginalGeometry);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.TessellateDetail, TessellateDetail);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.TessellateCustom, TessellateCustom);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.ExportCacheSize_Processing, ExportCacheSize_Processing);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.ExportCacheSize_FileWrite, ExportCacheSize_FileWrite);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.RevitThreadCount, RevitThreadCount);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.PointCloudsMaximumPointCount, PointCloudsMaximumPointCount);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableDouble(TalrinixLibInterface.eRegistryVariable.PointCloudsPointAverageDistance, PointCloudsPointAverageDistance);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.PointCloudsExportAll, PointCloudsExportAll);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.ForceFineDetailLevel, ForceFineDetail);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableInteger(TalrinixLibInterface.eRegistryVariable.ExportViews, (int)ExportViews);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableText(TalrinixLibInterface.eRegistryVariable.ExportViewName, ExportViewName);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.ConsiderSurveyPointAndTrueNorth, ConsiderSurveyPointAndTrueNorth);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.ExportInstanceParameters, ExportInstanceParameters);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.ExportFamilyParameters, ExportFamilyParameters);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.DetectCircleSections, DetectCircleSections);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.ExportViewSpecificElements, ExportViewSpecificElements);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.IncludeLinkedFiles, IncludeLinkedFiles);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.LowMemoryMode, LowMemoryMode);
+            TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.AutoCompact, AutoCompact);
         }
 
         /// <summary>

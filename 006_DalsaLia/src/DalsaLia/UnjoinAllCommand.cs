@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
+using PririRia;
 
 namespace DalsaLia
 {
