@@ -1,6 +1,7 @@
 using System.Windows;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.Exceptions;
+using PririRia;
 
 namespace GarreRio
 {

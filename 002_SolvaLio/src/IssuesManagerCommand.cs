@@ -2,6 +2,7 @@ namespace SolvaLio
 {
 	using Autodesk.Revit.DB;
 	using Autodesk.Revit.UI;
+	using PririRia;
 
 	#region IExternalCommand
 

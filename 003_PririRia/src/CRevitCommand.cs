@@ -252,7 +252,7 @@ namespace PririRia
                     // element.
                     if (!((curr.GetType() == typeof(Group)) && (curr.GroupId == ElementId.InvalidElementId)))
                     {
-                        if (curr.Category.CategoryType == CategoryType.Annotation || curr.Category.CategoryType == CategoryType.Invalid)  // Disregard annotations
+                        if (curr.Category.CategoryType == CategoryType.Internal || curr.Category.CategoryType == CategoryType.Invalid)
                         {
                             continue;
                         }
@@ -613,7 +613,7 @@ namespace PririRia
                                     // Blocks until the library's processing and write queues drop
                                     // under the configured sizes, which caps memory during large
                                     // exports.
-                                    TalrinixLibInterface.VLIBWaitForWriteQueue((uint)settings.exportCacheSize_Processing, (uint)settings.exportCacheSize_FileWrite);
+                                    TalrinixLibInterface.VLIBWaitForWriteQueue(settings.exportCacheSize_Processing, settings.exportCacheSize_FileWrite);
                                     List<uint> systems = new List<uint>();
                                     Autodesk.Revit.DB.Electrical.Wire wire;
                                     if ((wire = fe.Element as Autodesk.Revit.DB.Electrical.Wire) != null)
@@ -767,7 +767,7 @@ namespace PririRia
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.PointCloud)
                                     {
-                                        if (!Utils.ExportPointCloud(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, settings.pointCloudsExportAll, (uint)settings.pointCloudsMaximumPointCount, settings.pointCloudsPointAverageDistance, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportPointCloud(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, settings.pointCloudsExportAll, settings.pointCloudsMaximumPointCount, settings.pointCloudsPointAverageDistance, ref mechsys_hash_map, ref elecsys_hash_map))
                                         {
                                         }
                                     }
@@ -935,7 +935,7 @@ namespace PririRia
         }
 
         /// <summary>
-        /// Rejects views that cannot show 3D model content: templates, hidden-line style views,
+        /// Rejects views that cannot show 3D model content: templates, rendering and raytrace views,
         /// non-graphical views, sections, details, and any view whose name contains "analytic".
         /// </summary>
         public static bool IsViewOKForExport(Autodesk.Revit.DB.View view)
@@ -956,7 +956,7 @@ namespace PririRia
 
             bool bOK = true;
             Autodesk.Revit.DB.DisplayStyle displayStyle = view.DisplayStyle;
-            if (displayStyle == Autodesk.Revit.DB.DisplayStyle.HLR)
+            if (displayStyle == Autodesk.Revit.DB.DisplayStyle.Rendering || displayStyle == Autodesk.Revit.DB.DisplayStyle.Raytrace)
             {
                 bOK = false;
             }
@@ -1419,7 +1419,7 @@ namespace PririRia
             {
                 Revit_LengthUnits = TalrinixLibInterface.eUnitType.Meters;
             }
-            else if (length_UnitTypeId.Equals(UnitTypeId.Inches))
+            else if (length_UnitTypeId.Equals(UnitTypeId.Inches) || length_UnitTypeId.Equals(UnitTypeId.FractionalInches))
             {
                 Revit_LengthUnits = TalrinixLibInterface.eUnitType.Inches;
             }
@@ -1540,9 +1540,9 @@ namespace PririRia
 
             FormatOptions fo_mass = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.Mass);
             Revit_MassDP = GetRevitFormatOptionsAccuracyAsDecimalPlaces(fo_mass.Accuracy);
-            // The fallback mass unit is the cubic-feet value, and that is passed on when the unit
-            // is not one of the four listed.
-            Revit_MassUnits = TalrinixLibInterface.eUnitType.Feet3;
+            // The fallback mass unit is kilograms, and that is passed on when the unit is not one of
+            // the four listed.
+            Revit_MassUnits = TalrinixLibInterface.eUnitType.Kilogram;
             ForgeTypeId mass_UnitTypeId = fo_mass.GetUnitTypeId();
             if (mass_UnitTypeId.Equals(UnitTypeId.Tonnes))
             {

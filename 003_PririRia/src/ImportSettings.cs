@@ -34,7 +34,6 @@ namespace PririRia
             GetFromRegistry();
         }
 
-        bool includeGeometry;
         [DisplayName("Geometry"), Description(""), Category("Include")]
         public bool IncludeGeometry
         {
@@ -51,7 +50,6 @@ namespace PririRia
             return false;
         }
 
-        bool includeIssues;
         [DisplayName("Issues"), Description(""), Category("Include")]
         public bool IncludeIssues
         {

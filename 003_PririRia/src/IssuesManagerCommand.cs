@@ -5,7 +5,6 @@ using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
 
 using PririRia;
-using PririRia.Commands;
 
 namespace PririRia
 {

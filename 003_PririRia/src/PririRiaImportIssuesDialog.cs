@@ -13,8 +13,8 @@ namespace PririRia
 {
     /// <summary>
     /// This dialog lists the imported checking operations. On Import, it loads the issue family and
-    /// places one coloured marker per issue, replacing any marker previously imported for the same
-    /// issue.
+    /// places one coloured marker per issue of each ticked operation, replacing any marker
+    /// previously imported for the same issue.
     /// </summary>
     public class PririRiaImportIssuesDialog : System.Windows.Forms.Form
     {
@@ -344,6 +344,11 @@ namespace PririRia
 
                 for (int ridx = 0; ridx < mOperations.Count; ridx++)
                 {
+                    // An operation unticked in the Import column is not imported.
+                    if (!(bool)mDataGridView.Rows[ridx].Cells[0].Value)
+                    {
+                        continue;
+                    }
                     TalrinixUtils.kReadOperation operation = mOperations[ridx];
 
                     // Each operation name picks its marker symbol. Any name not listed, including

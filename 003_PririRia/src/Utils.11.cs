@@ -617,7 +617,7 @@ namespace PririRia
         string _Resource = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
         // Basis X is right, Y is the view direction and Z is up. Multiplying by the export
-        // transform puts the camera directions in the same space as the exported geometry.
+        // transform puts the camera in the same space as the exported geometry.
         var _Transform = new Transform(Transform.Identity);
 
         _Transform.BasisX = rvView.RightDirection;
@@ -630,7 +630,7 @@ namespace PririRia
         XYZ ViewDirection = tf.BasisY;
         XYZ RightDirection = tf.BasisX;
         XYZ UpDirection = tf.BasisZ;
-        XYZ Origin = rvView.Origin;
+        XYZ Origin = tf.Origin;
 
         Boolean _Perspective = false;
         View3D rvView3d = rvView as View3D;

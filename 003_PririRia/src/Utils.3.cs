@@ -179,10 +179,8 @@ namespace PririRia
                 GeometryInstance giHelper = obj as GeometryInstance;
                 if (giHelper != null)
                 {
-                    // transform is reassigned before the recursion. The new value stays in effect
-                    // for every later object of this loop, including further nested instances.
-                    transform = gi.Transform.Multiply(transform);
-                    GetGeometryInstanceTriangleMeshes(giHelper, transform, ref _InfoList, _bOriginalGeometry);
+                    // A nested instance comes back already placed by this instance's transform.
+                    GetGeometryInstanceTriangleMeshes(giHelper, Transform.Identity, ref _InfoList, _bOriginalGeometry);
                 }
             }
         }

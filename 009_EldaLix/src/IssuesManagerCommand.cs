@@ -7,6 +7,7 @@ namespace EldaLix
     using Autodesk.Revit.UI.Selection;
     using Autodesk.Revit.DB.Events;
     using Autodesk.Revit.UI.Events;
+    using PririRia;
 
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]

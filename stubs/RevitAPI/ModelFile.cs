@@ -18,11 +18,13 @@
 //         (any SpecTypeId name as key, any UnitTypeId name as value, optional ",accuracy":
 //          length=Millimeters,1). Unset specs default to these metric units.
 //   project name=... number=... author=... client=... address=... building=... organization=... status=...
-//           survey=x,y,z basepoint=x,y,z northangle=<degrees>   (survey point, project base point)
+//           survey=x,y,z basepoint=x,y,z northangle=<degrees>   (survey point, project base point;
+//           ActiveProjectLocation.GetTotalTransform() = translation to survey * rotation by northangle)
 //   level name=L1 elevation=0
 //   material name=Concrete color=192,192,192 class=Concrete category=Generic transparency=0
-//   wall     name=W1 type="Generic 200" level=L1 top=L2 material=Concrete box=x0,y0,z0,x1,y1,z1
-//   floor    name=F1 type="Slab 300" level=L1 material=Concrete box=... foundation=1
+//   wall     name=W1 type="Generic 200" level=L1 top=L2 material=Concrete box=x0,y0,z0,x1,y1,z1 structural=1
+//   floor    name=F1 type="Slab 300" level=L1 material=Concrete box=... foundation=1 structural=1
+//            (structural=1: the YesNo parameter "Structural", group PG_STRUCTURAL, is 1; default 0)
 //   column   name=C1 family="Concrete Column" type=300x300 level=L1 top=L2 material=... box=...
 //   beam     name=B1 family="Steel Beam" type=IPE300 level=L2 material=... box=... line=x0,y0,z0,x1,y1,z1
 //   instance name=G1 family=Table type=Small category=OST_Furniture structural=NonStructural box=...
@@ -379,6 +381,7 @@ namespace Autodesk.Revit.DB
                 var basePoint = BasePoint.GetProjectBasePoint(doc);
                 basePoint.position = line.Point("basepoint") ?? basePoint.position;
                 doc.ActiveProjectLocation.angle = Num("northangle", doc.ActiveProjectLocation.angle * 180 / Math.PI) * Math.PI / 180;
+                doc.ActiveProjectLocation.instTransform = Transform.CreateTranslation(survey.position).Multiply(Transform.CreateRotation(XYZ.BasisZ, doc.ActiveProjectLocation.angle));
             }
 
             void MaterialLine()
@@ -498,9 +501,11 @@ namespace Autodesk.Revit.DB
                         LengthParam(e, "Base Offset", BuiltInParameter.WALL_BASE_OFFSET, min != null && level != null ? min.Z - level.elevation : 0);
                         LengthParam(e, "Top Offset", BuiltInParameter.WALL_TOP_OFFSET, min != null && top != null ? max.Z - top.elevation : 0);
                         LengthParam(e, "Unconnected Height", BuiltInParameter.WALL_USER_HEIGHT_PARAM, height);
+                        P(e, "Structural", BuiltInParameter.INVALID, StorageType.Integer, ParameterType.YesNo, BuiltInParameterGroup.PG_STRUCTURAL).iv = line.Flag("structural") ? 1 : 0;
                         break;
                     case "floor":
                         IdParam(e, "Level", BuiltInParameter.LEVEL_PARAM, level);
+                        P(e, "Structural", BuiltInParameter.INVALID, StorageType.Integer, ParameterType.YesNo, BuiltInParameterGroup.PG_STRUCTURAL).iv = line.Flag("structural") ? 1 : 0;
                         break;
                     case "column":
                         IdParam(e, "Base Level", BuiltInParameter.FAMILY_BASE_LEVEL_PARAM, level);
@@ -566,8 +571,8 @@ namespace Autodesk.Revit.DB
                 bool plan = line.Kind == "viewplan";
                 View v = plan ? new ViewPlan { viewType = ViewType.FloorPlan } : (View)new View3D { viewType = ViewType.ThreeD };
                 v.typeId = TypeOf(plan ? "Floor Plan" : "3D View");
+                v.levelId = LevelRef("level")?.id ?? -1;   // before the view's name can shadow the level's
                 Declare(v, BuiltInCategory.OST_Views);
-                v.levelId = LevelRef("level")?.id ?? -1;
                 v.displayStyle = line.Enum("style", plan ? DisplayStyle.HLR : DisplayStyle.Shading);
                 v.detailLevel = line.Enum("detail", plan ? ViewDetailLevel.Coarse : ViewDetailLevel.Medium);
                 v.isTemplate = line.Flag("template");

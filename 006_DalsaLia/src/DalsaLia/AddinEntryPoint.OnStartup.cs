@@ -13,6 +13,8 @@ namespace DalsaLia
       RibbonPanel panel = application.CreateRibbonPanel(GetTalrinixTitle(false));
       string path = GetTalrinixPath();
 
+      panel.AddItem(new PushButtonData("Export", "Export", path, typeof(ExportCommand).FullName));
+      panel.AddItem(new PushButtonData("Import", "Import", path, typeof(ImportCommand).FullName));
       panel.AddItem(new PushButtonData("Uncut All", "Uncut All", path, typeof(UncutAllCommand).FullName));
       panel.AddItem(new PushButtonData("Ungroup All", "Ungroup All", path, typeof(UngroupAllCommand).FullName));
       panel.AddItem(new PushButtonData("Unjoin All", "Unjoin All", path, typeof(UnjoinAllCommand).FullName));

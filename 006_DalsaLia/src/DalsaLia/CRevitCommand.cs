@@ -14,6 +14,7 @@ using Electrical = Autodesk.Revit.DB.Electrical;
 using Mechanical = Autodesk.Revit.DB.Mechanical;
 using Plumbing = Autodesk.Revit.DB.Plumbing;
 using System.IO;
+using PririRia;
 
 
 
@@ -325,7 +326,7 @@ namespace DalsaLia
             ref List<Element> ElementsToHighlight, HashSet<TalrinixLibInterface.eComponentType> ComponentsToExportHashSet,
             List<TalrinixUtils.SOURCEDOCUMENTINSTANCE> DocumentInstanceList, ref List<TalrinixUtils.FILTEREDELEMENT> ElementList,
             ref List<Utils.VIEWEX> ViewList,
-            ref AppSettings settings
+            ref PririRia.AppSettings settings
             )
         {
             // Keys come from GetElementRevitLevelId, which combines the level id with the document
@@ -495,7 +496,7 @@ namespace DalsaLia
             TalrinixLibInterface.VLIBShowProgress("Determining Detail Level");
             using (Autodesk.Revit.DB.Options revitGeomOptions = appServices.Create.NewGeometryOptions())
             {
-                if (settings.exportViews == AppSettings.eExportViews.none)
+                if (settings.exportViews == PririRia.AppSettings.eExportViews.none)
                 {
                     revitGeomOptions.DetailLevel = ViewDetailLevel.Fine;
                 }
@@ -926,7 +927,7 @@ namespace DalsaLia
 
 
                 //EXPORT VIEWS
-                if (settings.exportViews != AppSettings.eExportViews.none)
+                if (settings.exportViews != PririRia.AppSettings.eExportViews.none)
                 {
                     if (ViewList.Count == 1)
                     {
@@ -1048,12 +1049,12 @@ namespace DalsaLia
         /// Builds the list of views to export according to the export setting and records plan view
         /// ranges; returns false if the named view is missing or the user cancels.
         /// </summary>
-        public static bool GetViews(Autodesk.Revit.DB.Document rvtDoc, ref List<Utils.VIEWEX> ViewList, ref List<Workset> WorksetList, ref AppSettings settings)
+        public static bool GetViews(Autodesk.Revit.DB.Document rvtDoc, ref List<Utils.VIEWEX> ViewList, ref List<Workset> WorksetList, ref PririRia.AppSettings settings)
         {
-            if (settings.exportViews == AppSettings.eExportViews.all || settings.exportViews == AppSettings.eExportViews.all3D)
+            if (settings.exportViews == PririRia.AppSettings.eExportViews.all || settings.exportViews == PririRia.AppSettings.eExportViews.all3D)
             {
                 FilteredElementCollector viewCollector;
-                if (settings.exportViews == AppSettings.eExportViews.all)
+                if (settings.exportViews == PririRia.AppSettings.eExportViews.all)
                 {
                     viewCollector = new FilteredElementCollector(rvtDoc).OfClass(typeof(View));
                 }
@@ -1089,7 +1090,7 @@ namespace DalsaLia
                     }
                 }
             }
-            else if (settings.exportViews == AppSettings.eExportViews.current)
+            else if (settings.exportViews == PririRia.AppSettings.eExportViews.current)
             {
                 View v = rvtDoc.ActiveView;
                 if (IsViewOKForExport(v))
@@ -1111,7 +1112,7 @@ namespace DalsaLia
                     ViewList.Add(viewItem);
                 }
             }
-            else if (settings.exportViews == AppSettings.eExportViews.specified)
+            else if (settings.exportViews == PririRia.AppSettings.eExportViews.specified)
             {
                 bool bFoundView = false;
                 foreach (Element e in new FilteredElementCollector(rvtDoc).OfClass(typeof(View)))
@@ -1197,7 +1198,7 @@ namespace DalsaLia
             return true;
         }
 
-        public static bool HelperGetElementListViewVisibility(ref List<TalrinixUtils.FILTEREDELEMENT> ElementList, ref List<Utils.VIEWEX> ViewList, ref AppSettings settings)
+        public static bool HelperGetElementListViewVisibility(ref List<TalrinixUtils.FILTEREDELEMENT> ElementList, ref List<Utils.VIEWEX> ViewList, ref PririRia.AppSettings settings)
         {
             var elementUniqueIdToElementListIndex = new Dictionary<TalrinixUtils.kObjectId, int>();
             for (int i = 0; i < ElementList.Count; i++)
@@ -1243,7 +1244,7 @@ namespace DalsaLia
         public static void HelperImport(Autodesk.Revit.ApplicationServices.Application revitApp, CRevitCommand revitCmd,
             Document revitDoc,
             Autodesk.Revit.UI.ExternalCommandData revitExternalCommandData,
-            ref HashSet<TalrinixLibInterface.eComponentType> componentsToExportHashSet, AppSettings appSettings,
+            ref HashSet<TalrinixLibInterface.eComponentType> componentsToExportHashSet, PririRia.AppSettings appSettings,
             String importFileName
             )
         {
@@ -1355,7 +1356,7 @@ namespace DalsaLia
         public static void HelperExport(Autodesk.Revit.ApplicationServices.Application mRevitApp, CRevitCommand mRevitCmd,
             Document mRevitDoc, Autodesk.Revit.UI.ExternalCommandData mRevitExternalCommandData,
             ref HashSet<TalrinixLibInterface.eComponentType> ComponentsToExportHashSet,
-            AppSettings settings)
+            PririRia.AppSettings settings)
         {
 
             TalrinixLibInterface.VLIBShowProgress("Talrinix Export");
@@ -1875,12 +1876,12 @@ namespace DalsaLia
         }
         public void ShowExportDialog()
         {
-            DalsaLiaExportDialog form = new DalsaLiaExportDialog(this, mDocument, mApplication, mExternalCommandData);
+            PririRiaExportDialog form = new PririRiaExportDialog(null, mDocument, mApplication, mExternalCommandData);
             form.ShowDialog();
         }
         public void ShowImportDialog()
         {
-            DalsaLiaImportDialog form = new DalsaLiaImportDialog(this, mDocument, mApplication, mExternalCommandData);
+            PririRiaImportDialog form = new PririRiaImportDialog(null, mDocument, mApplication, mExternalCommandData);
             form.ShowDialog();
         }
         public static void rvtDoc_DocumentClosing(object obj, EventArgs args)

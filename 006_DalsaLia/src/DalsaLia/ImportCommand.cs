@@ -13,7 +13,7 @@ public class ImportCommand : IExternalCommand
 {
   public Result Execute(ExternalCommandData application, ref string message, ElementSet elements)
   {
-    CRevitCommand rc = new CRevitCommand();
+    PririRia.CRevitCommand rc = new PririRia.CRevitCommand();
 
     rc.Initialize(application, ref message, elements);
 
