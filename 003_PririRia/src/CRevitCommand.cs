@@ -1969,7 +1969,7 @@ namespace PririRia
 
         /// <summary>
         /// Only one issue manager may be open at a time. It is shown modeless and owned by the main
-        /// window, and OnIdling forwards idle events to it until it is closed.
+        /// window when there is one, and OnIdling forwards idle events to it until it is closed.
         /// </summary>
         public void ShowIssuesManager()
         {
@@ -1978,7 +1978,7 @@ namespace PririRia
                 System.IntPtr mainWindowHandle = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
 
                 IssuesManagerDlg = new PririRiaIssueManagerDialog(this, mDocument, mApplication, mExternalCommandData);
-                IssuesManagerDlg.Show(new JtWindowHandle(mainWindowHandle));
+                IssuesManagerDlg.Show(mainWindowHandle != IntPtr.Zero ? new JtWindowHandle(mainWindowHandle) : null);
             }
         }
 

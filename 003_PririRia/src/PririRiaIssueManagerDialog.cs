@@ -371,6 +371,7 @@ namespace PririRia
                 {
                     IssueModified = true;
                     ModifiedIssueElement = row.Element;
+                    TalrinixUtils.GetTalrinixIssueInstanceDetails(row.Element, ref ModifiedIssue);
                     ModifiedIssue.Assignee = row.Cells[mIssueAssigneeColumn.Index].Value.ToString();
                     ModifiedIssue.CreationDate = row.Cells[mIssueCreatedColumn.Index].Value.ToString();
                     ModifiedIssue.DueDate = row.Cells[mIssueDueColumn.Index].Value.ToString();

@@ -15,6 +15,7 @@ namespace DalsaLia
 
       panel.AddItem(new PushButtonData("Export", "Export", path, typeof(ExportCommand).FullName));
       panel.AddItem(new PushButtonData("Import", "Import", path, typeof(ImportCommand).FullName));
+      panel.AddItem(new PushButtonData("Issues Manager", "Issues Manager", path, typeof(PririRia.IssuesManagerCommand).FullName));
       panel.AddItem(new PushButtonData("Uncut All", "Uncut All", path, typeof(UncutAllCommand).FullName));
       panel.AddItem(new PushButtonData("Ungroup All", "Ungroup All", path, typeof(UngroupAllCommand).FullName));
       panel.AddItem(new PushButtonData("Unjoin All", "Unjoin All", path, typeof(UnjoinAllCommand).FullName));
@@ -22,6 +23,7 @@ namespace DalsaLia
 
       TalrinixLibInterface.VLIBBeginSelectionReflection();
       application.Idling += OnIdling;
+      application.Idling += PririRia.IssuesManagerCommand.OnIdling;
 
       return Result.Succeeded;
     }
