@@ -340,7 +340,7 @@ namespace PririRia
 
             for (int curveIndex = 0; curveIndex < curve.Count; curveIndex++)
             {
-              var transformedCurve = curve[curveIndex];
+              var transformedCurve = curve[curveIndex].CreateTransformed(transformation);
 
               // transform
               if (transform.IsIdentity == false)
@@ -353,7 +353,7 @@ namespace PririRia
                 // Drops the joining point repeated at the start of each following curve.
                 if (pointIndex == 0 && curveIndex > 0) continue;
 
-                var point = transformation.OfPoint(points[pointIndex]);
+                var point = points[pointIndex];
                 bar.Curve.Add(ConvertVector(point));
               }
             }

@@ -78,9 +78,9 @@ namespace PririRia
                         loadForceVector[0].x = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadForceVector[0].x, UnitTypeId.Newtons);
                         loadForceVector[0].y = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadForceVector[0].y, UnitTypeId.Newtons);
                         loadForceVector[0].z = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadForceVector[0].z, UnitTypeId.Newtons);
-                        loadMomentVector[0].x = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].x, UnitTypeId.NewtonsPerMeter);
-                        loadMomentVector[0].y = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].y, UnitTypeId.NewtonsPerMeter);
-                        loadMomentVector[0].z = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].z, UnitTypeId.NewtonsPerMeter);
+                        loadMomentVector[0].x = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].x, UnitTypeId.NewtonMeters);
+                        loadMomentVector[0].y = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].y, UnitTypeId.NewtonMeters);
+                        loadMomentVector[0].z = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadMomentVector[0].z, UnitTypeId.NewtonMeters);
                         isLoadExported = true;
                     }
                 }
@@ -183,7 +183,7 @@ namespace PririRia
                             for (int i = 0; i < areaLoad.NumRefPoints; ++i)
                             {
                                 var p = areaLoad.GetRefPoint(i);
-                                var r = (i == 0) ? areaLoad.ForceVector1 : ((i == 0) ? areaLoad.ForceVector2 : areaLoad.ForceVector3);
+                                var r = (i == 0) ? areaLoad.ForceVector1 : ((i == 1) ? areaLoad.ForceVector2 : areaLoad.ForceVector3);
                                 if (r.GetLength() > v.GetLength())
                                 {
                                     v = r;

@@ -1,6 +1,8 @@
 // Stand-in for Revit's API, written for this project (not Autodesk code): Autodesk.Revit.DB.Structure.
-// The classes exist with Revit's names; the model file creates none of them except StructuralType.
+// The classes exist with Revit's names; the model file creates loads, load cases, single rebar and
+// their bar types (ModelFile.cs), the rest are empty.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.Structure
 {
@@ -9,31 +11,38 @@ namespace Autodesk.Revit.DB.Structure
 
     public class LoadBase : Element
     {
-        public string LoadCaseName => "";
+        internal string loadCaseName = "";
+        public string LoadCaseName => loadCaseName;
     }
+    // Values in Revit's internal units (force: kg*ft/s^2 ...), as the model file converts them.
     public class PointLoad : LoadBase
     {
-        public XYZ Point => XYZ.Zero;
-        public XYZ ForceVector => XYZ.Zero;
-        public XYZ MomentVector => XYZ.Zero;
+        internal XYZ point = XYZ.Zero, force = XYZ.Zero, moment = XYZ.Zero;
+        public XYZ Point => point;
+        public XYZ ForceVector => force;
+        public XYZ MomentVector => moment;
     }
     public class LineLoad : LoadBase
     {
-        public XYZ StartPoint => XYZ.Zero;
-        public XYZ EndPoint => XYZ.Zero;
-        public XYZ ForceVector1 => XYZ.Zero;
-        public XYZ ForceVector2 => XYZ.Zero;
-        public XYZ MomentVector1 => XYZ.Zero;
-        public XYZ MomentVector2 => XYZ.Zero;
+        internal XYZ start = XYZ.Zero, end = XYZ.Zero, force1 = XYZ.Zero, force2 = XYZ.Zero, moment1 = XYZ.Zero, moment2 = XYZ.Zero;
+        public XYZ StartPoint => start;
+        public XYZ EndPoint => end;
+        public XYZ ForceVector1 => force1;
+        public XYZ ForceVector2 => force2;
+        public XYZ MomentVector1 => moment1;
+        public XYZ MomentVector2 => moment2;
     }
     public class AreaLoad : LoadBase
     {
-        public XYZ ForceVector1 => XYZ.Zero;
-        public XYZ ForceVector2 => XYZ.Zero;
-        public XYZ ForceVector3 => XYZ.Zero;
-        public int NumRefPoints => 0;
-        public XYZ GetRefPoint(int index) => XYZ.Zero;
-        public IList<CurveLoop> GetLoops() => new List<CurveLoop>();
+        internal XYZ force1 = XYZ.Zero, force2 = XYZ.Zero, force3 = XYZ.Zero;
+        internal List<XYZ> refPoints = new List<XYZ>();
+        internal List<CurveLoop> loops = new List<CurveLoop>();
+        public XYZ ForceVector1 => force1;
+        public XYZ ForceVector2 => force2;
+        public XYZ ForceVector3 => force3;
+        public int NumRefPoints => refPoints.Count;
+        public XYZ GetRefPoint(int index) => refPoints[index];
+        public IList<CurveLoop> GetLoops() => loops.ToList();
     }
     public class LoadCase : Element { }
     public class LoadCombination : Element
@@ -59,17 +68,24 @@ namespace Autodesk.Revit.DB.Structure
     {
         public IList<Curve> GetWireCenterlines() => new List<Curve>();
     }
+    // A single rebar: the centerline of the bar at position 0, and bar i moved from it by
+    // i * spacing (as Revit, GetCenterlineCurves gives every position's curves at position 0 and
+    // GetBarPositionTransform(i) the translation to bar i; identity for bar 0).
     public class Rebar : Element
     {
-        public int NumberOfBarPositions => 0;
-        public bool DoesBarExistAtPosition(int barPosition) => false;
-        public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex) => new List<Curve>();
-        public RebarShapeDrivenAccessor GetShapeDrivenAccessor() => new RebarShapeDrivenAccessor();
+        internal int positions;
+        internal XYZ spacing = XYZ.Zero;
+        internal List<Curve> centerline = new List<Curve>();
+        public int NumberOfBarPositions => positions;
+        public bool DoesBarExistAtPosition(int barPosition) => barPosition >= 0 && barPosition < positions;
+        public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius, MultiplanarOption multiplanarOption, int barPositionIndex) => centerline.ToList();
+        public RebarShapeDrivenAccessor GetShapeDrivenAccessor() => new RebarShapeDrivenAccessor { spacing = spacing };
         public ElementId GetShapeId() => ElementId.InvalidElementId;
     }
     public class RebarShapeDrivenAccessor
     {
-        public Transform GetBarPositionTransform(int barPositionIndex) => Transform.Identity;
+        internal XYZ spacing = XYZ.Zero;
+        public Transform GetBarPositionTransform(int barPositionIndex) => Transform.CreateTranslation(spacing * barPositionIndex);
     }
     public class RebarInSystem : Element
     {
@@ -84,6 +100,7 @@ namespace Autodesk.Revit.DB.Structure
     }
     public class RebarBarType : ElementType
     {
-        public double BarDiameter => 0;
+        internal double diameter;
+        public double BarDiameter => diameter;
     }
 }

@@ -462,6 +462,10 @@ namespace Autodesk.Revit.DB
                 case BuiltInCategory.OST_IOSModelGroups: return ("Model Groups", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_SketchLines: return ("<Sketch>", CategoryType.Internal, BuiltInCategory.OST_Lines);
                 case BuiltInCategory.OST_LoadCases: return ("Structural Load Cases", CategoryType.AnalyticalModel, BuiltInCategory.INVALID);
+                case BuiltInCategory.OST_PointLoads: return ("Point Loads", CategoryType.AnalyticalModel, BuiltInCategory.INVALID);
+                case BuiltInCategory.OST_LineLoads: return ("Line Loads", CategoryType.AnalyticalModel, BuiltInCategory.INVALID);
+                case BuiltInCategory.OST_AreaLoads: return ("Area Loads", CategoryType.AnalyticalModel, BuiltInCategory.INVALID);
+                case BuiltInCategory.OST_Rebar: return ("Structural Rebar", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_WallsStructure: return ("Common Edges", CategoryType.Model, BuiltInCategory.OST_Walls);
                 case BuiltInCategory.OST_WallsFinish1: return ("Finish 1 [4]", CategoryType.Model, BuiltInCategory.OST_Walls);
                 case BuiltInCategory.OST_WallsFinish2: return ("Finish 2 [5]", CategoryType.Model, BuiltInCategory.OST_Walls);

@@ -59,6 +59,19 @@
 //   loadfamily path=PririRiaIssue.rfa name="Talrinix Issue"   (a family file, relative to the model
 //                                                file; name= renames the family; its types are
 //                                                active unless inactive=1)
+//   loadcase  name=Dead                         (a LoadCase, category OST_LoadCases)
+//   pointload name=P1 case=Dead at=x,y,z force=x,y,z moment=x,y,z
+//   lineload  name=L1 case=Dead start=x,y,z end=x,y,z force1=... force2=... moment1=... moment2=...
+//   areaload  name=A1 case=Dead loop=x,y,z;x,y,z;... refs=x,y,z;... force1=... force2=... force3=...
+//            (PointLoad, LineLoad, AreaLoad in OST_PointLoads/LineLoads/AreaLoads, analytical
+//             categories; case= is LoadCaseName. Forces in N, N/m, N/m^2 and moments in N*m, N*m/m
+//             (point, line, area load), kept in internal units; a missing vector is zero. loop=: the
+//             area load's one boundary loop, a closed polygon of lines; refs=: its reference points,
+//             NumRefPoints is their count)
+//   rebar    name=R1 type=T12 diameter=0.04 curve=x,y,z;x,y,z;... positions=4 spacing=x,y,z
+//            (a single Rebar, category OST_Rebar, of RebarBarType type= with BarDiameter diameter=;
+//             curve=: the centerline of bar 0, lines through the points; bar i is bar 0 moved by
+//             i*spacing, which is GetShapeDrivenAccessor().GetBarPositionTransform(i))
 //   active "{3D}"                               (active view; default: the first view, or a
 //                                                "{3D}" view made when the file declares none)
 //   select W1 F1                                (initial selection, in order)
@@ -300,6 +313,9 @@ namespace Autodesk.Revit.DB
                             loaded.name = line.Get("name") ?? loaded.name;
                             foreach (var id in loaded.GetFamilySymbolIds()) ((FamilySymbol)doc.GetElement(id)).active = !line.Flag("inactive");
                             break;
+                        case "loadcase": Declare(new LoadCase(), BuiltInCategory.OST_LoadCases); break;
+                        case "pointload": case "lineload": case "areaload": LoadLine(); break;
+                        case "rebar": RebarLine(); break;
                         case "active": activeView = line.Get("view") ?? line.Words.FirstOrDefault() ?? throw line.Error("missing view"); break;
                         case "select": doc.selection = line.Words.Concat(line.List("ids")).Select(w => Ref(w).id).ToList(); break;
                         default: throw line.Error("unknown kind '" + line.Kind + "'");
@@ -542,6 +558,58 @@ namespace Autodesk.Revit.DB
                     else e.parameters.Add(p);
                     SetValue(doc, p, value, line.No);
                 }
+            }
+
+            XYZ Vec(string key, ForgeTypeId unit)
+            {
+                var v = line.Point(key) ?? XYZ.Zero;
+                return new XYZ(UnitUtils.ConvertToInternalUnits(v.X, unit), UnitUtils.ConvertToInternalUnits(v.Y, unit), UnitUtils.ConvertToInternalUnits(v.Z, unit));
+            }
+            List<XYZ> Points(string key) => line.Get(key)?.Split(';').Select(p =>
+            {
+                var n = p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                return n.Length == 3 ? new XYZ(n[0], n[1], n[2]) : throw line.Error(key + "= needs x,y,z points separated by ';'");
+            }).ToList() ?? new List<XYZ>();
+
+            void LoadLine()
+            {
+                LoadBase load;
+                switch (line.Kind)
+                {
+                    case "pointload":
+                        load = Declare(new PointLoad { point = line.Point("at") ?? XYZ.Zero, force = Vec("force", UnitTypeId.Newtons), moment = Vec("moment", UnitTypeId.NewtonMeters) }, BuiltInCategory.OST_PointLoads);
+                        break;
+                    case "lineload":
+                        load = Declare(new LineLoad
+                        {
+                            start = line.Point("start") ?? XYZ.Zero, end = line.Point("end") ?? XYZ.Zero,
+                            force1 = Vec("force1", UnitTypeId.NewtonsPerMeter), force2 = Vec("force2", UnitTypeId.NewtonsPerMeter),
+                            moment1 = Vec("moment1", UnitTypeId.NewtonMetersPerMeter), moment2 = Vec("moment2", UnitTypeId.NewtonMetersPerMeter),
+                        }, BuiltInCategory.OST_LineLoads);
+                        break;
+                    default:
+                        var area = new AreaLoad
+                        {
+                            force1 = Vec("force1", UnitTypeId.NewtonsPerSquareMeter), force2 = Vec("force2", UnitTypeId.NewtonsPerSquareMeter),
+                            force3 = Vec("force3", UnitTypeId.NewtonsPerSquareMeter), refPoints = Points("refs"),
+                        };
+                        var loop = Points("loop");
+                        if (loop.Count > 1) area.loops.Add(CurveLoop.Create(loop.Select((p, i) => (Curve)Line.CreateBound(p, loop[(i + 1) % loop.Count])).ToList()));
+                        load = Declare(area, BuiltInCategory.OST_AreaLoads);
+                        break;
+                }
+                load.loadCaseName = line.Get("case") ?? "";
+                AddInstanceParameters(load, null);
+            }
+
+            void RebarLine()
+            {
+                var type = TypeFor<RebarBarType>("Rebar Bar", line.Get("type") ?? "Rebar Bar", BuiltInCategory.OST_Rebar);
+                type.diameter = Num("diameter", type.diameter);
+                var c = Points("curve");
+                var r = Declare(new Rebar { typeId = type.id, positions = (int)Num("positions", 1), spacing = line.Point("spacing") ?? XYZ.Zero }, BuiltInCategory.OST_Rebar);
+                for (int i = 1; i < c.Count; i++) r.centerline.Add(Line.CreateBound(c[i - 1], c[i]));
+                AddInstanceParameters(r, type);
             }
 
             void GroupLine()

@@ -424,6 +424,13 @@ namespace Autodesk.Revit.DB
             ["Kilograms"] = new[] { 1.0, 0 }, ["Tonnes"] = new[] { 0.001, 0 }, ["PoundsMass"] = new[] { 2.2046226218, 0 },
             ["Newtons"] = new[] { 0.3048, 0 }, ["Dekanewtons"] = new[] { 0.03048, 0 }, ["Kilonewtons"] = new[] { 0.0003048, 0 }, ["Meganewtons"] = new[] { 0.0000003048, 0 },
             ["KilogramsForce"] = new[] { 0.3048 / 9.80665, 0 }, ["TonnesForce"] = new[] { 0.0003048 / 9.80665, 0 }, ["PoundsForce"] = new[] { 0.3048 / 4.4482216152605, 0 }, ["Kips"] = new[] { 0.0003048 / 4.4482216152605, 0 },
+            // Structural loads, from the internal force unit kg*ft/s^2 = 0.3048 N: force per length
+            // kg/s^2 = 1 N/m; force per area kg/(ft*s^2) = 1/0.3048 N/m^2; moment kg*ft^2/s^2 =
+            // 0.3048^2 N*m; moment per length kg*ft/s^2 = 0.3048 N*m/m.
+            ["NewtonsPerMeter"] = new[] { 1.0, 0 }, ["KilonewtonsPerMeter"] = new[] { 0.001, 0 },
+            ["NewtonsPerSquareMeter"] = new[] { 1 / 0.3048, 0 }, ["KilonewtonsPerSquareMeter"] = new[] { 0.001 / 0.3048, 0 },
+            ["NewtonMeters"] = new[] { 0.09290304, 0 }, ["KilonewtonMeters"] = new[] { 0.00009290304, 0 },
+            ["NewtonMetersPerMeter"] = new[] { 0.3048, 0 }, ["KilonewtonMetersPerMeter"] = new[] { 0.0003048, 0 },
             ["Pascals"] = new[] { 1 / 0.3048, 0 }, ["Kilopascals"] = new[] { 0.001 / 0.3048, 0 }, ["Megapascals"] = new[] { 0.000001 / 0.3048, 0 }, ["Bars"] = new[] { 0.00001 / 0.3048, 0 },
             ["Kelvin"] = new[] { 1.0, 0 }, ["Celsius"] = new[] { 1.0, -273.15 }, ["Fahrenheit"] = new[] { 1.8, -459.67 }, ["Rankine"] = new[] { 1.8, 0 },
             ["KilogramsPerCubicMeter"] = new[] { 1 / 0.028316846592, 0 }, ["PoundsMassPerCubicFoot"] = new[] { 2.2046226218, 0 },
