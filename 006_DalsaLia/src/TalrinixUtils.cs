@@ -242,7 +242,7 @@ public static partial class TalrinixUtils
         {
             uint first = (uint)vertices.Count;
             foreach (XYZ v in mesh.Vertices)
-                vertices.Add(new VECTOR3D(v.X, v.Y, v.Z));
+                vertices.Add(PririRia.Utils.ConvertVector(v));
             for (int i = 0; i < mesh.NumTriangles; i++)
             {
                 MeshTriangle triangle = mesh.get_Triangle(i);
@@ -775,18 +775,13 @@ public static partial class TalrinixUtils
 
         BoundingBoxXYZ box = v3.GetSectionBox();
         Transform t = box.Transform;
-        VECTOR3D min = ToVector(t.OfPoint(box.Min));
-        VECTOR3D max = ToVector(t.OfPoint(box.Max));
+        VECTOR3D min = PririRia.Utils.ConvertVector(t.OfPoint(box.Min));
+        VECTOR3D max = PririRia.Utils.ConvertVector(t.OfPoint(box.Max));
         foreach (XYZ axis in new XYZ[] { t.BasisX, t.BasisY, t.BasisZ })
         {
-            TalrinixLibInterface.VLIBAddViewClipPlane(min, ToVector(axis));
-            TalrinixLibInterface.VLIBAddViewClipPlane(max, ToVector(-axis));
+            TalrinixLibInterface.VLIBAddViewClipPlane(min, PririRia.Utils.ConvertVector(axis));
+            TalrinixLibInterface.VLIBAddViewClipPlane(max, PririRia.Utils.ConvertVector(-axis));
         }
-    }
-
-    static VECTOR3D ToVector(XYZ v)
-    {
-        return new VECTOR3D(v.X, v.Y, v.Z);
     }
 
     public static List<Element> GetSystemElements(MEPSystem system)

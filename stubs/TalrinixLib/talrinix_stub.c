@@ -454,7 +454,7 @@ static void warnf(const char *fmt, ...)
     va_end(ap);
 }
 
-static char *read_file(const char *path, size_t *len) /* whole file, NUL-terminated, or NULL */
+static char *read_file(const char *path) /* whole file, NUL-terminated, or NULL */
 {
     FILE *f = fopen(path, "rb");
     if (!f) return NULL;
@@ -464,7 +464,6 @@ static char *read_file(const char *path, size_t *len) /* whole file, NUL-termina
     bputs(&b, "");
     while ((n = fread(tmp, 1, sizeof tmp, f)) > 0) bput(&b, tmp, n);
     fclose(f);
-    if (len) *len = b.n;
     return b.s;
 }
 
@@ -537,6 +536,7 @@ static const char *const kDocSource[DS_COUNT] = {
 };
 
 #define RV_COUNT 26
+#define RV_EXCLUDED 18 /* ExcludedComponentTypes */
 /* eRegistryVariable (member names; unused slots are NULL) */
 static const char *const kRegVar[RV_COUNT] = {
     [0]="IncludeHidden",[1]="TessellateDetail",[2]="TessellateCustom",[3]="ExportCacheSize_Processing",
@@ -695,26 +695,44 @@ static const char *const kUnit[UT_COUNT] = {
     [1033]="RadiansPerPixel2",[1034]="DegreesPerPixel2",
 };
 
+/* a number as text, in a ring of buffers valid for the next 7 calls */
+static const char *numtext(const char *fmt, long long v)
+{
+    static char rot[8][32];
+    static int r;
+    r = (r + 1) & 7;
+    snprintf(rot[r], sizeof rot[r], fmt, v);
+    return rot[r];
+}
+
 static const char *ename(const char *const *t, int n, int v) /* member name, or the number */
 {
-    static char rot[8][24];
-    static int r;
-    if (v >= 0 && v < n && t[v]) return t[v];
-    r = (r + 1) & 7;
-    snprintf(rot[r], sizeof rot[r], "%d", v);
-    return rot[r];
+    return v >= 0 && v < n && t[v] ? t[v] : numtext("%lld", v);
 }
 
 static int elookup(const char *const *t, int n, const char *s) /* name or number -> value, -1 */
 {
     if (!s || !*s) return -1;
     char *end;
-    const char *num = s[0] == '#' ? s + 1 : s;
-    long v = strtol(num, &end, 0);
-    if (end != num && *end == 0) return (int)v;
+    long v = strtol(s, &end, 10);
+    if (*end == 0) return (int)v;
     for (int i = 0; i < n; i++)
         if (t[i] && !strcasecmp(t[i], s)) return i;
     return -1;
+}
+
+/* elookup limited to the table's members; anything else is 0 */
+static uint8_t emember(const char *const *t, int n, const char *s)
+{
+    int v = elookup(t, n, s);
+    return v > 0 && v < n && t[v] ? (uint8_t)v : 0;
+}
+static uint8_t emember16(const char *const *t, int n, const u16 *s)
+{
+    char *n8 = u8dup(s);
+    uint8_t v = emember(t, n, n8);
+    free(n8);
+    return v;
 }
 
 #define CTYPE(v) ename(kCompType, CT_COUNT, (v))
@@ -760,23 +778,27 @@ static int prof_get(const char *name)
     set_name(p->name, sizeof p->name, name);
     return g_prof.n - 1;
 }
+static void prof_clear(Profile *p) /* every variable back to its default */
+{
+    for (int k = 0; k < RV_COUNT; k++) { free(p->v[k]); p->v[k] = NULL; }
+}
 static void prof_free(void)
 {
-    for (int i = 0; i < g_prof.n; i++)
-        for (int k = 0; k < RV_COUNT; k++) free(g_prof.a[i].v[k]);
+    for (int i = 0; i < g_prof.n; i++) prof_clear(&g_prof.a[i]);
     DA_FREE(g_prof);
+}
+
+static char unesc(char c) /* the character a backslash escape stands for */
+{
+    return c == 'n' ? '\n' : c == 'r' ? '\r' : c == 't' ? '\t' : c;
 }
 
 static char *unescape_value(const char *s)
 {
     char *o = xmalloc(strlen(s) + 1), *p = o;
-    for (; *s; s++) {
-        if (*s == '\\' && s[1]) {
-            s++;
-            *p++ = *s == 'n' ? '\n' : *s == 'r' ? '\r' : *s == 't' ? '\t' : *s;
-        } else {
-            *p++ = *s;
-        }
+    while (*s) {
+        char c = *s++;
+        *p++ = c == '\\' && *s ? unesc(*s++) : c;
     }
     *p = 0;
     return o;
@@ -874,10 +896,9 @@ static void st_set(int var, const char *value)
     st_save();
 }
 
-static int parse_bool(const char *v)
+static int word_true(const char *v)
 {
-    if (!strcasecmp(v, "true") || !strcasecmp(v, "yes") || !strcasecmp(v, "on")) return 1;
-    return strtod(v, NULL) != 0;
+    return !strcasecmp(v, "true") || !strcasecmp(v, "yes") || !strcasecmp(v, "on");
 }
 
 API void VLIBStickySettingsSetVariableText(uint8_t var, const u16 *value)
@@ -916,15 +937,18 @@ API const u16 *VLIBStickySettingsGetVariableValueText(uint8_t var) { return ret1
 API int32_t VLIBStickySettingsGetVariableValueInteger(uint8_t var)
 {
     const char *v = st_get(var);
-    if (!strcasecmp(v, "true") || !strcasecmp(v, "yes") || !strcasecmp(v, "on")) return 1;
-    return (int32_t)strtol(v, NULL, 10);
+    return word_true(v) ? 1 : (int32_t)strtol(v, NULL, 10);
 }
 API double VLIBStickySettingsGetVariableValueDouble(uint8_t var) { return strtod(st_get(var), NULL); }
-API BOOL32 VLIBStickySettingsGetVariableValueBoolean(uint8_t var) { return parse_bool(st_get(var)); }
+API BOOL32 VLIBStickySettingsGetVariableValueBoolean(uint8_t var)
+{
+    const char *v = st_get(var);
+    return word_true(v) || strtod(v, NULL) != 0;
+}
 
 API BOOL32 VLIBStickySettingsIsComponentTypeExcluded(uint8_t type)
 {
-    char *list = xstrdup(st_get(18 /* ExcludedComponentTypes */));
+    char *list = xstrdup(st_get(RV_EXCLUDED));
     int hit = 0;
     for (char *tok = strtok(list, ", ;\t"); tok && !hit; tok = strtok(NULL, ", ;\t"))
         hit = elookup(kCompType, CT_COUNT, tok) == type;
@@ -940,7 +964,7 @@ API void VLIBStickySettingsSetIncludedComponents(int32_t count, const uint8_t *t
     bputs(&b, "");
     for (int t = 0; t < CT_COUNT; t++)
         if (!included[t]) bprintf(&b, "%s%d", b.n ? "," : "", t);
-    st_set(18, b.s);
+    st_set(RV_EXCLUDED, b.s);
     bfree(&b);
 }
 
@@ -989,7 +1013,7 @@ API void VLIBStickySettingsDeleteProfile(const u16 *name)
     st_load();
     int i = prof_find(n);
     if (i >= 0 && strcmp(n, "Default") != 0) {
-        for (int k = 0; k < RV_COUNT; k++) free(g_prof.a[i].v[k]);
+        prof_clear(&g_prof.a[i]);
         memmove(&g_prof.a[i], &g_prof.a[i + 1], (size_t)(g_prof.n - i - 1) * sizeof(Profile));
         g_prof.n--;
         if (!strcmp(g_curprof, n)) snprintf(g_curprof, sizeof g_curprof, "Default");
@@ -1009,8 +1033,7 @@ API const u16 *VLIBStickySettingsGetProfileName(int32_t index)
 API void VLIBStickySettingsSetCurrentProfileDefaults(void)
 {
     st_load();
-    Profile *p = &g_prof.a[prof_get(g_curprof)];
-    for (int k = 0; k < RV_COUNT; k++) { free(p->v[k]); p->v[k] = NULL; }
+    prof_clear(&g_prof.a[prof_get(g_curprof)]);
     st_save();
 }
 
@@ -1083,7 +1106,7 @@ API int32_t VLIBGetSelectionReflection(uint32_t **ids, int32_t *type)
     if (ids) *ids = none;
     if (!g_sel_on) return 0;
     char *path = stub_path("selection.txt");
-    char *text = read_file(path, NULL);
+    char *text = read_file(path);
     free(path);
     if (!text) text = xstrdup("");
     if (g_sel_last && !strcmp(text, g_sel_last)) { free(text); return 0; }
@@ -1129,24 +1152,12 @@ API const u16 *VLIBGetComponentTypeName(uint8_t type)
 {
     return ret16(type < CT_COUNT && kCompType[type] ? kCompType[type] : "");
 }
-API uint8_t VLIBGetComponentType(const u16 *name)
-{
-    char *n = u8dup(name);
-    int v = elookup(kCompType, CT_COUNT, n);
-    free(n);
-    return v > 0 && v < CT_COUNT ? (uint8_t)v : 0;
-}
+API uint8_t VLIBGetComponentType(const u16 *name) { return emember16(kCompType, CT_COUNT, name); }
 API const u16 *VLIBGetComponentCategoryName(uint8_t cat)
 {
     return ret16(cat < CC_COUNT ? kCompCat[cat] : "");
 }
-API uint8_t VLIBGetComponentCategory(const u16 *name)
-{
-    char *n = u8dup(name);
-    int v = elookup(kCompCat, CC_COUNT, n);
-    free(n);
-    return v > 0 && v < CC_COUNT ? (uint8_t)v : 0;
-}
+API uint8_t VLIBGetComponentCategory(const u16 *name) { return emember16(kCompCat, CC_COUNT, name); }
 
 /* a plausible category per component type (the stand-in's own grouping) */
 API uint8_t VLIBGetComponentTypeCategory(uint8_t t)
@@ -1255,26 +1266,23 @@ static kUniqueId uid_from_text(const char *s)
     return hashed_uid(s, 0, 0xFFFFFFFFu);
 }
 
-API kUniqueId VLIBCreateNamedResourceUniqueId(uint8_t type, const u16 *name)
+static kUniqueId named_uid(const char *what, uint8_t type, const u16 *name, uint32_t index2)
 {
     char *n = u8dup(name);
     Buf b = {0};
-    bprintf(&b, "resource:%u:%s", type, n);
-    kUniqueId u = hashed_uid(b.s, type, 2);
+    bprintf(&b, "%s:%u:%s", what, type, n);
+    kUniqueId u = hashed_uid(b.s, type, index2);
     free(n);
     bfree(&b);
     return u;
 }
-
+API kUniqueId VLIBCreateNamedResourceUniqueId(uint8_t type, const u16 *name)
+{
+    return named_uid("resource", type, name, 2);
+}
 API kUniqueId VLIBCreateNamedComponentUniqueId(uint8_t type, const u16 *name)
 {
-    char *n = u8dup(name);
-    Buf b = {0};
-    bprintf(&b, "component:%u:%s", type, n);
-    kUniqueId u = hashed_uid(b.s, type, 1);
-    free(n);
-    bfree(&b);
-    return u;
+    return named_uid("component", type, name, 1);
 }
 
 /* ============================================================================ export */
@@ -1374,32 +1382,19 @@ static Ent *ent_of(uint32_t id, int kind)
 
 static const char *ref_name(uint32_t id, int kind) /* name of an entity, or "#<id>?" */
 {
-    static char rot[8][32];
-    static int r;
     Ent *e = ent_of(id, kind);
     if (e) return e->name;
-    r = (r + 1) & 7;
-    snprintf(rot[r], sizeof rot[r], "#%u?", id);
     if (id) warnf("id %u is not a known %s entry", id, kEntName[kind]);
-    return rot[r];
-}
-
-static Ent *ent_new(int kind, const char *name)
-{
-    Ent *e = DA_NEW(S.ents);
-    e->kind = kind;
-    e->name = xstrdup(name);
-    e->id = new_id(kind, S.ents.n - 1);
-    return e;
+    return numtext("#%lld?", id);
 }
 
 /* starts an entity line "<word> id=N name=..." and returns its text buffer */
 static Buf *ent_start(int kind, const char *word, const u16 *name, uint32_t *id)
 {
-    char *n = u8dup(name);
-    Ent *e = ent_new(kind, n);
-    free(n);
-    *id = e->id;
+    Ent *e = DA_NEW(S.ents);
+    e->kind = kind;
+    e->name = u8dup(name);
+    e->id = *id = new_id(kind, S.ents.n - 1);
     emit(&e->text, "%s id=%u name=%q", word, e->id, e->name);
     return &e->text;
 }
@@ -1419,15 +1414,22 @@ static int push_item(int it, Obj *o, int ent)
     return 1;
 }
 
-static uint32_t obj_begin(int kind, int type, int type_set)
+/* opens an object; returns it (NULL when it could not be opened) and its id in *id */
+static Obj *obj_open(int kind, int type, int type_set, uint32_t *id)
 {
     Obj *o = xcalloc(sizeof *o);
     o->kind = kind;
     o->type = type;
     o->type_set = type_set;
-    o->id = new_id(kind == K_VIEW ? E_VIEW : E_OBJECT, -1);
-    uint32_t id = o->id;
-    if (!push_item(IT_OBJ, o, -1)) obj_free(o);
+    o->id = *id = new_id(kind == K_VIEW ? E_VIEW : E_OBJECT, -1);
+    if (push_item(IT_OBJ, o, -1)) return o;
+    obj_free(o);
+    return NULL;
+}
+static uint32_t obj_begin(int kind, int type, int type_set)
+{
+    uint32_t id;
+    obj_open(kind, type, type_set, &id);
     return id;
 }
 
@@ -1447,11 +1449,11 @@ static Obj *cur_kind(const char *fn, int kind) /* the open object, expected to b
     return o;
 }
 
-static Ent *cur_item_ent(int it, const char *fn)
+static Ent *cur_material(const char *fn)
 {
     for (int i = S.sp - 1; i >= 0; i--)
-        if (S.stack[i].it == it) return &S.ents.a[S.stack[i].ent];
-    warnf("%s: no open %s", fn, it == IT_MAT ? "material" : "family");
+        if (S.stack[i].it == IT_MAT) return &S.ents.a[S.stack[i].ent];
+    warnf("%s: no open material", fn);
     return NULL;
 }
 
@@ -1680,8 +1682,7 @@ API void VLIBShutdown(void) /* may come many times, also without Initialize */
 API BOOL32 VLIBWaitForWriteQueue(int32_t exportCache, int32_t writeCache)
 {
     (void)exportCache; (void)writeCache;
-    if (S.body) fflush(S.body);
-    return 1;
+    return !S.body || fflush(S.body) == 0;
 }
 
 /* ---------------------------------------------------------- tables (Create... calls) */
@@ -1829,7 +1830,7 @@ API uint32_t VLIBBeginMaterial(const u16 *name, uint8_t type, uint32_t color, co
 
 API void VLIBEndMaterial(void) { item_end(IT_MAT, 0, 0, __func__); }
 
-#define MAT_TEXT() Ent *e = cur_item_ent(IT_MAT, __func__); if (!e) return; Buf *b = &e->text
+#define MAT_TEXT() Ent *e = cur_material(__func__); if (!e) return; Buf *b = &e->text
 
 API void VLIBSetMaterialMechanicalProperties(uint8_t behavior, double density, VECTOR3D youngs,
                                              VECTOR3D poisson, VECTOR3D shear)
@@ -2044,10 +2045,9 @@ API uint32_t VLIBBeginGeneral(VECTOR3D xAxis, VECTOR3D yAxis, VECTOR3D zAxis, VE
                               const u16 *description, int32_t categoryId, uint32_t worksetId,
                               uint32_t documentId, int32_t systemCount, const uint32_t *systemIds)
 {
-    int type = categoryId >= 0 && categoryId < 256 ? categoryId : 2;
-    uint32_t id = obj_begin(K_GENERAL, type, 1);
-    Obj *o = cur_obj(__func__);
-    if (!o || o->id != id) return id;
+    uint32_t id;
+    Obj *o = obj_open(K_GENERAL, categoryId >= 0 && categoryId < 256 ? categoryId : 2, 1, &id);
+    if (!o) return id;
     set_str(&o->name, name);
     set_str(&o->geom, geometryName);
     set_str(&o->comments, comments);
@@ -2129,9 +2129,9 @@ API void VLIBPointCloudEnd(void) { END_OBJ(K_POINTCLOUD, K_POINTCLOUD); }
 
 API uint32_t VLIBBeginLoad(uint32_t loadCaseId, BOOL32 isReaction)
 {
-    uint32_t id = obj_begin(K_LOAD, kKindType[K_LOAD], 0);
-    Obj *o = cur_obj(__func__);
-    if (o && o->id == id)
+    uint32_t id;
+    Obj *o = obj_open(K_LOAD, kKindType[K_LOAD], 0, &id);
+    if (o)
         emit(&o->body, "  load case=%q case_id=%u reaction=%b\n",
              loadCaseId ? ref_name(loadCaseId, E_LOADCASE) : "", loadCaseId, isReaction);
     return id;
@@ -2171,9 +2171,9 @@ API void VLIBEndLoad(void) { END_OBJ(K_LOAD, K_LOAD); }
 API uint32_t VLIBBeginGeneralLineDrawing(void) { return obj_begin(K_GENLINES, kKindType[K_GENLINES], 0); }
 API uint32_t VLIBBeginCADLineDrawing(uint32_t containerId)
 {
-    uint32_t id = obj_begin(K_CADLINES, kKindType[K_CADLINES], 0);
-    Obj *o = cur_obj(__func__);
-    if (o && o->id == id) o->container = containerId;
+    uint32_t id;
+    Obj *o = obj_open(K_CADLINES, kKindType[K_CADLINES], 0, &id);
+    if (o) o->container = containerId;
     return id;
 }
 
@@ -2291,9 +2291,9 @@ API void VLIBEndBox(void) { END_OBJ(K_BOX, K_BOX); }
 
 API uint32_t VLIBBeginView(const u16 *uid)
 {
-    uint32_t id = obj_begin(K_VIEW, 0, 0);
-    Obj *o = cur_obj(__func__);
-    if (o && o->id == id) set_str(&o->uid, uid);
+    uint32_t id;
+    Obj *o = obj_open(K_VIEW, 0, 0, &id);
+    if (o) set_str(&o->uid, uid);
     return id;
 }
 
@@ -2435,13 +2435,8 @@ static char *unquote(char **pp) /* *pp at the opening quote; unescapes in place 
 {
     char *r = *pp + 1, *w = *pp, *start = *pp;
     while (*r && *r != '"') {
-        if (*r == '\\' && r[1]) {
-            r++;
-            *w++ = *r == 'n' ? '\n' : *r == 'r' ? '\r' : *r == 't' ? '\t' : *r;
-            r++;
-        } else {
-            *w++ = *r++;
-        }
+        char c = *r++;
+        *w++ = c == '\\' && *r ? unesc(*r++) : c;
     }
     if (*r == '"') r++;
     *w = 0;
@@ -2574,10 +2569,15 @@ static void parse_param(IParams *ps, const Tok *t, int n)
     }
 }
 
-static uint8_t parse_0_4(const char *s, const char *const *names)
+static IOp *op_new(const char *name, const char *type, const char *category,
+                   const char *comments)
 {
-    int v = elookup(names, 5, s);
-    return v >= 0 && v <= 4 ? (uint8_t)v : 0;
+    IOp *o = DA_NEW(I.op);
+    o->name = u16dup(name);
+    o->type = u16dup(type);
+    o->category = u16dup(category);
+    o->comments = u16dup(comments);
+    return o;
 }
 
 enum { B_NONE, B_COMP, B_FAM, B_SKIP };
@@ -2607,8 +2607,7 @@ static int import_file(FILE *f)
             c = DA_NEW(I.comp);
             blk = B_COMP;
             target = T_NONE;
-            int ty = elookup(kCompType, CT_COUNT, tv(t, n, "type", NULL));
-            c->type = ty > 0 && ty < CT_COUNT ? (uint8_t)ty : 0;
+            c->type = emember(kCompType, CT_COUNT, tv(t, n, "type", NULL));
             c->name = u16dup(tv(t, n, "name", ""));
             c->uid = uid_from_text(tv(t, n, "uid", ""));
             c->valid = strcmp(tv(t, n, "valid", "1"), "0") != 0;
@@ -2621,26 +2620,16 @@ static int import_file(FILE *f)
             blk = B_SKIP;
         } else if (!strcmp(kw, "operation")) {
             blk = B_NONE;
-            IOp *o = DA_NEW(I.op);
-            o->name = u16dup(tv(t, n, "name", ""));
-            o->type = u16dup(tv(t, n, "type", ""));
-            o->category = u16dup(tv(t, n, "category", ""));
-            o->comments = u16dup(tv(t, n, "comments", ""));
+            op_new(tv(t, n, "name", ""), tv(t, n, "type", ""), tv(t, n, "category", ""),
+                   tv(t, n, "comments", ""));
         } else if (!strcmp(kw, "issue")) {
             blk = B_NONE;
-            if (I.op.n == 0) {
-                IOp *o = DA_NEW(I.op);
-                o->name = u16dup("Other");
-                o->type = u16dup("");
-                o->category = u16dup("");
-                o->comments = u16dup("");
-            }
-            IOp *o = &I.op.a[I.op.n - 1];
+            IOp *o = I.op.n ? &I.op.a[I.op.n - 1] : op_new("Other", "", "", "");
             IIssue *s = DA_NEW(o->iss);
             s->number = (int32_t)strtol(tv(t, n, "number", "0"), NULL, 10);
             s->name = u16dup(tv(t, n, "name", ""));
-            s->severity = parse_0_4(tv(t, n, "severity", "0"), kSeverity);
-            s->status = parse_0_4(tv(t, n, "status", "0"), kStatus);
+            s->severity = emember(kSeverity, SV_COUNT, tv(t, n, "severity", "0"));
+            s->status = emember(kStatus, IS_COUNT, tv(t, n, "status", "0"));
             const char *uid = tv(t, n, "uid", "");
             Buf b = {0};
             if (!*uid) bprintf(&b, "ISSUE-%d-%d", I.op.n, o->iss.n);
@@ -2666,17 +2655,15 @@ static int import_file(FILE *f)
             IGeom *g = c->geo.n ? &c->geo.a[c->geo.n - 1] : NULL;
             if (!strcmp(kw, "v") || !strcmp(kw, "t") || !strcmp(kw, "p")) {
                 const char *a = tposv(t, n, 1, "0"), *b2 = tposv(t, n, 2, "0"), *c3 = tposv(t, n, 3, "0");
-                if (kw[0] == 'v' && target == T_MESH) {
-                    VECTOR3D v = {strtod(a, NULL), strtod(b2, NULL), strtod(c3, NULL)};
-                    DA_PUSH(g->v, v);
-                } else if (kw[0] == 't' && target == T_MESH) {
+                VECTOR3D v = {strtod(a, NULL), strtod(b2, NULL), strtod(c3, NULL)};
+                if (kw[0] == 't' && target == T_MESH) {
                     DA_PUSH(g->ix, (uint32_t)strtoul(a, NULL, 10));
                     DA_PUSH(g->ix, (uint32_t)strtoul(b2, NULL, 10));
                     DA_PUSH(g->ix, (uint32_t)strtoul(c3, NULL, 10));
-                } else if (kw[0] == 'p' && (target == T_PATH || target == T_LOOP)) {
-                    VECTOR3D v = {strtod(a, NULL), strtod(b2, NULL), strtod(c3, NULL)};
-                    if (target == T_PATH) DA_PUSH(g->v, v);
-                    else DA_PUSH(g->loops.a[g->loops.n - 1], v);
+                } else if ((kw[0] == 'v' && target == T_MESH) || (kw[0] == 'p' && target == T_PATH)) {
+                    DA_PUSH(g->v, v);
+                } else if (kw[0] == 'p' && target == T_LOOP) {
+                    DA_PUSH(g->loops.a[g->loops.n - 1], v);
                 }
                 continue;
             }
@@ -2687,8 +2674,7 @@ static int import_file(FILE *f)
             } else if (!strcmp(kw, "uid")) {
                 c->uid = uid_from_text(attr_or_pos(t, n, "uid"));
             } else if (!strcmp(kw, "type")) {
-                int ty = elookup(kCompType, CT_COUNT, attr_or_pos(t, n, "type"));
-                c->type = ty > 0 && ty < CT_COUNT ? (uint8_t)ty : 0;
+                c->type = emember(kCompType, CT_COUNT, attr_or_pos(t, n, "type"));
             } else if (!strcmp(kw, "param")) {
                 parse_param(&c->par, t, n);
             } else if (!strcmp(kw, "mesh")) {
@@ -2731,7 +2717,7 @@ static int import_file(FILE *f)
                 memmove(&g->ix.a[w], x, 3 * sizeof *x);
                 w += 3;
             }
-            if (g->type == 0) g->ix.n = w;
+            g->ix.n = w;
         }
     return content;
 }

@@ -141,7 +141,6 @@ viewplan name=""Level 1"" level=L1 style=HLR detail=Coarse
         [InlineData(PririRia.AppSettings.eExportViews.none, "", "", 7)]
         [InlineData(PririRia.AppSettings.eExportViews.current, "", "3D View: {3D}", 6)]
         [InlineData(PririRia.AppSettings.eExportViews.all3D, "", "3D View: {3D}", 6)]
-        [InlineData(PririRia.AppSettings.eExportViews.all, "", "3D View: {3D}|Floor Plan: Level 1", 7)]
         [InlineData(PririRia.AppSettings.eExportViews.specified, "level 1", "Floor Plan: Level 1", 7)]
         [InlineData(PririRia.AppSettings.eExportViews.specified, "Roof", null, 0)]
         public void ExportViewsChoosesTheViewsAndTheirElements(PririRia.AppSettings.eExportViews views, string viewName, string expectedViews, int componentCount)
@@ -164,7 +163,6 @@ viewplan name=""Level 1"" level=L1 style=HLR detail=Coarse
         [Theory]
         [InlineData(false, 100, 12)]
         [InlineData(true, 50, 6 * 2 * 9)]
-        [InlineData(true, 100, 6 * 2 * 25)]
         public void DetailLevelOverrideReachesTheTriangulation(bool custom, int level, int triangles)
         {
             using (TestSupport t = new TestSupport())

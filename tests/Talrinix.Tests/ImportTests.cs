@@ -41,7 +41,7 @@ wall name=W2 level=L1 box=0,5,0,10,6,10
             t.Host.Press("Import");
         }
 
-        static string Text(Element e, string parameter) => e.LookupParameter(parameter).AsString();
+        internal static string Text(Element e, string parameter) => e.LookupParameter(parameter).AsString();
 
         [Fact]
         public void AnExportedSceneImportsBackAsGroupedShapes()

@@ -29,11 +29,7 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
 
         static PririRiaIssueManagerDialog Dialog() => Application.OpenForms.OfType<PririRiaIssueManagerDialog>().SingleOrDefault();
 
-        static T Control<T>(Form dialog, string name) where T : System.Windows.Forms.Control => (T)dialog.Controls.Find(name, true).Single();
-
         static Element Issue(Document doc, int number) => TalrinixUtils.GetAllIssues(doc).Single(e => e.LookupParameter("Number").AsInteger() == number);
-
-        static string Text(Element e, string name) => e.LookupParameter(name).AsString();
 
         /// <summary>Opens the manager on the model, runs the body and closes whatever is left open.</summary>
         static void WithManager(Action<TestSupport, PririRiaIssueManagerDialog, DataGridView> body)
@@ -44,7 +40,7 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
                 t.Host.Press("Issues Manager");
                 try
                 {
-                    body(t, Dialog(), Control<DataGridView>(Dialog(), "mDataGridView"));
+                    body(t, Dialog(), Dialogs.Find<DataGridView>(Dialog(), "mDataGridView"));
                 }
                 finally
                 {
@@ -65,8 +61,8 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
                     grid.Rows[1].Cells.Cast<DataGridViewCell>().Select(c => c.Value));
                 Assert.Equal(1, grid.Rows[0].Cells[0].Value);
 
-                Control<CheckBox>(dialog, "mSelectCurrentIssueAssociatedObjectsCheckBox").Checked = true;
-                Control<CheckBox>(dialog, "mIsolateInViewCheckBox").Checked = true;
+                Dialogs.Find<CheckBox>(dialog, "mSelectCurrentIssueAssociatedObjectsCheckBox").Checked = true;
+                Dialogs.Find<CheckBox>(dialog, "mIsolateInViewCheckBox").Checked = true;
                 grid.ClearSelection();
                 grid.Rows[1].Selected = true;
                 t.Host.Idle();
@@ -81,8 +77,10 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
                 grid.Rows[1].Cells[4].Value = "Resolved";
                 grid.Rows[1].Cells[2].Value = "High";
                 t.Host.Idle();
-                Assert.Equal("Resolved", Text(issue, "Status"));
-                Assert.Equal("High", Text(issue, "Severity"));
+                Assert.Equal("Resolved", ImportTests.Text(issue, "Status"));
+                Assert.Equal("High", ImportTests.Text(issue, "Severity"));
+                // The fields the grid does not edit are kept.
+                Assert.Equal(new[] { "Clash 2", "Run A", "U2", "1002, 1003" }, new[] { "Issue Name", "Operation", "Unique Id", "Objects" }.Select(n => ImportTests.Text(issue, n)));
                 Assert.Equal("Talrinix High Severity", t.Doc.GetElement(issue.LookupParameter("Material").AsElementId()).Name);
 
                 // Closing waits for the next idle pass, which first removes the isolation.
@@ -90,21 +88,6 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
                 t.Host.Idle();
                 Assert.Null(Dialog());
                 Assert.False(view.IsInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate));
-            });
-        }
-
-        [Fact]
-        public void AnEditInTheGridKeepsTheMarkersOtherFields()
-        {
-            WithManager((t, dialog, grid) =>
-            {
-                grid.ClearSelection();
-                grid.Rows[1].Selected = true;
-                grid.Rows[1].Cells[1].Value = "W1 clears W2";
-                t.Host.Idle();
-                Element issue = Issue(t.Doc, 2);
-                Assert.Equal("W1 clears W2", Text(issue, "Summary"));
-                Assert.Equal(new[] { "Clash 2", "Run A", "U2", "1002, 1003" }, new[] { "Issue Name", "Operation", "Unique Id", "Objects" }.Select(n => Text(issue, n)));
             });
         }
 

@@ -17,12 +17,14 @@ wall name=W2 level=L1 box=0,5,0,10,6,10
 ";
 
         [Fact]
-        public void StartupBuildsTheRibbonAndShutdownEnds()
+        public void StartupBuildsTheRibbon()
         {
             using (TestSupport t = new TestSupport())
             {
                 RibbonPanel panel = Assert.Single(t.Host.ControlledApplication.Panels);
                 Assert.Equal("Talrinix", panel.Name);
+                Assert.Equal(new[] { "Export", "Import", "Issues Manager", "Uncut All", "Ungroup All", "Unjoin All", "Unpin All" },
+                    panel.GetItems().OfType<PushButton>().Select(b => b.ItemText).ToArray());
                 PushButton unpin = panel.GetItems().OfType<PushButton>().Single(b => b.ItemText == "Unpin All");
                 Assert.Equal("DalsaLia.UnpinAllCommand", unpin.ClassName);
                 Assert.EndsWith("Talrinix.dll", unpin.AssemblyName);
@@ -45,6 +47,12 @@ wall name=W2 level=L1 box=0,5,0,10,6,10
 
                 // An unchanged viewer selection leaves the user's own Revit selection alone.
                 selection.SetElementIds(new[] { w1 });
+                t.Host.Idle();
+                Assert.Equal(new[] { w1 }, selection.GetElementIds().ToArray());
+
+                // Shutdown ends the mirroring.
+                t.Host.Shutdown();
+                File.WriteAllText(Path.Combine(t.Folder, "selection.txt"), w2.IntegerValue.ToString());
                 t.Host.Idle();
                 Assert.Equal(new[] { w1 }, selection.GetElementIds().ToArray());
             }

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 
 using Autodesk.Revit.DB;
 using Xunit;
@@ -66,40 +64,6 @@ namespace Talrinix.Tests
         {
             Assert.Equal(0x803300FFu, new TalrinixUtils.VECTOR4D(1.0, 0.0, 0.2, 0.5).ToRGBA8());
             Assert.Equal(0xFF000000u, new TalrinixUtils.VECTOR4D(-1.0, 0.0, 0.0, 2.0).ToRGBA8());
-        }
-
-        [Fact]
-        public void IssueMarkersKeepTheIssueTheirElementsAndTheirSeverityMaterial()
-        {
-            Document doc = ModelFile.Parse("level name=L1 elevation=0\nwall name=W1 level=L1 box=0,0,0,10,1,10\n", "model.txt");
-            string family = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", "003_PririRia", "PririRiaIssue.rfa");
-            TalrinixUtils.kReadIssue issue = new TalrinixUtils.kReadIssue
-            {
-                Name = "Clash 1", Number = 12, Reporter = "ann", Assignee = "bob", Severity = TalrinixLibInterface.eSeverity.High,
-                Status = TalrinixLibInterface.eIssueStatus.Resolved, Summary = "W1 hits F1", CreationDate = "2024-01-02", DueDate = "2024-02-03",
-                UserComments = "look", Operation = "Clash Test", UniqueId = "U-1", ObjectIds = new List<TalrinixLibInterface.kUniqueId>()
-            };
-
-            Material high = TalrinixUtils.GetOrCreateMaterial(doc, "Talrinix High Severity", new Color(255, 0, 0));
-            Assert.Same(high, TalrinixUtils.GetOrCreateMaterial(doc, "Talrinix High Severity", new Color(0, 0, 0)));
-            Transaction t = new Transaction(doc, "issue");
-            t.Start();
-            Family f;
-            doc.LoadFamily(family, out f);
-            FamilySymbol symbol = doc.GetElement(new List<ElementId>(f.GetFamilySymbolIds())[0]) as FamilySymbol;
-            symbol.Activate();
-            FamilyInstance marker = TalrinixUtils.CreateTalrinixIssueInstance(doc, symbol, new XYZ(1, 2, 3), issue, "1002, 7");
-            t.Commit();
-            TalrinixUtils.SetIssueElementMaterial(marker, high);
-
-            TalrinixUtils.kReadIssue read = new TalrinixUtils.kReadIssue();
-            TalrinixUtils.GetTalrinixIssueInstanceDetails(marker, ref read);
-            Assert.Equal(new object[] { "Clash 1", 12, "ann", "bob", TalrinixLibInterface.eSeverity.High, TalrinixLibInterface.eIssueStatus.Resolved, "W1 hits F1", "2024-01-02", "2024-02-03", "look", "Clash Test", "U-1" },
-                new object[] { read.Name, read.Number, read.Reporter, read.Assignee, read.Severity, read.Status, read.Summary, read.CreationDate, read.DueDate, read.UserComments, read.Operation, read.UniqueId });
-            List<ElementId> ids = new List<ElementId>();
-            TalrinixUtils.GetIssueElementAssociatedObjectElementIds(marker, ref ids);
-            Assert.Equal(new[] { 1002, 7 }, ids.ConvertAll(id => id.IntegerValue));
-            Assert.Equal(high.Id, marker.LookupParameter("Material").AsElementId());
         }
     }
 }

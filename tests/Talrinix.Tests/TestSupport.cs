@@ -37,9 +37,11 @@ namespace Talrinix.Tests
             return Host.OpenModel(path);
         }
 
-        public Element Named(string name)
+        public Element Named(string name) => Named(Doc, name);
+
+        public static Element Named(Document doc, string name)
         {
-            foreach (Element e in new FilteredElementCollector(Doc).WhereElementIsNotElementType())
+            foreach (Element e in new FilteredElementCollector(doc).WhereElementIsNotElementType())
                 if (e.Name == name)
                     return e;
             return null;

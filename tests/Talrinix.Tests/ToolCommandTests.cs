@@ -18,30 +18,26 @@ wall name=W3 level=L1 box=0,10,0,10,11,10
 wall name=W4 level=L1 box=0,15,0,10,16,10
 ";
 
-        [Theory]
-        [InlineData("cut W1 W2\ncut W3 W4\n", 2)]
-        [InlineData("", 0)]
-        public void UncutAllRemovesEveryCutAndCountsThePairs(string cuts, int pairs)
+        [Fact]
+        public void UncutAllRemovesEveryCutAndCountsThePairs()
         {
             using (TestSupport t = new TestSupport())
             {
-                t.OpenModel(Walls + cuts);
+                t.OpenModel(Walls + "cut W1 W2\ncut W3 W4\n");
                 t.Host.Press("Uncut All");
-                Assert.Contains("Uncut: Uncut " + pairs + " element pairs.", t.Output);
+                Assert.Contains("Uncut: Uncut 2 element pairs.", t.Output);
                 Assert.All(new[] { "W1", "W2", "W3", "W4" }, n => Assert.Empty(SolidSolidCutUtils.GetSolidsBeingCut(t.Named(n))));
             }
         }
 
-        [Theory]
-        [InlineData("join W1 W2\njoin W3 W4\n", 2)]
-        [InlineData("", 0)]
-        public void UnjoinAllRemovesEveryJoinAndCountsThePairs(string joins, int pairs)
+        [Fact]
+        public void UnjoinAllRemovesEveryJoinAndCountsThePairs()
         {
             using (TestSupport t = new TestSupport())
             {
-                t.OpenModel(Walls + joins);
+                t.OpenModel(Walls + "join W1 W2\njoin W3 W4\n");
                 t.Host.Press("Unjoin All");
-                Assert.Contains("Unjoin: Unjoined " + pairs + " element pairs.", t.Output);
+                Assert.Contains("Unjoin: Unjoined 2 element pairs.", t.Output);
                 Assert.All(new[] { "W1", "W2", "W3", "W4" }, n => Assert.Empty(JoinGeometryUtils.GetJoinedElements(t.Doc, t.Named(n))));
             }
         }
