@@ -6,15 +6,15 @@ namespace Autodesk.Revit.DB
     public enum BuiltInCategory
     {
         INVALID = -1,
-        OST_Walls = -2000011, OST_Windows = -2000014, OST_Doors = -2000023, OST_Floors = -2000032, OST_Roofs = -2000035,
-        OST_Ceilings = -2000038, OST_SketchLines = -2000045, OST_Lines = -2000051, OST_Furniture = -2000080, OST_IOSModelGroups = -2000095, OST_Columns = -2000100,
-        OST_Stairs = -2000120, OST_GenericModel = -2000151, OST_Rooms = -2000160, OST_CurtainWallPanels = -2000170,
-        OST_CurtainWallMullions = -2000171, OST_Grids = -2000220, OST_Levels = -2000240, OST_Dimensions = -2000260,
-        OST_Views = -2000279, OST_TextNotes = -2000300, OST_WallsStructure = -2000581, OST_WallsFinish1 = -2000584,
+        OST_Walls = -2000011, OST_Floors = -2000032, OST_Roofs = -2000035,
+        OST_Ceilings = -2000038, OST_SketchLines = -2000045, OST_Lines = -2000051, OST_IOSModelGroups = -2000095,
+        OST_GenericModel = -2000151, OST_CurtainWallPanels = -2000170,
+        OST_Grids = -2000220, OST_Levels = -2000240,
+        OST_Views = -2000279, OST_WallsStructure = -2000581, OST_WallsFinish1 = -2000584,
         OST_WallsFinish2 = -2000585, OST_RoofsStructure = -2000591, OST_RoofsFinish1 = -2000594, OST_RoofsFinish2 = -2000595,
         OST_FloorsStructure = -2000601, OST_FloorsFinish1 = -2000604, OST_FloorsFinish2 = -2000605, OST_CeilingsStructure = -2000611,
         OST_CeilingsFinish1 = -2000614, OST_CeilingsFinish2 = -2000615, OST_Materials = -2000700,
-        OST_StructuralFoundation = -2001300, OST_StructuralFraming = -2001320, OST_StructuralColumns = -2001330,
+        OST_StructuralFraming = -2001320, OST_StructuralColumns = -2001330,
         OST_RvtLinks = -2001352, OST_LoadCases = -2005210, OST_PointLoads = -2005201, OST_LineLoads = -2005202,
         OST_AreaLoads = -2005203, OST_Rebar = -2009000,
     }
@@ -71,35 +71,33 @@ namespace Autodesk.Revit.DB
 
     public enum BuiltInParameterGroup { INVALID = -1, PG_DATA = -5000100, PG_IDENTITY_DATA = -5000101, PG_CONSTRAINTS = -5000000, PG_GEOMETRY = -5000103, PG_MATERIALS = -5000104, PG_STRUCTURAL = -5000105, PG_TEXT = -5000106, PG_GRAPHICS = -5000107 }
     public enum CategoryType { Invalid = 0, Model = 1, Annotation = 2, Internal = 3, AnalyticalModel = 4 }
-    public enum StorageType { None = 0, Integer = 1, Double = 2, String = 3, ElementId = 4 }
-    public enum ParameterType { Invalid = 0, Text = 1, Integer = 2, Number = 3, Length = 4, Area = 5, Volume = 6, Angle = 7, URL = 8, Material = 9, YesNo = 10, FamilyType = 11, Image = 12 }
-    public enum DisplayStyle { Undefined = -1, Wireframe = 1, HLR = 2, Shading = 3, ShadingWithEdges = 4, Rendering = 6, Realistic = 6, FlatColors = 7, RealisticWithEdges = 8, Raytrace = 9 }
-    public enum ViewDetailLevel { Undefined = 0, Coarse = 1, Medium = 2, Fine = 3 }
+    public enum StorageType { Integer = 1, Double = 2, String = 3, ElementId = 4 }
+    public enum ParameterType { Invalid = 0, Text = 1, Integer = 2, Number = 3, Length = 4, Material = 9, YesNo = 10, Image = 12 }
+    public enum DisplayStyle { HLR = 2, Shading = 3, Rendering = 6, Raytrace = 9 }
+    public enum ViewDetailLevel { Coarse = 1, Medium = 2, Fine = 3 }
     public enum ViewType
     {
-        Undefined = 0, FloorPlan = 1, CeilingPlan = 2, Elevation = 3, ThreeD = 4, Schedule = 5, DrawingSheet = 6, ProjectBrowser = 7,
+        Undefined = 0, FloorPlan = 1, ThreeD = 4, Schedule = 5, DrawingSheet = 6, ProjectBrowser = 7,
         Report = 8, DraftingView = 10, Legend = 11, SystemBrowser = 12, CostReport = 13, LoadsReport = 14, PresureLossReport = 15,
-        PanelSchedule = 16, ColumnSchedule = 17, Walkthrough = 18, Rendering = 19, EngineeringPlan = 115, AreaPlan = 116,
-        Section = 117, Detail = 118, Internal = 214,
+        PanelSchedule = 16, ColumnSchedule = 17, Rendering = 19, Section = 117, Detail = 118, Internal = 214,
     }
-    public enum ViewFamily { Invalid = 0, ThreeDimensional = 101, FloorPlan = 109, CeilingPlan = 110, Section = 113, Elevation = 114 }
-    public enum ViewDuplicateOption { Duplicate = 0, AsDependent = 1, WithDetailing = 2 }
-    public enum TemporaryViewMode { TemporaryHideIsolate = 1, RevealHiddenElements = 2, RevealConstraints = 3, WorksharingDisplay = 4 }
-    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3, Pending = 4, Error = 5, Proceed = 6 }
-    public enum WallKind { Unknown = -1, Basic = 0, Curtain = 1, Stacked = 2 }
-    public enum WorksetVisibility { Visible = 0, Hidden = 1, UseGlobalSetting = 2 }
-    public enum WorksetKind { OtherWorkset = 0, FamilyWorkset = 1, StandardWorkset = 2, UserWorkset = 3, ViewWorkset = 4 }
-    public enum MaterialFunctionAssignment { None = 0, Structure = 1, Substrate = 2, Insulation = 3, Finish1 = 4, Finish2 = 5, Membrane = 100, StructuralDeck = 200 }
+    public enum ViewFamily { ThreeDimensional = 101, FloorPlan = 109 }
+    public enum ViewDuplicateOption { Duplicate = 0 }
+    public enum TemporaryViewMode { TemporaryHideIsolate = 1 }
+    public enum TransactionStatus { Uninitialized = 0, Started = 1, RolledBack = 2, Committed = 3 }
+    public enum WallKind { Basic = 0, Curtain = 1, Stacked = 2 }
+    public enum WorksetKind { UserWorkset = 3 }
+    public enum MaterialFunctionAssignment { Structure = 1, Finish1 = 4, Finish2 = 5 }
     public enum ShellLayerType { Exterior = 0, Interior = 1 }
-    public enum PlanViewPlane { TopClipPlane = 0, CutPlane = 1, BottomClipPlane = 2, UnderlayBottom = 3, ViewDepthPlane = 4 }
-    public enum HorizontalTextAlignment { Left = 0, Center = 1, Right = 2 }
-    public enum VerticalTextAlignment { Top = 0, Middle = 1, Bottom = 2 }
-    public enum SelectionFilterAction { Ignore = 0, Highlight = 1, Isolate = 2 }
-    public enum SpatialElementBoundaryLocation { Finish = 0, Center = 1, CoreBoundary = 2, CoreCenter = 3 }
-    public enum StructuralAssetClass { Undefined = 0, Basic = 1, Generic = 2, Metal = 3, Concrete = 4, Wood = 5, Liquid = 6, Gas = 7, Plastic = 8 }
-    public enum StructuralBehavior { Isotropic = 0, Orthotropic = 1, TransverseIsotropic = 2 }
-    public enum ThermalMaterialType { Undefined = 0, Solid = 1, Liquid = 2, Gas = 3 }
+    public enum PlanViewPlane { TopClipPlane = 0, CutPlane = 1, BottomClipPlane = 2 }
+    public enum HorizontalTextAlignment { Left = 0, Center = 1 }
+    public enum VerticalTextAlignment { Top = 0, Middle = 1 }
+    public enum SelectionFilterAction { Ignore = 0 }
+    public enum SpatialElementBoundaryLocation { Center = 1 }
+    public enum StructuralAssetClass { Metal = 3, Concrete = 4, Wood = 5, Liquid = 6, Gas = 7, Plastic = 8 }
+    public enum StructuralBehavior { Isotropic = 0, Orthotropic = 1 }
+    public enum ThermalMaterialType { Liquid = 2, Gas = 3 }
     public enum TessellatedShapeBuilderTarget { AnyGeometry = 0, Solid = 1, Mesh = 2 }
-    public enum TessellatedShapeBuilderFallback { Abort = 0, Mesh = 1, Salvage = 2 }
+    public enum TessellatedShapeBuilderFallback { Mesh = 1 }
     public enum TessellatedShapeBuilderOutcome { Nothing = 0, Mesh = 1, Solid = 2, SolidOrMesh = 3 }
 }

@@ -1,34 +1,26 @@
 // Stand-in for Revit's API, written for this project (not Autodesk code): the small namespaces
-// Autodesk.Revit.DB.Events, .Visual, .PointClouds, .Architecture and .Analysis.
+// Autodesk.Revit.DB.Events, .Visual, .PointClouds, .Architecture and .Analysis. Abstract classes:
+// nothing here makes one (see DB.Elements.cs).
 using System.Collections;
 using System.Collections.Generic;
 
 namespace Autodesk.Revit.DB.Events
 {
-    public class DocumentClosingEventArgs : System.EventArgs
-    {
-        internal DocumentClosingEventArgs(Document document) { Document = document; }
-        public Document Document { get; }
-    }
+    public class DocumentClosingEventArgs : System.EventArgs { }
 }
 
 namespace Autodesk.Revit.DB.Visual
 {
-    public enum AssetPropertyType { APT_Unknown = 0, APT_Boolean = 2, APT_Enum = 3, APT_Integer = 4, APT_Float = 5, APT_Double = 6, APT_DoubleArray2d = 7, APT_DoubleArray3d = 8, APT_DoubleArray4d = 9, APT_String = 11, APT_Asset = 15 }
-    public class AssetProperty
+    public enum AssetPropertyType { APT_Boolean = 2, APT_DoubleArray4d = 9 }
+    public abstract class AssetProperty
     {
-        public string Name { get; internal set; } = "";
-        public AssetPropertyType Type { get; internal set; }
+        public abstract string Name { get; }
+        public abstract AssetPropertyType Type { get; }
     }
-    public class AssetPropertyDoubleArray4d : AssetProperty
+    public abstract class Asset : AssetProperty
     {
-        public DoubleArray Value { get; } = new DoubleArray();
-    }
-    public class Asset : AssetProperty
-    {
-        internal readonly List<AssetProperty> items = new List<AssetProperty>();
-        public int Size => items.Count;
-        public AssetProperty Get(int index) => items[index];
+        public abstract int Size { get; }
+        public abstract AssetProperty Get(int index);
     }
 }
 
@@ -44,21 +36,20 @@ namespace Autodesk.Revit.DB.PointClouds
     {
         public static PointCloudFilter CreateMultiPlaneFilter(IList<Plane> planes) => new PointCloudFilter();
     }
-    public class PointCollection : IEnumerable<CloudPoint>
+    public abstract class PointCollection : IEnumerable<CloudPoint>
     {
-        readonly List<CloudPoint> points = new List<CloudPoint>();
-        public int Count => points.Count;
-        public IEnumerator<CloudPoint> GetEnumerator() => points.GetEnumerator();
+        public abstract int Count { get; }
+        public abstract IEnumerator<CloudPoint> GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }
 
 namespace Autodesk.Revit.DB.Architecture
 {
-    public class Room : SpatialElement { }
+    public abstract class Room : SpatialElement { }   // keeps the namespace, which the add-in's files use
 }
 
 namespace Autodesk.Revit.DB.Analysis
 {
-    public class AnalysisDisplayStyle : Element { }
+    public abstract class AnalysisDisplayStyle : Element { }   // keeps the namespace, which the add-in's files use
 }

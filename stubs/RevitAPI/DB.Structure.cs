@@ -1,13 +1,14 @@
 // Stand-in for Revit's API, written for this project (not Autodesk code): Autodesk.Revit.DB.Structure.
 // The classes exist with Revit's names; the model file creates loads, load cases, single rebar and
-// their bar types (ModelFile.cs), the rest are empty.
+// their bar types (ModelFile.cs); the rest it does not create, so they are abstract (see
+// DB.Elements.cs).
 using System.Collections.Generic;
 using System.Linq;
 
 namespace Autodesk.Revit.DB.Structure
 {
-    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2, Column = 3, Footing = 4, UnknownFraming = 5 }
-    public enum MultiplanarOption { IncludeOnlyPlanarCurves = 0, IncludeAllMultiplanarCurves = 1 }
+    public enum StructuralType { NonStructural = 0, Beam = 1, Brace = 2, Column = 3 }
+    public enum MultiplanarOption { IncludeOnlyPlanarCurves = 0 }
 
     public class LoadBase : Element
     {
@@ -45,28 +46,26 @@ namespace Autodesk.Revit.DB.Structure
         public IList<CurveLoop> GetLoops() => loops.ToList();
     }
     public class LoadCase : Element { }
-    public class LoadCombination : Element
+    public abstract class LoadCombination : Element
     {
-        public IList<LoadComponent> GetComponents() => new List<LoadComponent>();
+        public abstract IList<LoadComponent> GetComponents();
     }
-    public class LoadComponent
+    public abstract class LoadComponent
     {
-        public LoadComponent(ElementId loadCaseOrCombinationId, double factor) { LoadCaseOrCombinationId = loadCaseOrCombinationId; Factor = factor; }
-        public ElementId LoadCaseOrCombinationId { get; set; }
-        public double Factor { get; set; }
+        public abstract ElementId LoadCaseOrCombinationId { get; }
+        public abstract double Factor { get; }
     }
-    public class AnalyticalModelSurface : Element { }
-    public class AreaReinforcement : Element
+    public abstract class AreaReinforcement : Element
     {
-        public IList<ElementId> GetRebarInSystemIds() => new List<ElementId>();
+        public abstract IList<ElementId> GetRebarInSystemIds();
     }
-    public class PathReinforcement : Element
+    public abstract class PathReinforcement : Element
     {
-        public IList<ElementId> GetRebarInSystemIds() => new List<ElementId>();
+        public abstract IList<ElementId> GetRebarInSystemIds();
     }
-    public class FabricSheet : Element
+    public abstract class FabricSheet : Element
     {
-        public IList<Curve> GetWireCenterlines() => new List<Curve>();
+        public abstract IList<Curve> GetWireCenterlines();
     }
     // A single rebar: the centerline of the bar at position 0, and bar i moved from it by
     // i * spacing (as Revit, GetCenterlineCurves gives every position's curves at position 0 and
@@ -87,16 +86,16 @@ namespace Autodesk.Revit.DB.Structure
         internal XYZ spacing = XYZ.Zero;
         public Transform GetBarPositionTransform(int barPositionIndex) => Transform.CreateTranslation(spacing * barPositionIndex);
     }
-    public class RebarInSystem : Element
+    public abstract class RebarInSystem : Element
     {
-        public int Quantity => 0;
-        public Transform GetBarPositionTransform(int barPositionIndex) => Transform.Identity;
-        public IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius) => new List<Curve>();
+        public abstract int Quantity { get; }
+        public abstract Transform GetBarPositionTransform(int barPositionIndex);
+        public abstract IList<Curve> GetCenterlineCurves(bool adjustForSelfIntersection, bool suppressHooks, bool suppressBendRadius);
     }
-    public class RebarCoupler : Element
+    public abstract class RebarCoupler : Element
     {
-        public int GetCouplerQuantity() => 0;
-        public Transform GetCouplerPositionTransform(int couplerPositionIndex) => Transform.Identity;
+        public abstract int GetCouplerQuantity();
+        public abstract Transform GetCouplerPositionTransform(int couplerPositionIndex);
     }
     public class RebarBarType : ElementType
     {

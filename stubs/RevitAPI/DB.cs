@@ -7,7 +7,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.Exceptions;
 
@@ -16,11 +15,8 @@ namespace Autodesk.Revit.DB
     public class ElementId : IEquatable<ElementId>, IComparable<ElementId>
     {
         public ElementId(int id) { IntegerValue = id; }
-        public ElementId(long id) : this((int)id) { }
         public ElementId(BuiltInCategory id) : this((int)id) { }
-        public ElementId(BuiltInParameter id) : this((int)id) { }
         public int IntegerValue { get; }
-        public long Value => IntegerValue;
         public static ElementId InvalidElementId => new ElementId(-1);
         public bool Equals(ElementId other) => !(other is null) && other.IntegerValue == IntegerValue;
         public override bool Equals(object obj) => Equals(obj as ElementId);
@@ -35,19 +31,16 @@ namespace Autodesk.Revit.DB
     {
         public WorksetId(int id) { IntegerValue = id; }
         public int IntegerValue { get; }
-        public static WorksetId InvalidWorksetId => new WorksetId(-1);
         public bool Equals(WorksetId other) => !(other is null) && other.IntegerValue == IntegerValue;
         public override bool Equals(object obj) => Equals(obj as WorksetId);
         public override int GetHashCode() => IntegerValue;
-        public static bool operator ==(WorksetId a, WorksetId b) => a is null ? b is null : a.Equals(b);
-        public static bool operator !=(WorksetId a, WorksetId b) => !(a == b);
         public override string ToString() => IntegerValue.ToString();
     }
 
     public class Element
     {
         internal Document doc;
-        internal int id = -1, groupId = -1, typeId = -1, levelId = -1, ownerViewId = -1, hostId = -1, materialId = -1;
+        internal int id = -1, groupId = -1, typeId = -1, levelId = -1, materialId = -1;
         internal string uniqueId = "", name;
         internal bool pinned, pinLocked, deleted;
         internal Category category;
@@ -77,7 +70,6 @@ namespace Autodesk.Revit.DB
         public Category Category { get { Valid(); return category; } }
         public ElementId GroupId { get { Valid(); return new ElementId(groupId); } }
         public ElementId LevelId { get { Valid(); return new ElementId(levelId); } }
-        public ElementId OwnerViewId { get { Valid(); return new ElementId(ownerViewId); } }
         public Location Location { get { Valid(); return location; } }
         // An element with pinlocked=1 in the model file cannot be unpinned.
         public bool Pinned
@@ -91,14 +83,13 @@ namespace Autodesk.Revit.DB
             }
         }
         public ParameterSet Parameters { get { Valid(); return new ParameterSet(parameters); } }
-        public bool ViewSpecific => ownerViewId != -1;
+        public bool ViewSpecific => false;   // the model file makes no view-specific elements
         public WorksetId WorksetId => new WorksetId(0);
         public DesignOption DesignOption => null;
         public ElementId GetTypeId() { Valid(); return new ElementId(typeId); }
         public Parameter get_Parameter(BuiltInParameter parameterId) { Valid(); return parameters.FirstOrDefault(p => p.bip == parameterId && parameterId != BuiltInParameter.INVALID); }
         public Parameter LookupParameter(string name) { Valid(); return parameters.FirstOrDefault(p => p.def.Name == name); }
         public ExternalFileReference GetExternalFileReference() => null;
-        public bool IsHidden(View view) => view != null && view.hidden.Contains(id);
 
         internal void Modify() { Valid(); doc?.CheckModifiable(); }
         // Material shown on the element's faces: its first material parameter, else the one given.
@@ -164,44 +155,27 @@ namespace Autodesk.Revit.DB
         internal int nextId = 1, activeViewId = -1;
         internal bool loading;                                            // model file being read: no transaction needed
         internal List<int> selection = new List<int>();                   // UIDocument.Selection, in order
-        internal Guid guid = Guid.NewGuid();
+        internal Guid guid;                                               // from the file name (ModelFile)
         internal Transaction openTransaction;
-        internal readonly List<object> openScopes = new List<object>();   // open groups, transaction and sub-transactions
+        internal readonly List<TransactionGroup> openGroups = new List<TransactionGroup>();   // innermost last
         readonly Units units = new Units();
-        readonly Settings settings;
-        readonly Creation.Document create;
 
-        internal Document(Application application, string pathName)
+        internal Document(string pathName)
         {
-            Application = application;
             PathName = pathName ?? "";
-            settings = new Settings(this);
-            create = new Creation.Document(this);
+            Create = new Creation.Document(this);
         }
-        public Application Application { get; }
         public string PathName { get; }
-        public string Title => System.IO.Path.GetFileNameWithoutExtension(PathName);
-        public bool IsFamilyDocument => false;
-        public bool IsWorkshared => false;
-        public bool IsLinked => false;
         public bool IsModifiable => openTransaction != null || loading;
-        public bool IsReadOnly => false;
-        public Settings Settings => settings;
-        public Creation.Document Create => create;
+        public Settings Settings { get; } = new Settings();
+        public Creation.Document Create { get; }
         public View ActiveView => GetElement(new ElementId(activeViewId)) as View;
         public ProjectInfo ProjectInformation => elements.Values.OfType<ProjectInfo>().FirstOrDefault();
         public ProjectLocation ActiveProjectLocation => elements.Values.OfType<ProjectLocation>().FirstOrDefault();
         public Units GetUnits() => units;
         public WorksetTable GetWorksetTable() => new WorksetTable();
-        public event EventHandler<DocumentClosingEventArgs> DocumentClosing;
+        public event EventHandler<DocumentClosingEventArgs> DocumentClosing { add { } remove { } }   // never raised: nothing closes a document
         public void Regenerate() { }
-
-        // Closes the document: raises DocumentClosing. The document keeps its data.
-        public bool Close(bool saveModified)
-        {
-            DocumentClosing?.Invoke(Application, new DocumentClosingEventArgs(this));
-            return true;
-        }
 
         public Element GetElement(ElementId id) => id != null && elements.TryGetValue(id.IntegerValue, out var e) ? e : null;
         public Element GetElement(string uniqueId) => elements.Values.FirstOrDefault(e => string.Equals(e.uniqueId, uniqueId, StringComparison.OrdinalIgnoreCase));
@@ -221,7 +195,7 @@ namespace Autodesk.Revit.DB
             return deleted;
         }
         // Deleting an element deletes what depends on it: a family's types, a type's instances,
-        // a group's members, an element's hosted instances and view-specific elements of a view.
+        // a group's members.
         void DeleteRec(int id, List<ElementId> deleted)
         {
             if (!elements.TryGetValue(id, out var e)) return;
@@ -230,8 +204,7 @@ namespace Autodesk.Revit.DB
             deleted.Add(new ElementId(id));
             joins.RemoveWhere(p => p.Item1 == id || p.Item2 == id);
             cuts.RemoveWhere(p => p.Item1 == id || p.Item2 == id);
-            foreach (var d in elements.Values.Where(x => x.typeId == id || x.groupId == id || x.hostId == id || x.ownerViewId == id
-                         || (x is FamilySymbol fs && fs.familyId == id)).Select(x => x.id).ToList())
+            foreach (var d in elements.Values.Where(x => x.typeId == id || x.groupId == id || (x is FamilySymbol fs && fs.familyId == id)).Select(x => x.id).ToList())
                 DeleteRec(d, deleted);
         }
 
@@ -254,7 +227,7 @@ namespace Autodesk.Revit.DB
             e.doc = this;
             e.id = nextId++;
             e.uniqueId = guid.ToString() + "-" + e.id.ToString("x8");
-            if (category != BuiltInCategory.INVALID) e.category = settings.Categories.get_Item(category);
+            if (category != BuiltInCategory.INVALID) e.category = Settings.Categories.get_Item(category);
             elements[e.id] = e;
             return e;
         }
@@ -288,21 +261,18 @@ namespace Autodesk.Revit.DB
     public class Transaction : IDisposable
     {
         readonly Document doc;
-        string name;
         TransactionStatus status = TransactionStatus.Uninitialized;
         Document.State saved;
-        public Transaction(Document document) : this(document, "") { }
-        public Transaction(Document document, string name) { doc = document; this.name = name ?? ""; }
-        public TransactionStatus Start() => Start(name);
-        public TransactionStatus Start(string transactionName)
+        public Transaction(Document document) { doc = document; }
+        public Transaction(Document document, string name) : this(document) { }
+        public TransactionStatus Start(string transactionName) => Start();
+        public TransactionStatus Start()
         {
             if (status == TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has already been started.");
             if (doc.openTransaction != null)
                 throw new Exceptions.InvalidOperationException("Starting a new transaction is not permitted. Another transaction already started and has not been completed yet.");
-            name = transactionName ?? "";
             saved = doc.Save();
             doc.openTransaction = this;
-            doc.openScopes.Add(this);
             return status = TransactionStatus.Started;
         }
         public TransactionStatus Commit() { End(); return status = TransactionStatus.Committed; }
@@ -310,91 +280,47 @@ namespace Autodesk.Revit.DB
         void End()
         {
             if (status != TransactionStatus.Started) throw new Exceptions.InvalidOperationException("The transaction has not been started.");
-            if (doc.openScopes.LastOrDefault() != this) throw new Exceptions.InvalidOperationException("A sub-transaction is still open.");
-            doc.openScopes.Remove(this);
             doc.openTransaction = null;
         }
-        public TransactionStatus GetStatus() => status;
-        public bool HasStarted() => status != TransactionStatus.Uninitialized;
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
-        public string GetName() => name;
-        public void SetName(string newName) => name = newName;
-        public bool IsValidObject => true;
-        public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
-    }
-
-    public class SubTransaction : IDisposable
-    {
-        readonly Document doc;
-        TransactionStatus status = TransactionStatus.Uninitialized;
-        Document.State saved;
-        public SubTransaction(Document document) { doc = document; }
-        public TransactionStatus Start()
-        {
-            if (doc.openTransaction == null) throw new Exceptions.InvalidOperationException("A sub-transaction can only be started inside a transaction.");
-            saved = doc.Save();
-            doc.openScopes.Add(this);
-            return status = TransactionStatus.Started;
-        }
-        public TransactionStatus Commit() { End(); return status = TransactionStatus.Committed; }
-        public TransactionStatus RollBack() { End(); doc.Restore(saved); return status = TransactionStatus.RolledBack; }
-        void End()
-        {
-            if (status != TransactionStatus.Started || doc.openScopes.LastOrDefault() != this) throw new Exceptions.InvalidOperationException("The sub-transaction is not the innermost open one.");
-            doc.openScopes.Remove(this);
-        }
-        public TransactionStatus GetStatus() => status;
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
     public class TransactionGroup : IDisposable
     {
         readonly Document doc;
-        string name;
         TransactionStatus status = TransactionStatus.Uninitialized;
         Document.State saved;
-        public TransactionGroup(Document document) : this(document, "") { }
-        public TransactionGroup(Document document, string name) { doc = document; this.name = name ?? ""; }
-        public TransactionStatus Start() => Start(name);
-        public TransactionStatus Start(string transactionName)
+        public TransactionGroup(Document document, string name) { doc = document; }
+        public TransactionStatus Start()
         {
             if (doc.openTransaction != null) throw new Exceptions.InvalidOperationException("A transaction group cannot be started while a transaction is open.");
-            name = transactionName ?? "";
             saved = doc.Save();
-            doc.openScopes.Add(this);
+            doc.openGroups.Add(this);
             return status = TransactionStatus.Started;
         }
         public TransactionStatus Commit() { End(); return status = TransactionStatus.Committed; }
-        public TransactionStatus Assimilate() => Commit();
         public TransactionStatus RollBack() { End(); doc.Restore(saved); return status = TransactionStatus.RolledBack; }
         void End()
         {
-            if (status != TransactionStatus.Started || doc.openScopes.LastOrDefault() != this) throw new Exceptions.InvalidOperationException("The transaction group is not the innermost open one.");
-            doc.openScopes.Remove(this);
+            if (status != TransactionStatus.Started || doc.openTransaction != null || doc.openGroups.LastOrDefault() != this) throw new Exceptions.InvalidOperationException("The transaction group is not the innermost open one.");
+            doc.openGroups.Remove(this);
         }
-        public TransactionStatus GetStatus() => status;
-        public bool HasStarted() => status != TransactionStatus.Uninitialized;
-        public bool HasEnded() => status == TransactionStatus.Committed || status == TransactionStatus.RolledBack;
         public void Dispose() { if (status == TransactionStatus.Started) RollBack(); }
     }
 
     public class Settings
     {
-        internal Settings(Document d) { Categories = new Categories(d); }
-        public Categories Categories { get; }
+        internal Settings() { }
+        public Categories Categories { get; } = new Categories();
     }
 
     public class Categories : IEnumerable
     {
-        readonly Document doc;
         readonly SortedDictionary<int, Category> map = new SortedDictionary<int, Category>();
-        internal Categories(Document d)
+        internal Categories()
         {
-            doc = d;
             foreach (BuiltInCategory c in Enum.GetValues(typeof(BuiltInCategory))) get_Item(c);
         }
-        public int Size => map.Count;
-        public bool IsEmpty => map.Count == 0;
         // Known categories are created on first use, with their Revit id, name and type.
         public Category get_Item(BuiltInCategory categoryId)
         {
@@ -402,7 +328,7 @@ namespace Autodesk.Revit.DB
             if (map.TryGetValue(id, out var c)) return c;
             if (id > -2000000) return null;
             var info = Category.Info(categoryId);
-            c = new Category(doc, id, info.name, info.type);
+            c = new Category(id, info.name, info.type);
             map[id] = c;
             if (info.parent != BuiltInCategory.INVALID)
             {
@@ -411,15 +337,13 @@ namespace Autodesk.Revit.DB
             }
             return c;
         }
-        public Category get_Item(string name) => map.Values.FirstOrDefault(c => c.Name == name && c.Parent == null);
         public IEnumerator GetEnumerator() => map.Values.Where(c => c.Parent == null).ToList().GetEnumerator();
     }
 
     public class Category
     {
         internal readonly List<Category> subs = new List<Category>();
-        readonly Document doc;
-        internal Category(Document d, int id, string name, CategoryType type) { doc = d; Id = new ElementId(id); Name = name; CategoryType = type; }
+        internal Category(int id, string name, CategoryType type) { Id = new ElementId(id); Name = name; CategoryType = type; }
         public ElementId Id { get; }
         public string Name { get; }
         public CategoryType CategoryType { get; }
@@ -427,8 +351,6 @@ namespace Autodesk.Revit.DB
         public CategoryNameMap SubCategories => new CategoryNameMap(subs);
         public Material Material { get; set; }
         public Color LineColor { get; set; } = new Color(0, 0, 0);
-        public bool AllowsBoundParameters => CategoryType == CategoryType.Model;
-        public static Category GetCategory(Document document, BuiltInCategory categoryId) => document.Settings.Categories.get_Item(categoryId);
         public static Category GetCategory(Document document, ElementId categoryId) => document.Settings.Categories.get_Item((BuiltInCategory)categoryId.IntegerValue);
 
         internal static (string name, CategoryType type, BuiltInCategory parent) Info(BuiltInCategory c)
@@ -439,24 +361,14 @@ namespace Autodesk.Revit.DB
                 case BuiltInCategory.OST_Floors: return ("Floors", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Roofs: return ("Roofs", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Ceilings: return ("Ceilings", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Columns: return ("Columns", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_StructuralColumns: return ("Structural Columns", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_StructuralFraming: return ("Structural Framing", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_StructuralFoundation: return ("Structural Foundations", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_GenericModel: return ("Generic Models", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Doors: return ("Doors", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Windows: return ("Windows", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Furniture: return ("Furniture", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Stairs: return ("Stairs", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_CurtainWallPanels: return ("Curtain Panels", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_CurtainWallMullions: return ("Curtain Wall Mullions", CategoryType.Model, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Rooms: return ("Rooms", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Lines: return ("Lines", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_RvtLinks: return ("RVT Links", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Levels: return ("Levels", CategoryType.Annotation, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Grids: return ("Grids", CategoryType.Annotation, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_Dimensions: return ("Dimensions", CategoryType.Annotation, BuiltInCategory.INVALID);
-                case BuiltInCategory.OST_TextNotes: return ("Text Notes", CategoryType.Annotation, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Views: return ("Views", CategoryType.Annotation, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Materials: return ("Materials", CategoryType.Internal, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_IOSModelGroups: return ("Model Groups", CategoryType.Model, BuiltInCategory.INVALID);
@@ -478,9 +390,7 @@ namespace Autodesk.Revit.DB
                 case BuiltInCategory.OST_CeilingsStructure: return ("Structure [1]", CategoryType.Model, BuiltInCategory.OST_Ceilings);
                 case BuiltInCategory.OST_CeilingsFinish1: return ("Finish 1 [4]", CategoryType.Model, BuiltInCategory.OST_Ceilings);
                 case BuiltInCategory.OST_CeilingsFinish2: return ("Finish 2 [5]", CategoryType.Model, BuiltInCategory.OST_Ceilings);
-                default:
-                    string n = Enum.IsDefined(typeof(BuiltInCategory), c) ? c.ToString().Substring(4) : "Category " + (int)c;
-                    return (n, CategoryType.Model, BuiltInCategory.INVALID);
+                default: return ("Category " + (int)c, CategoryType.Model, BuiltInCategory.INVALID);
             }
         }
     }
@@ -489,10 +399,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<Category> items;
         internal CategoryNameMap(List<Category> c) { items = c.ToList(); }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
-        public bool Contains(string name) => items.Any(c => c.Name == name);
-        public Category get_Item(string name) => items.FirstOrDefault(c => c.Name == name);
         public IEnumerator GetEnumerator() => items.GetEnumerator();
     }
 
@@ -514,20 +420,20 @@ namespace Autodesk.Revit.DB
     {
         internal Element owner;
         internal InternalDefinition def;
-        internal BuiltInParameter bip;
-        internal ParameterType ptype;
+        internal BuiltInParameter bip => def.BuiltInParameter;
+        internal ParameterType ptype => def.ParameterType;
         internal StorageType storage;
         internal double dv;
         internal int iv, eid = -1;
         internal string sv;
-        internal bool readOnly, hasValue;
+        internal bool readOnly;
         internal ForgeTypeId unit;   // unit the value is shown in (doubles) ...
         internal ForgeTypeId spec;   // ... or, when set, the project's unit for this spec
         ForgeTypeId Unit => spec != null && owner?.doc != null ? owner.doc.GetUnits().GetFormatOptions(spec).GetUnitTypeId() : unit;
 
         internal Parameter(Element owner, string name, StorageType storage, ParameterType type, BuiltInParameterGroup group, BuiltInParameter bip = BuiltInParameter.INVALID)
         {
-            this.owner = owner; this.storage = storage; ptype = type; this.bip = bip;
+            this.owner = owner; this.storage = storage;
             def = new InternalDefinition(name, group, type, bip);
             unit = UnitTypeId.General;
         }
@@ -536,11 +442,6 @@ namespace Autodesk.Revit.DB
         public Definition Definition => def;
         public StorageType StorageType => storage;
         public bool IsReadOnly => readOnly;
-        public bool HasValue => hasValue;
-        public bool IsShared => false;
-        public bool UserModifiable => !readOnly;
-        public Element Element => owner;
-        public ElementId Id => new ElementId(bip != BuiltInParameter.INVALID ? (int)bip : Math.Abs(def.Name.GetHashCode() % 1000000) + 1);
         public double AsDouble() => storage == StorageType.Double ? dv : 0;
         public int AsInteger() => storage == StorageType.Integer ? iv : 0;
         public string AsString() => storage == StorageType.String ? sv : null;
@@ -568,10 +469,8 @@ namespace Autodesk.Revit.DB
             if (readOnly) throw new Exceptions.InvalidOperationException("The parameter is read-only.");
             owner?.Modify();
             set();
-            hasValue = true;
             return true;
         }
-        public bool Set(double value) => SetValue(StorageType.Double, () => dv = value);
         public bool Set(int value) => SetValue(StorageType.Integer, () => iv = value);
         public bool Set(string value) => SetValue(StorageType.String, () => sv = value);
         public bool Set(ElementId value) => SetValue(StorageType.ElementId, () => eid = value?.IntegerValue ?? -1);
@@ -581,8 +480,6 @@ namespace Autodesk.Revit.DB
     {
         readonly List<Parameter> items;
         internal ParameterSet(List<Parameter> p) { items = p.ToList(); }
-        public int Size => items.Count;
-        public bool IsEmpty => items.Count == 0;
         public ParameterSetIterator ForwardIterator() => new ParameterSetIterator(items);
         public IEnumerator GetEnumerator() => ForwardIterator();
     }
@@ -597,55 +494,8 @@ namespace Autodesk.Revit.DB
         public void Reset() => i = -1;
     }
 
-    public abstract class ElementFilter
-    {
-        public abstract bool PassesFilter(Element element);
-    }
-
-    public class ElementCategoryFilter : ElementFilter
-    {
-        readonly int cat; readonly bool inv;
-        public ElementCategoryFilter(BuiltInCategory category) : this(category, false) { }
-        public ElementCategoryFilter(BuiltInCategory category, bool inverted) { cat = (int)category; inv = inverted; }
-        public ElementCategoryFilter(ElementId categoryId) : this(categoryId, false) { }
-        public ElementCategoryFilter(ElementId categoryId, bool inverted) { cat = categoryId.IntegerValue; inv = inverted; }
-        public override bool PassesFilter(Element e) => (e.category != null && e.category.Id.IntegerValue == cat) != inv;
-    }
-
-    public class ElementClassFilter : ElementFilter
-    {
-        readonly Type type; readonly bool inv;
-        public ElementClassFilter(Type type) : this(type, false) { }
-        public ElementClassFilter(Type type, bool inverted) { this.type = type; inv = inverted; }
-        public override bool PassesFilter(Element e) => type.IsInstanceOfType(e) != inv;
-    }
-
-    public class ElementIsElementTypeFilter : ElementFilter
-    {
-        readonly bool inv;
-        public ElementIsElementTypeFilter() : this(false) { }
-        public ElementIsElementTypeFilter(bool inverted) { inv = inverted; }
-        public override bool PassesFilter(Element e) => (e is ElementType) != inv;
-    }
-
-    public class LogicalOrFilter : ElementFilter
-    {
-        readonly List<ElementFilter> filters;
-        public LogicalOrFilter(ElementFilter filter1, ElementFilter filter2) { filters = new List<ElementFilter> { filter1, filter2 }; }
-        public LogicalOrFilter(IList<ElementFilter> filters) { this.filters = filters.ToList(); }
-        public override bool PassesFilter(Element e) => filters.Any(f => f.PassesFilter(e));
-    }
-
-    public class LogicalAndFilter : ElementFilter
-    {
-        readonly List<ElementFilter> filters;
-        public LogicalAndFilter(ElementFilter filter1, ElementFilter filter2) { filters = new List<ElementFilter> { filter1, filter2 }; }
-        public LogicalAndFilter(IList<ElementFilter> filters) { this.filters = filters.ToList(); }
-        public override bool PassesFilter(Element e) => filters.All(f => f.PassesFilter(e));
-    }
-
     // Elements in id order. With a view: the elements shown in it (not types, not views, not
-    // hidden, category shown, inside a temporary isolation, view-specific only for that view).
+    // hidden, category shown, inside a temporary isolation).
     public class FilteredElementCollector : IEnumerable<Element>
     {
         readonly Document doc;
@@ -655,27 +505,15 @@ namespace Autodesk.Revit.DB
         {
             doc = document;
             var view = doc.GetElement(viewId) as View ?? throw new Exceptions.ArgumentException("viewId is not a view.");
-            tests.Add(e => !(e is ElementType) && !(e is View) && (e.ownerViewId == -1 || e.ownerViewId == view.id) && view.Shows(e));
-        }
-        public FilteredElementCollector(Document document, ICollection<ElementId> elementIds)
-        {
-            doc = document;
-            var ids = new HashSet<int>(elementIds.Select(i => i.IntegerValue));
-            tests.Add(e => ids.Contains(e.id));
+            tests.Add(e => !(e is ElementType) && !(e is View) && view.Shows(e));
         }
         FilteredElementCollector Where(Func<Element, bool> test) { tests.Add(test); return this; }
         public FilteredElementCollector OfClass(Type type) => Where(type.IsInstanceOfType);
         public FilteredElementCollector OfCategory(BuiltInCategory category) => OfCategoryId(new ElementId(category));
         public FilteredElementCollector OfCategoryId(ElementId categoryId) => Where(e => e.category != null && e.category.Id == categoryId);
-        public FilteredElementCollector WhereElementIsElementType() => Where(e => e is ElementType);
         public FilteredElementCollector WhereElementIsNotElementType() => Where(e => !(e is ElementType));
-        public FilteredElementCollector WherePasses(ElementFilter filter) => Where(filter.PassesFilter);
-        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) { var x = new HashSet<ElementId>(idsToExclude); return Where(e => !x.Contains(e.Id)); }
         public IList<Element> ToElements() => this.ToList();
         public ICollection<ElementId> ToElementIds() => this.Select(e => e.Id).ToList();
-        public Element FirstElement() => this.FirstOrDefault();
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
-        public int GetElementCount() => this.Count();
         public IEnumerator<Element> GetEnumerator() => doc.elements.Values.Where(e => tests.All(t => t(e))).ToList().GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
@@ -687,26 +525,18 @@ namespace Autodesk.Revit.DB
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
-    public class WorksetPreview
-    {
-        internal WorksetPreview() { }
-        public WorksetId Id { get; internal set; }
-        public string Name { get; internal set; }
-        public Guid UniqueId { get; internal set; }
-    }
-
     // A document has one user workset, id 0, holding every element.
-    public class Workset : WorksetPreview
+    public class Workset
     {
-        internal static Workset Default => new Workset { Id = new WorksetId(0), Name = "Workset1", UniqueId = new Guid("00000000-0000-0000-0000-000000000001") };
+        Workset() { }
+        internal static Workset Default => new Workset();
+        public string Name => "Workset1";
+        public Guid UniqueId => new Guid("00000000-0000-0000-0000-000000000001");
         public WorksetKind Kind => WorksetKind.UserWorkset;
-        public bool IsOpen => true;
-        public bool IsVisibleByDefault => true;
     }
 
     public class WorksetTable
     {
         public Workset GetWorkset(WorksetId id) => id?.IntegerValue == 0 ? Workset.Default : null;
-        public WorksetId GetActiveWorksetId() => new WorksetId(0);
     }
 }

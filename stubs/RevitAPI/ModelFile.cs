@@ -2,8 +2,7 @@
 // plain-text model files (.rvt stand-in) and family files (.rfa stand-in).
 //
 // MODEL FILE
-// Load with ModelFile.Load(path), Application.OpenDocumentFile(path) or
-// UIApplication.OpenAndActivateDocument(path); ModelFile.Parse(text) reads a string.
+// Load with Application.OpenDocumentFile(path); ModelFile.Parse(text) reads a string.
 // One declaration per line; '#' starts a comment line; blank lines are ignored. A line is a kind
 // followed by key=value pairs and/or bare words; a value with spaces is written in double quotes
 // (name="Level 1"). Numbers use '.', lists use ','. Lengths and coordinates are in Revit's
@@ -27,7 +26,7 @@
 //            (structural=1: the YesNo parameter "Structural", group PG_STRUCTURAL, is 1; default 0)
 //   column   name=C1 family="Concrete Column" type=300x300 level=L1 top=L2 material=... box=...
 //   beam     name=B1 family="Steel Beam" type=IPE300 level=L2 material=... box=... line=x0,y0,z0,x1,y1,z1
-//   instance name=G1 family=Table type=Small category=OST_Furniture structural=NonStructural box=...
+//   instance name=G1 family=Table type=Small category=OST_GenericModel structural=NonStructural box=...
 //   issue    name=I1 type="Clash Test" at=x,y,z    (instance of family "Talrinix Issue": the
 //            loaded one (see loadfamily), else one made with a 1 ft box and no parameters)
 //     Common keys of these six: pinned=1, pinlocked=1 (pinned, and setting Pinned=false throws),
@@ -52,8 +51,7 @@
 //   join   W1 F1                                (geometry join)
 //   cut    V1 W1                                (V1 cuts W1)
 //   grid   name=A line=0,0,0,0,50,0
-//   modelline name=ML1 line=0,0,0,10,0,0         (a ModelLine, category OST_Lines)
-//   view3d   name="{3D}" style=Shading detail=Fine origin=0,0,0 direction=-1,-1,1 up=0,0,1
+//   view3d   name="{3D}" style=Shading detail=Fine origin=0,0,0   (isometric, seen from -1,-1,1)
 //            template=0 hide=W1,F1           (style: DisplayStyle, detail: ViewDetailLevel names)
 //   viewplan name="Level 1" level=L1 style=HLR detail=Coarse hide=... hidecategory=OST_Floors,...
 //   loadfamily path=PririRiaIssue.rfa name="Talrinix Issue"   (a family file, relative to the model
@@ -90,17 +88,13 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB.Structure;
 
 namespace Autodesk.Revit.DB
 {
     public static class ModelFile
     {
-        public static Document Load(string path) => Load(path, new Application());
-        public static Document Load(string path, Application application) => Parse(File.ReadAllText(path), Path.GetFullPath(path), application);
-        public static Document Parse(string text, string pathName = "", Application application = null) =>
-            new Reader(new Document(application ?? new Application(), pathName)).Read(text);
+        public static Document Parse(string text, string pathName = "") => new Reader(new Document(pathName)).Read(text);
 
         // Comments, Mark, Type and Family: the built-in parameters every placed instance has
         // (a DirectShape, without type, has Comments and Mark).
@@ -109,8 +103,8 @@ namespace Autodesk.Revit.DB
             e.parameters.Add(new Parameter(e, "Comments", StorageType.String, ParameterType.Text, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS) { sv = "" });
             e.parameters.Add(new Parameter(e, "Mark", StorageType.String, ParameterType.Text, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ALL_MODEL_MARK) { sv = "" });
             if (type == null) return;
-            e.parameters.Add(new Parameter(e, "Type", StorageType.ElementId, ParameterType.Invalid, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ELEM_TYPE_PARAM) { eid = type.id, readOnly = true, hasValue = true });
-            e.parameters.Add(new Parameter(e, "Family", StorageType.ElementId, ParameterType.Invalid, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ELEM_FAMILY_PARAM) { eid = type.id, readOnly = true, hasValue = true });
+            e.parameters.Add(new Parameter(e, "Type", StorageType.ElementId, ParameterType.Invalid, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ELEM_TYPE_PARAM) { eid = type.id, readOnly = true });
+            e.parameters.Add(new Parameter(e, "Family", StorageType.ElementId, ParameterType.Invalid, BuiltInParameterGroup.PG_IDENTITY_DATA, BuiltInParameter.ELEM_FAMILY_PARAM) { eid = type.id, readOnly = true });
         }
 
         internal static Family LoadFamily(Document doc, string path)
@@ -185,7 +179,6 @@ namespace Autodesk.Revit.DB
                         : doc.elements.Values.FirstOrDefault(e => e.name == value)?.id ?? throw new FormatException("line " + lineNo + ": no element named '" + value + "'");
                     break;
             }
-            p.hasValue = true;
         }
 
         // One tokenized line: kind, key=value pairs (keys case-insensitive), bare words.
@@ -277,8 +270,7 @@ namespace Autodesk.Revit.DB
                 doc.Add(new ProjectLocation { name = "Internal" });
                 doc.Add(new BasePoint { name = "Survey Point", shared = true });
                 doc.Add(new BasePoint { name = "Project Base Point" });
-                var sketch = doc.Add(new GraphicsStyle { name = "<Sketch>" });
-                sketch.GraphicsStyleCategory = doc.Settings.Categories.get_Item(BuiltInCategory.OST_SketchLines);
+                doc.Add(new GraphicsStyle { name = "<Sketch>", GraphicsStyleCategory = doc.Settings.Categories.get_Item(BuiltInCategory.OST_SketchLines) });
                 doc.Add(new ViewFamilyType { name = "3D View", familyName = "3D View", viewFamily = ViewFamily.ThreeDimensional });
                 doc.Add(new ViewFamilyType { name = "Floor Plan", familyName = "Floor Plan", viewFamily = ViewFamily.FloorPlan });
                 string activeView = null;
@@ -302,11 +294,6 @@ namespace Autodesk.Revit.DB
                             g.curve = Line.CreateBound(new XYZ(l[0], l[1], l[2]), new XYZ(l[3], l[4], l[5]));
                             break;
                         case "view3d": case "viewplan": ViewLine(); break;
-                        case "modelline":
-                            var ml = Declare(new ModelLine { lineStyleId = sketch.id }, BuiltInCategory.OST_Lines);
-                            var m = line.Nums("line", 6) ?? throw line.Error("missing line=");
-                            ml.curve = Line.CreateBound(new XYZ(m[0], m[1], m[2]), new XYZ(m[3], m[4], m[5]));
-                            break;
                         case "loadfamily":
                             string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(doc.PathName.Length > 0 ? doc.PathName : ".")) ?? ".", line.Req("path"));
                             var loaded = ModelFile.LoadFamily(doc, path) ?? throw line.Error("cannot load family " + path);
@@ -322,7 +309,7 @@ namespace Autodesk.Revit.DB
                     }
                 }
                 if (!doc.elements.Values.OfType<View>().Any())
-                    doc.Add(new View3D { name = "{3D}", typeId = TypeOf("3D View"), viewType = ViewType.ThreeD, viewDirection = new XYZ(-1, -1, 1).Normalize(), upDirection = Views.UpFor(new XYZ(-1, -1, 1).Normalize()) }, BuiltInCategory.OST_Views);
+                    doc.Add(new View3D { name = "{3D}", typeId = TypeOf("3D View") }, BuiltInCategory.OST_Views);
                 doc.activeViewId = activeView != null ? (Ref(activeView) as View ?? throw new FormatException("active: not a view")).id
                     : doc.elements.Values.OfType<View>().First().id;
                 if (doc.nextId > 1000) throw new FormatException("too many implicit elements");
@@ -370,8 +357,7 @@ namespace Autodesk.Revit.DB
                         case "density": spec = "MassDensity"; break;
                         default: spec = kv.Key; break;
                     }
-                    var specId = typeof(SpecTypeId).GetProperty(spec, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase)?.GetValue(null) as ForgeTypeId
-                        ?? throw line.Error("unknown spec '" + kv.Key + "'");
+                    var specId = ForgeTypeId.SpecByName(spec) ?? throw line.Error("unknown spec '" + kv.Key + "'");
                     var parts = kv.Value.Split(',');
                     var unit = ForgeTypeId.UnitByName(parts[0]) ?? throw line.Error("unknown unit '" + parts[0] + "'");
                     var fo = doc.GetUnits().GetFormatOptions(specId);
@@ -425,7 +411,7 @@ namespace Autodesk.Revit.DB
 
             Parameter P(Element e, string name, BuiltInParameter bip, StorageType st, ParameterType pt, BuiltInParameterGroup g)
             {
-                var p = new Parameter(e, name, st, pt, g, bip) { hasValue = true };
+                var p = new Parameter(e, name, st, pt, g, bip);
                 if (pt == ParameterType.Length) p.spec = SpecTypeId.Length;
                 e.parameters.Add(p);
                 return p;
@@ -496,7 +482,7 @@ namespace Autodesk.Revit.DB
                 if (at != null)
                 {
                     e.instTransform = Transform.CreateTranslation(at).Multiply(Transform.CreateRotation(XYZ.BasisZ, rot));
-                    e.location = new LocationPoint(at, rot);
+                    e.location = new LocationPoint(at);
                 }
                 else if (ln != null) e.location = new LocationCurve(Line.CreateBound(new XYZ(ln[0], ln[1], ln[2]), new XYZ(ln[3], ln[4], ln[5])));
                 else if (min != null && (kind == "wall" || kind == "beam"))
@@ -620,9 +606,7 @@ namespace Autodesk.Revit.DB
                 var type = doc.Add(new GroupType { name = line.Get("type") ?? line.Get("name") ?? "Group " + n, familyName = "Model Group" }, BuiltInCategory.OST_IOSModelGroups);
                 var g = Declare(new Group { typeId = type.id }, BuiltInCategory.OST_IOSModelGroups);
                 g.name = null;   // a group shows its type's name
-                foreach (var m in members) m.groupId = g.id;
-                var box = g.get_BoundingBox(null);
-                g.location = new LocationPoint(box == null ? XYZ.Zero : new XYZ((box.Min.X + box.Max.X) / 2, (box.Min.Y + box.Max.Y) / 2, box.Min.Z));
+                g.Gather(members);
             }
 
             void Pair()
@@ -630,14 +614,14 @@ namespace Autodesk.Revit.DB
                 var w = line.Words;
                 if (w.Count != 2) throw line.Error(line.Kind + " needs two elements");
                 Element a = Ref(w[0]), b = Ref(w[1]);
-                if (line.Kind == "join") doc.joins.Add(a.id < b.id ? (a.id, b.id) : (b.id, a.id));
+                if (line.Kind == "join") doc.joins.Add(JoinGeometryUtils.Key(a, b));
                 else doc.cuts.Add((a.id, b.id));
             }
 
             void ViewLine()
             {
                 bool plan = line.Kind == "viewplan";
-                View v = plan ? new ViewPlan { viewType = ViewType.FloorPlan } : (View)new View3D { viewType = ViewType.ThreeD };
+                View v = plan ? new ViewPlan() : (View)new View3D();
                 v.typeId = TypeOf(plan ? "Floor Plan" : "3D View");
                 v.levelId = LevelRef("level")?.id ?? -1;   // before the view's name can shadow the level's
                 Declare(v, BuiltInCategory.OST_Views);
@@ -645,8 +629,6 @@ namespace Autodesk.Revit.DB
                 v.detailLevel = line.Enum("detail", plan ? ViewDetailLevel.Coarse : ViewDetailLevel.Medium);
                 v.isTemplate = line.Flag("template");
                 v.origin = line.Point("origin") ?? XYZ.Zero;
-                v.viewDirection = (line.Point("direction") ?? (plan ? XYZ.BasisZ : new XYZ(-1, -1, 1))).Normalize();
-                v.upDirection = line.Point("up")?.Normalize() ?? (plan ? XYZ.BasisY : Views.UpFor(v.viewDirection));
                 foreach (var h in line.List("hide")) v.hidden.Add(Ref(h).id);
                 foreach (var c in line.List("hidecategory")) v.hiddenCategories.Add((int)(BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), c, true));
             }

@@ -12,7 +12,6 @@ namespace Autodesk.Revit.DB
         public ForgeTypeId() : this("") { }
         public ForgeTypeId(string typeId) { TypeId = typeId ?? ""; }
         public string TypeId { get; }
-        public bool Empty() => TypeId.Length == 0;
         public bool Equals(ForgeTypeId other) => !(other is null) && other.TypeId == TypeId;
         public override bool Equals(object obj) => Equals(obj as ForgeTypeId);
         // FNV-1a of the type id: stable across runtimes and distinct for all UnitTypeId constants.
@@ -38,9 +37,11 @@ namespace Autodesk.Revit.DB
         }
         internal static ForgeTypeId Unit(string name) => new ForgeTypeId("autodesk.unit.unit:" + char.ToLowerInvariant(name[0]) + name.Substring(1) + "-1.0.1");
         internal static ForgeTypeId Spec(string name) => new ForgeTypeId("autodesk.spec.aec:" + char.ToLowerInvariant(name[0]) + name.Substring(1) + "-2.0.0");
-        // UnitTypeId constant by property name, or null.
-        internal static ForgeTypeId UnitByName(string name) =>
-            typeof(UnitTypeId).GetProperty(name ?? "", BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase)?.GetValue(null) as ForgeTypeId;
+        // UnitTypeId / SpecTypeId constant by property name, or null.
+        internal static ForgeTypeId UnitByName(string name) => ByName(typeof(UnitTypeId), name);
+        internal static ForgeTypeId SpecByName(string name) => ByName(typeof(SpecTypeId), name);
+        static ForgeTypeId ByName(Type constants, string name) =>
+            constants.GetProperty(name ?? "", BindingFlags.Public | BindingFlags.Static | BindingFlags.IgnoreCase)?.GetValue(null) as ForgeTypeId;
     }
 
     public static class UnitTypeId
@@ -312,11 +313,11 @@ namespace Autodesk.Revit.DB
     }
 
     // Old unit API (removed from Revit in 2022, still present in 2021).
-    public enum UnitType { UT_Undefined = -2, UT_Custom = -1, UT_Length = 0, UT_Area, UT_Volume, UT_Angle, UT_Force = 29, UT_HVAC_Pressure = 9, UT_HVAC_Temperature = 10, UT_MassDensity = 41, UT_Mass = 112 }
+    public enum UnitType { UT_Length = 0, UT_Area, UT_Volume, UT_Angle, UT_Force = 29, UT_HVAC_Pressure = 9, UT_HVAC_Temperature = 10, UT_MassDensity = 41 }
 
     public enum DisplayUnitType
     {
-        DUT_UNDEFINED = -2, DUT_CUSTOM = -1, DUT_DECIMAL_DEGREES = 1000,
+        DUT_UNDEFINED = -2, DUT_DECIMAL_DEGREES = 1000,
         DUT_ATMOSPHERES = 0,
         DUT_BARS = 1,
         DUT_CELSIUS = 2,
@@ -376,7 +377,6 @@ namespace Autodesk.Revit.DB
         public void SetUnitTypeId(ForgeTypeId unitTypeId) => unit = unitTypeId;
         public DisplayUnitType DisplayUnits { get => UnitMaps.ToDut(unit); set => unit = UnitMaps.FromDut(value); }
         public double Accuracy { get; set; }
-        public bool UseDefault { get; set; }
         internal FormatOptions Copy() => (FormatOptions)MemberwiseClone();
     }
 
@@ -439,8 +439,6 @@ namespace Autodesk.Revit.DB
         static double[] Entry(ForgeTypeId unit) => unit != null && table.TryGetValue(unit.ShortName, out var e) ? e : new[] { 1.0, 0 };
         public static double ConvertFromInternalUnits(double value, ForgeTypeId unitTypeId) { var e = Entry(unitTypeId); return value * e[0] + e[1]; }
         public static double ConvertToInternalUnits(double value, ForgeTypeId unitTypeId) { var e = Entry(unitTypeId); return (value - e[1]) / e[0]; }
-        public static double ConvertFromInternalUnits(double value, DisplayUnitType displayUnit) => ConvertFromInternalUnits(value, UnitMaps.FromDut(displayUnit));
-        public static double ConvertToInternalUnits(double value, DisplayUnitType displayUnit) => ConvertToInternalUnits(value, UnitMaps.FromDut(displayUnit));
     }
 
     static class UnitMaps
@@ -457,7 +455,6 @@ namespace Autodesk.Revit.DB
                 case UnitType.UT_HVAC_Pressure: return SpecTypeId.HvacPressure;
                 case UnitType.UT_HVAC_Temperature: return SpecTypeId.HvacTemperature;
                 case UnitType.UT_MassDensity: return SpecTypeId.MassDensity;
-                case UnitType.UT_Mass: return SpecTypeId.Mass;
                 default: return SpecTypeId.Number;
             }
         }
