@@ -19,6 +19,21 @@ wall name=W4 level=L1 box=0,15,0,10,16,10
 ";
 
         [Fact]
+        public void TheReadmeExampleModelGivesEachToolItsWork()
+        {
+            using (TestSupport t = new TestSupport())
+            {
+                t.Host.OpenModel(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "example-model.txt"));
+                foreach (string button in new[] { "Unpin All", "Uncut All", "Unjoin All", "Ungroup All" })
+                    t.Host.Press(button);
+                Assert.Contains("Unpin: Unpinned 2 elements.", t.Output);
+                Assert.Contains("Uncut: Uncut 1 element pairs.", t.Output);
+                Assert.Contains("Unjoin: Unjoined 1 element pairs.", t.Output);
+                Assert.Contains("Ungroup: Ungrouped 2 elements.", t.Output);
+            }
+        }
+
+        [Fact]
         public void UncutAllRemovesEveryCutAndCountsThePairs()
         {
             using (TestSupport t = new TestSupport())
