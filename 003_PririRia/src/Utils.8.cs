@@ -390,6 +390,8 @@ namespace PririRia
                 {
                     HelperGetPointCloudPointsPartial(pointCloud, MaxPointCloudPoints, AveragePointCloudDistance, box.Min, box.Max, ref points);
                 }
+                // The points are moved by the document instance's transform, as every other element is.
+                points = points.ConvertAll(pc => { XYZ p = transform.OfPoint(new XYZ(pc.x, pc.y, pc.z)); pc.x = p.X; pc.y = p.Y; pc.z = p.Z; return pc; });
                 List<uint> FamilyParameterIndexList = new List<uint>();
                 List<Parameter> FamilyParameterValueList = new List<Parameter>();
                 // export the Element's instance parameters (pset)

@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
         OST_FloorsStructure = -2000601, OST_FloorsFinish1 = -2000604, OST_FloorsFinish2 = -2000605, OST_CeilingsStructure = -2000611,
         OST_CeilingsFinish1 = -2000614, OST_CeilingsFinish2 = -2000615, OST_Materials = -2000700,
         OST_StructuralFraming = -2001320, OST_StructuralColumns = -2001330,
-        OST_RvtLinks = -2001352, OST_LoadCases = -2005210, OST_PointLoads = -2005201, OST_LineLoads = -2005202,
+        OST_RvtLinks = -2001352, OST_PointClouds = -2010001, OST_LoadCases = -2005210, OST_PointLoads = -2005201, OST_LineLoads = -2005202,
         OST_AreaLoads = -2005203, OST_Rebar = -2009000,
     }
 

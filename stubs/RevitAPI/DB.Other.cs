@@ -1,8 +1,9 @@
 // Stand-in for Revit's API, written for this project (not Autodesk code): the small namespaces
 // Autodesk.Revit.DB.Events, .Visual, .PointClouds, .Architecture and .Analysis. Abstract classes:
-// nothing here makes one (see DB.Elements.cs).
+// nothing here makes one (see DB.Elements.cs); point cloud filters and point collections do work.
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Autodesk.Revit.DB.Events
 {
@@ -31,15 +32,22 @@ namespace Autodesk.Revit.DB.PointClouds
         public float X, Y, Z;
         public int Color;
     }
-    public class PointCloudFilter { }
+    // A point passes when it is on the normal's side of every plane (or on the plane).
+    public class PointCloudFilter
+    {
+        internal List<Plane> planes;
+        internal bool Passes(XYZ p) => planes.All(plane => (p - plane.Origin).DotProduct(plane.Normal) >= 0);
+    }
     public static class PointCloudFilterFactory
     {
-        public static PointCloudFilter CreateMultiPlaneFilter(IList<Plane> planes) => new PointCloudFilter();
+        public static PointCloudFilter CreateMultiPlaneFilter(IList<Plane> planes) => new PointCloudFilter { planes = planes.ToList() };
     }
-    public abstract class PointCollection : IEnumerable<CloudPoint>
+    public class PointCollection : IEnumerable<CloudPoint>
     {
-        public abstract int Count { get; }
-        public abstract IEnumerator<CloudPoint> GetEnumerator();
+        readonly List<CloudPoint> points;
+        internal PointCollection(List<CloudPoint> points) { this.points = points; }
+        public int Count => points.Count;
+        public IEnumerator<CloudPoint> GetEnumerator() => points.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

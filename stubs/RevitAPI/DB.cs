@@ -112,7 +112,7 @@ namespace Autodesk.Revit.DB
             var g = GeometryObjects();
             return g == null ? null : new GeometryElement(g);
         }
-        public BoundingBoxXYZ get_BoundingBox(View view) => get_Geometry(null) is GeometryElement g ? g.GetBoundingBox() : null;
+        public virtual BoundingBoxXYZ get_BoundingBox(View view) => get_Geometry(null) is GeometryElement g ? g.GetBoundingBox() : null;
         public GeometryObject GetGeometryObjectFromReference(Reference reference)
         {
             if (reference == null || reference.ElementId.IntegerValue != id) return null;
@@ -367,6 +367,7 @@ namespace Autodesk.Revit.DB
                 case BuiltInCategory.OST_CurtainWallPanels: return ("Curtain Panels", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Lines: return ("Lines", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_RvtLinks: return ("RVT Links", CategoryType.Model, BuiltInCategory.INVALID);
+                case BuiltInCategory.OST_PointClouds: return ("Point Clouds", CategoryType.Model, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Levels: return ("Levels", CategoryType.Annotation, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Grids: return ("Grids", CategoryType.Annotation, BuiltInCategory.INVALID);
                 case BuiltInCategory.OST_Views: return ("Views", CategoryType.Annotation, BuiltInCategory.INVALID);

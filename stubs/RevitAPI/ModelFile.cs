@@ -54,6 +54,12 @@
 //   view3d   name="{3D}" style=Shading detail=Fine origin=0,0,0   (isometric, seen from -1,-1,1)
 //            template=0 hide=W1,F1           (style: DisplayStyle, detail: ViewDetailLevel names)
 //   viewplan name="Level 1" level=L1 style=HLR detail=Coarse hide=... hidecategory=OST_Floors,...
+//   link     name=LK path=other.txt at=x,y,z rot=<degrees about Z>   (a RevitLinkInstance in
+//            OST_RvtLinks: the model file path, relative to this one, opened as a Document of its
+//            own; GetTransform() and GetTotalTransform() are the placement)
+//   pointcloud name=PC1 at=x,y,z rot=<degrees> points=x,y,z,color;x,y,z,color;...
+//            (a PointCloudInstance in OST_PointClouds: its points in its own coordinates, colour
+//             an integer; its bounding box is that of the placed points)
 //   loadfamily path=PririRiaIssue.rfa name="Talrinix Issue"   (a family file, relative to the model
 //                                                file; name= renames the family; its types are
 //                                                active unless inactive=1)
@@ -294,8 +300,19 @@ namespace Autodesk.Revit.DB
                             g.curve = Line.CreateBound(new XYZ(l[0], l[1], l[2]), new XYZ(l[3], l[4], l[5]));
                             break;
                         case "view3d": case "viewplan": ViewLine(); break;
+                        case "link":
+                            string linkPath = RelativePath();
+                            Place(Declare(new RevitLinkInstance { linkDocument = Parse(File.ReadAllText(linkPath), linkPath) }, BuiltInCategory.OST_RvtLinks));
+                            break;
+                        case "pointcloud":
+                            var cloud = Declare(new PointCloudInstance(), BuiltInCategory.OST_PointClouds);
+                            Place(cloud);
+                            foreach (var n in (line.Get("points")?.Split(';') ?? new string[0]).Select(p => p.Split(',').Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()))
+                                cloud.points.Add(n.Length == 4 ? new PointClouds.CloudPoint { X = (float)n[0], Y = (float)n[1], Z = (float)n[2], Color = (int)n[3] } : throw line.Error("points= needs x,y,z,color points separated by ';'"));
+                            AddInstanceParameters(cloud, null);
+                            break;
                         case "loadfamily":
-                            string path = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(doc.PathName.Length > 0 ? doc.PathName : ".")) ?? ".", line.Req("path"));
+                            string path = RelativePath();
                             var loaded = ModelFile.LoadFamily(doc, path) ?? throw line.Error("cannot load family " + path);
                             loaded.name = line.Get("name") ?? loaded.name;
                             foreach (var id in loaded.GetFamilySymbolIds()) ((FamilySymbol)doc.GetElement(id)).active = !line.Flag("inactive");
@@ -342,6 +359,14 @@ namespace Autodesk.Revit.DB
                 if (r.StartsWith("#") && int.TryParse(r.Substring(1), out int id) || int.TryParse(r, out id))
                     return doc.GetElement(new ElementId(id)) ?? throw line.Error("no element with id " + id);
                 return named.TryGetValue(r, out var e) ? e : throw line.Error("no element named '" + r + "'");
+            }
+            string RelativePath() => Path.Combine(Path.GetDirectoryName(Path.GetFullPath(doc.PathName.Length > 0 ? doc.PathName : ".")) ?? ".", line.Req("path"));
+            void Place(Element e)
+            {
+                XYZ at = line.Point("at");
+                if (at == null) return;
+                e.instTransform = Transform.CreateTranslation(at).Multiply(Transform.CreateRotation(XYZ.BasisZ, Num("rot", 0) * Math.PI / 180));
+                e.location = new LocationPoint(at);
             }
             Level LevelRef(string key) => line.Get(key) == null ? null : Ref(line.Get(key)) as Level ?? throw line.Error(key + "= is not a level");
 
@@ -429,7 +454,6 @@ namespace Autodesk.Revit.DB
                 var material = line.Get("material") == null ? null : Ref(line.Get("material")) as Material ?? throw line.Error("material= is not a material");
                 line.Box(out XYZ min, out XYZ max);
                 XYZ at = line.Point("at");
-                double rot = Num("rot", 0) * Math.PI / 180;
                 Element e;
                 ElementType et;
                 switch (kind)
@@ -479,11 +503,7 @@ namespace Autodesk.Revit.DB
 
                 // Location and placement.
                 var ln = line.Nums("line", 6);
-                if (at != null)
-                {
-                    e.instTransform = Transform.CreateTranslation(at).Multiply(Transform.CreateRotation(XYZ.BasisZ, rot));
-                    e.location = new LocationPoint(at);
-                }
+                if (at != null) Place(e);
                 else if (ln != null) e.location = new LocationCurve(Line.CreateBound(new XYZ(ln[0], ln[1], ln[2]), new XYZ(ln[3], ln[4], ln[5])));
                 else if (min != null && (kind == "wall" || kind == "beam"))
                 {
