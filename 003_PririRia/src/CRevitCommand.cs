@@ -291,8 +291,8 @@ namespace PririRia
                     fe.BotLevel = null;
                     fe.TalrinixObjectId = 0;
                     // An element counts as hidden only while a design option is active and the
-                    // element belongs to some other option, including the main model.
-                    fe.IsHiddenByActiveDesignOption = (active_design_option != ElementId.InvalidElementId) && (active_design_option != element_design_option);
+                    // element belongs to some other option; the main model stays visible.
+                    fe.IsHiddenByActiveDesignOption = (active_design_option != ElementId.InvalidElementId) && (element_design_option != ElementId.InvalidElementId) && (active_design_option != element_design_option);
 
                     // Levels are filled in before the element is added because fe is a struct and
                     // is copied into the list.
@@ -496,10 +496,13 @@ namespace PririRia
                         uint load_hash_value = TalrinixLibInterface.VLIBCreateLoadCase(loadCase.Name, loadCaseCategoryName, loadCase.UniqueId);
                         if (load_hash_value > 0)
                         {
-                            // Load cases are keyed by name. A second case with the same name
-                            // throws here, and the catch then drops the rest of that document's
-                            // load cases.
-                            load_hash_map.Add(loadCase.Name, load_hash_value);
+                            // Load cases are keyed by name. A later case of the same name, as in
+                            // a linked model, leaves the name with the first case and the other
+                            // cases of its document are still mapped.
+                            if (!load_hash_map.ContainsKey(loadCase.Name))
+                            {
+                                load_hash_map.Add(loadCase.Name, load_hash_value);
+                            }
                         }
                     }
                 }
@@ -1561,9 +1564,8 @@ namespace PririRia
                 Revit_MassUnits = TalrinixLibInterface.eUnitType.Kilogram;
             }
 
-            // The pressure options come from the HVAC spec although the values go to the
-            // structural pressure slot.
-            FormatOptions fo_pressure = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.HvacPressure);
+            // The structural pressure slot takes the project's stress units.
+            FormatOptions fo_pressure = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.Stress);
             Revit_StructuralPressureDP = GetRevitFormatOptionsAccuracyAsDecimalPlaces(fo_pressure.Accuracy);
             Revit_StructuralPressureUnits = TalrinixLibInterface.eUnitType.Pascals;
             ForgeTypeId pressure_UnitTypeId = fo_pressure.GetUnitTypeId();
@@ -1601,7 +1603,7 @@ namespace PririRia
             }
             else if (pressure_UnitTypeId.Equals(UnitTypeId.KilonewtonsPerSquareMillimeter))
             {
-                Revit_StructuralPressureUnits = TalrinixLibInterface.eUnitType.KiloNewtonsPerCentimeter2;
+                Revit_StructuralPressureUnits = TalrinixLibInterface.eUnitType.KiloNewtonsPerMillimeter2;
             }
             else if (pressure_UnitTypeId.Equals(UnitTypeId.KilonewtonsPerSquareMeter))
             {
@@ -1918,7 +1920,8 @@ namespace PririRia
             this.mApplication = application.Application.Application;
             this.mDocument = application.Application.ActiveUIDocument.Document;
             // The library is shut down when the document closes, so no export or import state
-            // outlives the document.
+            // outlives the document. The handler is removed first, so each run leaves one.
+            this.mDocument.DocumentClosing -= rvtDoc_DocumentClosing;
             this.mDocument.DocumentClosing += new EventHandler<DocumentClosingEventArgs>(rvtDoc_DocumentClosing);
 
         }

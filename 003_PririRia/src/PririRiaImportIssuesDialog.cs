@@ -320,6 +320,7 @@ namespace PririRia
             }
 
             View3D talrinixIssueView = null;
+            List<ElementId> attachedIssueIds = new List<ElementId>();
             double issueAnnotationHorOffset = 0;
             double issueAnnotationVerOffset = 0;
             // These are the grid steps between markers placed in the issue view, in the document's
@@ -415,6 +416,10 @@ namespace PririRia
                             if (talrinixIssueView == null)
                             {
                                 talrinixIssueView = Utils.GetTalrinixIssueView(mRevitDoc, mIssueFamily);
+                                if (talrinixIssueView != null && attachedIssueIds.Count > 0)
+                                {
+                                    talrinixIssueView.HideElements(attachedIssueIds);
+                                }
                             }
 
                             if (talrinixIssueView != null)
@@ -425,12 +430,12 @@ namespace PririRia
                                 // and nothing here catches it.
                                 TalrinixUtils.SetIssueElementMaterial(issueInstance, materials[(int)issue.Severity]);
 
-                                // The marker is hidden in every view except the issue view, so it
-                                // shows only there. The views list was taken before the issue view
-                                // was looked up.
+                                // The marker is hidden in every view that can hide it except the
+                                // issue view, so it shows only there. The views list was taken
+                                // before the issue view was looked up.
                                 foreach (View v in views)
                                 {
-                                    if (v.Id != talrinixIssueView.Id)
+                                    if (v.Id != talrinixIssueView.Id && issueInstance.CanBeHidden(v))
                                     {
                                         List<ElementId> ids = new List<ElementId> { issueInstance.Id };
                                         v.HideElements(ids);
@@ -467,11 +472,12 @@ namespace PririRia
                                 {
                                     try
                                     {
-                                        // If no bounding box is returned for the active view,
-                                        // reading Min throws NullReferenceException. The catch
-                                        // below then skips that element, so it adds nothing to the
-                                        // position or the id list.
-                                        BoundingBoxXYZ bbox = modelElement.get_BoundingBox(mRevitDoc.ActiveView);
+                                        // The model box is read, whatever the active view shows.
+                                        // If the element has none, reading Min throws
+                                        // NullReferenceException. The catch below then skips that
+                                        // element, so it adds nothing to the position or the id
+                                        // list.
+                                        BoundingBoxXYZ bbox = modelElement.get_BoundingBox(null);
 
                                         // The marker sits over the middle of the element's
                                         // footprint at the element's top rather than its centre. A
@@ -508,10 +514,11 @@ namespace PririRia
                             TalrinixUtils.SetIssueElementMaterial(issueInstance, materials[(int)issue.Severity]);
 
                             // talrinixIssueView is only set once an issue without objects has been
-                            // met. Element-attached markers placed before that point are not
-                            // hidden from it here.
+                            // met. Element-attached markers placed before that point are hidden
+                            // from it when it is fetched.
                             if (issueInstance != null)
                             {
+                                attachedIssueIds.Add(issueInstance.Id);
                                 if (talrinixIssueView != null)
                                 {
                                     List<ElementId> ids = new List<ElementId> { issueInstance.Id };

@@ -259,17 +259,15 @@ namespace PririRia
                 }
                 else
                 {
-                    // The comparison is order-sensitive. The same elements in another order count
-                    // as a change and resynchronise the grid.
-                    int index = 0;
+                    // The comparison ignores order: Revit may return the same elements in
+                    // another order than the grid's selected rows gave them.
                     foreach (ElementId elementId in selectedIdSet)
                     {
-                        if (mLastSelectedElements[index] != elementId)
+                        if (!mLastSelectedElements.Contains(elementId))
                         {
                             selectionChanged = true;
                             break;
                         }
-                        index++;
                     }
                 }
 

@@ -27,6 +27,7 @@ namespace PririRia
             ref Dictionary<string, uint> RevitToTalrinixParameterMap,
             ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.RevisionCloud RevElement = FE.Element as Autodesk.Revit.DB.RevisionCloud;
@@ -85,7 +86,8 @@ namespace PririRia
                 // The Set calls up to VLIBEndRevisionCloud apply to the cloud opened here, so they
                 // must stay between Begin and End.
                 uint NewContainer = TalrinixLibInterface.VLIBBeginRevisionCloud();
-                TalrinixLibInterface.VLIBSetName(SystemName, "", "", "");
+                objectOpen = true;
+                TalrinixLibInterface.VLIBSetName(SystemName, "", ElementCategoryTypeCode, ElementClassificationCode);
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetLevels(BotLevelId, TopLevelId);
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
@@ -103,7 +105,7 @@ namespace PririRia
                 // from the component class and the name.
                 TalrinixLibInterface.VLIBSetUniqueId(RevElement.UniqueId != null && RevElement.UniqueId.Length > 0 
                     ? RevElement.UniqueId
-                    : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, SystemName).ToString(),
+                    : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, SystemName).AsTalrinixUniqueIdString(),
                     false);
                 TalrinixLibInterface.VLIBEndRevisionCloud();
                 // The object id is stored only after the cloud is closed, so it is never set on a
@@ -112,6 +114,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndRevisionCloud();
+                }
                 return false;
             }
             return true;
@@ -134,6 +140,7 @@ namespace PririRia
          ref Dictionary<string, uint> RevitToTalrinixFamilyMap
          )
         {
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.Element _Element = FE.Element;
@@ -238,6 +245,7 @@ namespace PririRia
 			    // This opens the line drawing under NewContainer. VLIBEndLineDrawing closes it
 			    // after all segments and primitives are added.
 			    TalrinixLibInterface.VLIBBeginCADLineDrawing(NewContainer);
+			    objectOpen = true;
 			    TalrinixLibInterface.VLIBSetUniqueId(_LineDrawingUniqueId, false);
 			    TalrinixLibInterface.VLIBSetLevels(BotLevelId, TopLevelId);
 			    TalrinixLibInterface.VLIBSetName(RevitElementName, "", ElementCategoryTypeCode, ElementClassificationCode);
@@ -301,6 +309,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndLineDrawing();
+                }
                 return false;
             }
             return true;

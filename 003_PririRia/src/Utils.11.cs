@@ -33,6 +33,7 @@ namespace PririRia
 
       // Any exception in a branch returns false at once, and the later branches are never tried
       // for this element.
+      bool objectOpen = false;
       try
       {
         AreaReinforcement rvAreaReinforcement = rvElement as AreaReinforcement;
@@ -128,6 +129,7 @@ namespace PririRia
             // Every VLIBSet and VLIBAdd call below applies to the object opened here, so they must
             // stay between Begin and End.
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
+            objectOpen = true;
 
             TalrinixLibInterface.VLIBSetName(fullname, "", rvResource, rvTypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
@@ -144,7 +146,7 @@ namespace PririRia
             TalrinixLibInterface.VLIBSetRevitId(rvAreaReinforcement.Id.IntegerValue);
             // An element without a Revit unique id gets one generated from the object class and
             // its name.
-            TalrinixLibInterface.VLIBSetUniqueId(rvAreaReinforcement.UniqueId != null && rvAreaReinforcement.UniqueId.Length > 0 ? rvAreaReinforcement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, fullname).ToString(), false);
+            TalrinixLibInterface.VLIBSetUniqueId(rvAreaReinforcement.UniqueId != null && rvAreaReinforcement.UniqueId.Length > 0 ? rvAreaReinforcement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, fullname).AsTalrinixUniqueIdString(), false);
 
             ExportElementFamily(rvAreaReinforcement, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -170,6 +172,10 @@ namespace PririRia
       }
       catch
       {
+        if (objectOpen)
+        {
+          TalrinixLibInterface.VLIBEndCircularExtrusion();
+        }
         return false;
       }
 
@@ -258,6 +264,7 @@ namespace PririRia
           if (barList.Count > 0)
           {
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
+            objectOpen = true;
 
             TalrinixLibInterface.VLIBSetName(fullname, "", rvResource, rvTypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
@@ -272,7 +279,7 @@ namespace PririRia
               AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvPathReinforcement.Id.IntegerValue);
-            TalrinixLibInterface.VLIBSetUniqueId(rvPathReinforcement.UniqueId != null && rvPathReinforcement.UniqueId.Length > 0 ? rvPathReinforcement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, fullname).ToString(), false);
+            TalrinixLibInterface.VLIBSetUniqueId(rvPathReinforcement.UniqueId != null && rvPathReinforcement.UniqueId.Length > 0 ? rvPathReinforcement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, fullname).AsTalrinixUniqueIdString(), false);
 
             ExportElementFamily(rvPathReinforcement, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -295,6 +302,10 @@ namespace PririRia
       }
       catch
       {
+        if (objectOpen)
+        {
+          TalrinixLibInterface.VLIBEndCircularExtrusion();
+        }
         return false;
       }
 
@@ -370,6 +381,7 @@ namespace PririRia
           if (barList.Count > 0)
           {
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
+            objectOpen = true;
 
             // Unlike the reinforcement systems, a single rebar is named by its own Name and
             // carries a family name.
@@ -386,7 +398,7 @@ namespace PririRia
               AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvRebar.Id.IntegerValue);
-            TalrinixLibInterface.VLIBSetUniqueId(rvRebar.UniqueId != null && rvRebar.UniqueId.Length > 0 ? rvRebar.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvRebar.Name).ToString(), false);
+            TalrinixLibInterface.VLIBSetUniqueId(rvRebar.UniqueId != null && rvRebar.UniqueId.Length > 0 ? rvRebar.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvRebar.Name).AsTalrinixUniqueIdString(), false);
 
             ExportElementFamily(rvRebar, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -409,6 +421,10 @@ namespace PririRia
       }
       catch
       {
+        if (objectOpen)
+        {
+          TalrinixLibInterface.VLIBEndCircularExtrusion();
+        }
         return false;
       }
 
@@ -528,7 +544,7 @@ namespace PririRia
             FamilyInstance rvInstance = rvElement as FamilyInstance;
             int talrinixLevelId = FE.BotLevel != null ? (int)TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
             string _Family = (rvInstance != null && rvInstance.Symbol != null) ? rvInstance.Symbol.FamilyName : "";
-            string _UniqueId = (rvElement.UniqueId != null && rvElement.UniqueId.Length > 0) ? rvElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvElement.Name).ToString();
+            string _UniqueId = (rvElement.UniqueId != null && rvElement.UniqueId.Length > 0) ? rvElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvElement.Name).AsTalrinixUniqueIdString();
             // The inset is half the difference of the two diameters, and is used only when the
             // liner lies strictly between 0 and the outer size. Inner 0.5 and liner 0.4 give 0.05.
             // Any other case gives 0.0.
@@ -541,6 +557,7 @@ namespace PririRia
             string _Resource = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
+            objectOpen = true;
 
             TalrinixLibInterface.VLIBSetName(rvElement.Name, _Family, _Resource, _TypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
@@ -581,6 +598,10 @@ namespace PririRia
       }
       catch
       {
+        if (objectOpen)
+        {
+          TalrinixLibInterface.VLIBEndCircularExtrusion();
+        }
         return false;
       }
 
@@ -612,7 +633,7 @@ namespace PririRia
       {
         var _Title = viewEx.Title;
         // Only a null unique id triggers a generated one, built from the view title.
-        var _UniqueId = (rvView.UniqueId != null) ? rvView.UniqueId : TalrinixLibInterface.VLIBCreateNamedResourceUniqueId(TalrinixLibInterface.eResourceType.View, _Title).ToString();
+        var _UniqueId = (rvView.UniqueId != null) ? rvView.UniqueId : TalrinixLibInterface.VLIBCreateNamedResourceUniqueId(TalrinixLibInterface.eResourceType.View, _Title).AsTalrinixUniqueIdString();
         string _TypeMark = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_TYPE_MARK);
         string _Resource = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 

@@ -608,7 +608,7 @@ namespace PririRia
                 }
                 else
                 {
-                    TalrinixLibInterface.VLIBSetUniqueId(element.UniqueId != null && element.UniqueId.Length > 0 ? element.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, InstanceName).ToString(), false);
+                    TalrinixLibInterface.VLIBSetUniqueId(element.UniqueId != null && element.UniqueId.Length > 0 ? element.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, InstanceName).AsTalrinixUniqueIdString(), false);
                 }
 
                 TalrinixLibInterface.VLIBSetRevitId(element.Id.IntegerValue);
@@ -712,6 +712,7 @@ namespace PririRia
         {
             // Any exception while gathering or writing returns false. In that case
             // FE.TalrinixObjectId is not assigned by this method.
+            bool objectOpen = false;
             try
             {
                 Element element = FE.Element;
@@ -756,7 +757,7 @@ namespace PririRia
                 uint highLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
                 
                 string InstanceName, FamilyName;
-                GetElementName(element, out InstanceName, out FamilyName);
+                GetElementName(element, out FamilyName, out InstanceName);
 
 
                 List<uint> IParamIdList = new List<uint>();
@@ -769,6 +770,7 @@ namespace PririRia
                 // The calls that follow carry no object id, so they apply to the line drawing
                 // opened here until VLIBEndLineDrawing.
                 uint objectId = TalrinixLibInterface.VLIBBeginGeneralLineDrawing();
+                objectOpen = true;
 
                 TalrinixLibInterface.VLIBSetLevels( highLevelId, lowLevelId);
                 TalrinixLibInterface.VLIBSetName(FamilyName, "", DIN, gLevel);
@@ -789,7 +791,7 @@ namespace PririRia
                     // Unique id precedence is the element's UniqueId first, then one generated
                     // from the component class and FamilyName. Unlike the mesh export, no caller
                     // value is taken.
-                    TalrinixLibInterface.VLIBSetUniqueId(element.UniqueId != null && element.UniqueId.Length > 0 ? element.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, FamilyName).ToString(), false);
+                    TalrinixLibInterface.VLIBSetUniqueId(element.UniqueId != null && element.UniqueId.Length > 0 ? element.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, FamilyName).AsTalrinixUniqueIdString(), false);
 
                     ExportElementFamily(element, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -861,6 +863,10 @@ namespace PririRia
             }
             catch 
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndLineDrawing();
+                }
                 return false;
             }
             return true;

@@ -614,6 +614,7 @@ namespace PririRia
             TalrinixLibInterface.eComponentType _ObjectClass, uint WorksetUniqueId, Autodesk.Revit.DB.Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList
             , ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.Element elem = FE.Element;
@@ -672,6 +673,7 @@ namespace PririRia
                         );
                 }
                 uint LocalObjectId = TalrinixLibInterface.VLIBBeginFloor();
+                objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(n3, "", mark, comments); // object name
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetGeometryName(n1);
@@ -704,7 +706,7 @@ namespace PririRia
                 }
                 // An element without a unique id gets one built from the component class and its
                 // name.
-                TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, n3).ToString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, n3).AsTalrinixUniqueIdString(), false);
                 TalrinixLibInterface.VLIBSetRevitId(elem.Id.IntegerValue);
 
                 {
@@ -726,6 +728,11 @@ namespace PririRia
             }
             catch
             {
+                // A floor block left open would take in the objects exported after it.
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndFloor();
+                }
                 return false;
             }
 

@@ -28,6 +28,7 @@ namespace PririRia
         {
             // Any exception, whether from the Revit API, a null cast or the library calls, becomes
             // a false return.
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.Element element = FE.Element;
@@ -230,6 +231,7 @@ namespace PririRia
 
                     // create ObjectClass wall (============================)
                     uint _component_id = TalrinixLibInterface.VLIBBeginWall();
+                    objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(wallName, "", wallmark, wallcomments);
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetGeometryName(wallTypeName);
@@ -259,7 +261,7 @@ namespace PririRia
 
                     // Revit's UniqueId is preferred. Only a null or empty one falls back to an id
                     // made from _ObjectClass and the element name.
-                    TalrinixLibInterface.VLIBSetUniqueId((theWall.UniqueId != null && theWall.UniqueId.Length > 0 ? theWall.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, wallName).ToString()), false);
+                    TalrinixLibInterface.VLIBSetUniqueId((theWall.UniqueId != null && theWall.UniqueId.Length > 0 ? theWall.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, wallName).AsTalrinixUniqueIdString()), false);
                     TalrinixLibInterface.VLIBSetRevitId(theWall.Id.IntegerValue);
 
                     // The family is exported while the component is still open, after its own
@@ -280,6 +282,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndWall();
+                }
                 return false;
             }
             return true;
@@ -304,6 +310,7 @@ namespace PririRia
             ref Dictionary<string, uint> RevitToTalrinixFamilyMap
             )
         {
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.Element component = FE.Element;
@@ -423,6 +430,7 @@ namespace PririRia
 
                     // create ObjectClass beam (============================)
                     uint _component_id = TalrinixLibInterface.VLIBBeginBeam();
+                    objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(beamName, "", beammark, beamcomments);
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetGeometryName(beamTypeName);
@@ -448,7 +456,7 @@ namespace PririRia
                     }
 
                     TalrinixLibInterface.VLIBSetRevitId(component.Id.IntegerValue);
-                    TalrinixLibInterface.VLIBSetUniqueId((component.UniqueId != null && component.UniqueId.Length > 0 ? component.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, beamName).ToString()), false);
+                    TalrinixLibInterface.VLIBSetUniqueId((component.UniqueId != null && component.UniqueId.Length > 0 ? component.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, beamName).AsTalrinixUniqueIdString()), false);
 
                     ExportElementFamily(component, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -465,6 +473,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndBeam();
+                }
                 return false;
             }
             return true;
@@ -489,6 +501,7 @@ namespace PririRia
             ref Dictionary<string, uint> RevitToTalrinixFamilyMap
             )
         {
+            bool objectOpen = false;
             try
             {
                 Autodesk.Revit.DB.Element component = FE.Element;
@@ -635,6 +648,7 @@ namespace PririRia
 
                     // create ObjectClass column (============================)
                     uint _component_id = TalrinixLibInterface.VLIBBeginColumn();
+                    objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(columnName, "", columnmark, columncomments);
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetGeometryName(typeName);
@@ -662,7 +676,7 @@ namespace PririRia
                     }
 
                     TalrinixLibInterface.VLIBSetRevitId(component.Id.IntegerValue);
-                    TalrinixLibInterface.VLIBSetUniqueId((component.UniqueId != null && component.UniqueId.Length > 0 ? component.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, columnName).ToString()), false);
+                    TalrinixLibInterface.VLIBSetUniqueId((component.UniqueId != null && component.UniqueId.Length > 0 ? component.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, columnName).AsTalrinixUniqueIdString()), false);
 
                     ExportElementFamily(component, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
 
@@ -678,6 +692,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndColumn();
+                }
                 return false;
             }
             return true;

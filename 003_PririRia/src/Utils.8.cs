@@ -25,6 +25,7 @@ namespace PririRia
         /// </summary>
         public static bool ExportLoad(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap, ref Dictionary<string, uint> RevitToTalrinixLoadCaseMap)
         {
+            bool objectOpen = false;
             try
             {
                 Element element = FE.Element;
@@ -159,17 +160,18 @@ namespace PririRia
                         }
                         else if (areaLoad.NumRefPoints == 3)
                         {
-                            // Three reference points give a non-uniform load, with each point
-                            // paired with its own force vector and a zero moment.
-                            loadRefPoint[0] = ConvertVector(areaLoad.GetRefPoint(0));
+                            // Three reference points, moved by the transform as the boundary is,
+                            // give a non-uniform load, with each point paired with its own force
+                            // vector and a zero moment.
+                            loadRefPoint[0] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(0)));
                             loadForceVector[0] = ConvertVector(areaLoad.ForceVector1);
                             loadMomentVector[0] = new vutils.VECTOR3D(0, 0, 0);
 
-                            loadRefPoint[1] = ConvertVector(areaLoad.GetRefPoint(1));
+                            loadRefPoint[1] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(1)));
                             loadForceVector[1] = ConvertVector(areaLoad.ForceVector2);
                             loadMomentVector[1] = new vutils.VECTOR3D(0, 0, 0);
 
-                            loadRefPoint[2] = ConvertVector(areaLoad.GetRefPoint(2));
+                            loadRefPoint[2] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(2)));
                             loadForceVector[2] = ConvertVector(areaLoad.ForceVector3);
                             loadMomentVector[2] = new vutils.VECTOR3D(0, 0, 0);
                         }
@@ -221,6 +223,7 @@ namespace PririRia
                 // Every setter up to VLIBEndLoad applies to the load opened here, so these calls
                 // must stay between Begin and End.
                 uint ObjectId = talrinix.VLIBBeginLoad(talrinixLoadCaseId, _ObjectSelectable);
+                objectOpen = true;
                 talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
                 talrinix.VLIBSetScene(FE.TalrinixSceneId);
                 talrinix.VLIBSetComponentType(_ObjectClass);
@@ -263,7 +266,7 @@ namespace PririRia
                 talrinix.VLIBSetRevitId(element.Id.IntegerValue);
                 // When the element has no UniqueId, an id generated from the component type and
                 // name is used instead.
-                talrinix.VLIBSetUniqueId((element.UniqueId != null && element.UniqueId.Length > 0) ? element.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).ToString(), false);
+                talrinix.VLIBSetUniqueId((element.UniqueId != null && element.UniqueId.Length > 0) ? element.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
                 ExportElementFamily(element, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
                 talrinix.VLIBEndLoad();
                 // This is reached only when every library call above returned without throwing.
@@ -271,6 +274,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    talrinix.VLIBEndLoad();
+                }
                 return false;
             }
             return true;
@@ -282,6 +289,7 @@ namespace PririRia
         /// </summary>
         public static bool ExportGridLine(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 Grid grid = FE.Element as Grid;
@@ -330,6 +338,7 @@ namespace PririRia
                     ExportElementInstanceParameters(grid, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
                 uint ObjectId = talrinix.VLIBBeginGridLine();
+                objectOpen = true;
                 talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
                 talrinix.VLIBSetScene(FE.TalrinixSceneId);
                 talrinix.VLIBSetWorkset(WorksetUniqueId);
@@ -343,12 +352,16 @@ namespace PririRia
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
                 talrinix.VLIBSetRevitId(grid.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((grid.UniqueId != null && grid.UniqueId.Length > 0) ? grid.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).ToString(), false);
+                talrinix.VLIBSetUniqueId((grid.UniqueId != null && grid.UniqueId.Length > 0) ? grid.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
                 talrinix.VLIBEndGridLine();
                 FE.TalrinixObjectId = ObjectId;
             }
             catch
             {
+                if (objectOpen)
+                {
+                    talrinix.VLIBEndGridLine();
+                }
                 return false;
             }
             return true;
@@ -361,6 +374,7 @@ namespace PririRia
         /// </summary>
         public static bool ExportPointCloud(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, bool ExportAllPointCloudData, int MaxPointCloudPoints, double AveragePointCloudDistance, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 PointCloudInstance pointCloud = FE.Element as PointCloudInstance;
@@ -400,6 +414,7 @@ namespace PririRia
                     ExportElementInstanceParameters(pointCloud, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
                 uint ObjectId = talrinix.VLIBPointCloudBegin();
+                objectOpen = true;
                 talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
                 talrinix.VLIBSetScene(FE.TalrinixSceneId);
                 talrinix.VLIBSetLevels((uint)idLevelBottom, idLevelTop);
@@ -413,12 +428,16 @@ namespace PririRia
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
                 talrinix.VLIBSetRevitId(pointCloud.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((pointCloud.UniqueId != null && pointCloud.UniqueId.Length > 0) ? pointCloud.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).ToString(), false);
+                talrinix.VLIBSetUniqueId((pointCloud.UniqueId != null && pointCloud.UniqueId.Length > 0) ? pointCloud.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
                 talrinix.VLIBPointCloudEnd();
                 FE.TalrinixObjectId = ObjectId;
             }
             catch
             {
+                if (objectOpen)
+                {
+                    talrinix.VLIBPointCloudEnd();
+                }
                 return false;
             }
             return true;
@@ -431,6 +450,7 @@ namespace PririRia
         /// </summary>
         public static bool ExportTextNote(Options opt, ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 TextNote tNote = FE.Element as TextNote;
@@ -484,6 +504,7 @@ namespace PririRia
                     ExportElementInstanceParameters(tNote, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
                 talrinix.VLIBBeginMarkup3D(talrinix.eComponentType.TextMarkup3D);
+                objectOpen = true;
                 talrinix.VLIBSetName(name, "" /*object name*/, "", "");
                 talrinix.VLIBSetScene(FE.TalrinixSceneId);
                 talrinix.VLIBSetLevels((uint)idLevelBottom, idLevelTop);
@@ -500,11 +521,15 @@ namespace PririRia
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
                 talrinix.VLIBSetRevitId(tNote.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((tNote.UniqueId != null && tNote.UniqueId.Length > 0) ? tNote.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).ToString(), false);
+                talrinix.VLIBSetUniqueId((tNote.UniqueId != null && tNote.UniqueId.Length > 0) ? tNote.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
                 talrinix.VLIBEndMarkup3D();
             }
             catch
             {
+                if (objectOpen)
+                {
+                    talrinix.VLIBEndMarkup3D();
+                }
                 return false;
             }
             return true;

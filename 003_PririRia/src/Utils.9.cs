@@ -32,6 +32,7 @@ namespace PririRia
                                            ref Dictionary<string, UInt32> RevitToTalrinixParameterMap,
                                            ref Dictionary<string, UInt32> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 Dimension dim = FE.Element as Dimension;
@@ -81,10 +82,11 @@ namespace PririRia
                     }
 
                     TalrinixLibInterface.VLIBBeginMarkup3D(FE.ObjectClass);
+                    objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
-                    TalrinixLibInterface.VLIBSetMarkup3DPointToPointDimension(ConvertVector(start), ConvertVector(end), 0xFF000000);
+                    TalrinixLibInterface.VLIBSetMarkup3DPointToPointDimension(ConvertVector(transform.OfPoint(start)), ConvertVector(transform.OfPoint(end)), 0xFF000000);
                     TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                     TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                     // Here systems are sent only when the list is non-empty. The other exports
@@ -100,7 +102,7 @@ namespace PririRia
                     TalrinixLibInterface.VLIBSetRevitId(dim.Id.IntegerValue);
                     // When the element has no UniqueId, one is generated from the component type
                     // and the name.
-                    TalrinixLibInterface.VLIBSetUniqueId(dim.UniqueId != null && dim.UniqueId.Length > 0 ? dim.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
+                    TalrinixLibInterface.VLIBSetUniqueId(dim.UniqueId != null && dim.UniqueId.Length > 0 ? dim.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).AsTalrinixUniqueIdString(), false);
                     TalrinixLibInterface.VLIBEndMarkup3D();
                 }
                 else
@@ -110,6 +112,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndMarkup3D();
+                }
                 return (false);
             }
             return (true);
@@ -219,6 +225,7 @@ namespace PririRia
             {
             }
             // if 3D doesn't work, generate a 2D line drawing from the polygon
+            bool objectOpen = false;
             try
             {
 #pragma warning disable CS0618 // Type or member is obsolete
@@ -260,6 +267,7 @@ namespace PririRia
                     }
 
                     UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
+                    objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                     TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
@@ -267,7 +275,7 @@ namespace PririRia
                     TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                     TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
                     TalrinixLibInterface.VLIBSetRevitId(spatialElement.Id.IntegerValue);
-                    TalrinixLibInterface.VLIBSetUniqueId(spatialElement.UniqueId != null && spatialElement.UniqueId.Length > 0 ? spatialElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
+                    TalrinixLibInterface.VLIBSetUniqueId(spatialElement.UniqueId != null && spatialElement.UniqueId.Length > 0 ? spatialElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).AsTalrinixUniqueIdString(), false);
                     // ExportElementFamily runs inside the open drawing in the spatial, fabric
                     // sheet and wire exports. The dimension and scope box exports do not call it.
                     ExportElementFamily(spatialElement, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
@@ -292,6 +300,10 @@ namespace PririRia
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndLineDrawing();
+                }
             }
             return (false);
         }
@@ -314,6 +326,7 @@ namespace PririRia
                                           ref Dictionary<string, UInt32> RevitToTalrinixParameterMap,
                                           ref Dictionary<string, UInt32> RevitToTalrinixFamilyMap)
         {
+            bool objectOpen = false;
             try
             {
                 Element el = FE.Element;
@@ -375,6 +388,7 @@ namespace PririRia
                 }
 
                 uint TalrinixObjectId = TalrinixLibInterface.VLIBBeginBox();
+                objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
@@ -387,12 +401,16 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(el.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(el.UniqueId != null && el.UniqueId.Length > 0 ? el.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId(el.UniqueId != null && el.UniqueId.Length > 0 ? el.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).AsTalrinixUniqueIdString(), false);
                 TalrinixLibInterface.VLIBEndBox();
                 FE.TalrinixObjectId = TalrinixObjectId;
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndBox();
+                }
                 return (false);
             }
             return (true);
@@ -416,6 +434,7 @@ namespace PririRia
                                              ref Dictionary<string, UInt32> RevitToTalrinixFamilyMap)
         {
 
+            bool objectOpen = false;
             try
             {
                 FabricSheet fs = FE.Element as FabricSheet;
@@ -471,6 +490,7 @@ namespace PririRia
 
                 ElementId revitElementId = fs.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
+                objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
@@ -489,13 +509,17 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(fs.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(fs.UniqueId != null && fs.UniqueId.Length > 0 ? fs.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId(fs.UniqueId != null && fs.UniqueId.Length > 0 ? fs.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).AsTalrinixUniqueIdString(), false);
                 ExportElementFamily(fs, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
                 TalrinixLibInterface.VLIBEndLineDrawing();
                 FE.TalrinixObjectId = TalrinixObjectId;
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndLineDrawing();
+                }
                 return (false);
             }
             return (true);
@@ -519,6 +543,7 @@ namespace PririRia
                                       ref Dictionary<string, UInt32> RevitToTalrinixFamilyMap)
         {
 
+            bool objectOpen = false;
             try
             {
                 Wire w = FE.Element as Wire;
@@ -569,6 +594,7 @@ namespace PririRia
 
                 ElementId revitElementId = w.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
+                objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
@@ -587,13 +613,17 @@ namespace PririRia
                     AddInstanceParameter(doc, parameterIdList[i], parameterList[i]);
                 }
                 TalrinixLibInterface.VLIBSetRevitId(w.Id.IntegerValue);
-                TalrinixLibInterface.VLIBSetUniqueId(w.UniqueId != null && w.UniqueId.Length > 0 ? w.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).ToString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId(w.UniqueId != null && w.UniqueId.Length > 0 ? w.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, strName).AsTalrinixUniqueIdString(), false);
                 ExportElementFamily(w, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
                 TalrinixLibInterface.VLIBEndLineDrawing();
                 FE.TalrinixObjectId = TalrinixObjectId;
             }
             catch
             {
+                if (objectOpen)
+                {
+                    TalrinixLibInterface.VLIBEndLineDrawing();
+                }
                 return (false);
             }
             return (true);

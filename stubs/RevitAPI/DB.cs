@@ -40,7 +40,7 @@ namespace Autodesk.Revit.DB
     public class Element
     {
         internal Document doc;
-        internal int id = -1, groupId = -1, typeId = -1, levelId = -1, materialId = -1;
+        internal int id = -1, groupId = -1, typeId = -1, levelId = -1, materialId = -1, designOptionId = -1;
         internal string uniqueId = "", name;
         internal bool pinned, pinLocked, deleted;
         internal Category category;
@@ -84,8 +84,9 @@ namespace Autodesk.Revit.DB
         }
         public ParameterSet Parameters { get { Valid(); return new ParameterSet(parameters); } }
         public bool ViewSpecific => false;   // the model file makes no view-specific elements
+        public bool CanBeHidden(View view) => !view.IsTemplate;
         public WorksetId WorksetId => new WorksetId(0);
-        public DesignOption DesignOption => null;
+        public DesignOption DesignOption => doc?.GetElement(new ElementId(designOptionId)) as DesignOption;
         public ElementId GetTypeId() { Valid(); return new ElementId(typeId); }
         public Parameter get_Parameter(BuiltInParameter parameterId) { Valid(); return parameters.FirstOrDefault(p => p.bip == parameterId && parameterId != BuiltInParameter.INVALID); }
         public Parameter LookupParameter(string name) { Valid(); return parameters.FirstOrDefault(p => p.def.Name == name); }
@@ -154,7 +155,7 @@ namespace Autodesk.Revit.DB
         internal HashSet<(int, int)> cuts = new HashSet<(int, int)>();    // (cutting id, cut id)
         internal int nextId = 1, activeViewId = -1;
         internal bool loading;                                            // model file being read: no transaction needed
-        internal List<int> selection = new List<int>();                   // UIDocument.Selection, in order
+        internal List<int> selection = new List<int>();                   // UIDocument.Selection
         internal Guid guid;                                               // from the file name (ModelFile)
         internal Transaction openTransaction;
         internal readonly List<TransactionGroup> openGroups = new List<TransactionGroup>();   // innermost last

@@ -13,7 +13,8 @@
 // UniqueId: "<guid from the file name>-<id as 8 hex digits>", unless uid=... is given.
 //
 //   units length=Millimeters area=SquareMeters volume=CubicMeters angle=Degrees mass=Kilograms
-//         force=Kilonewtons temperature=Celsius pressure=Pascals density=KilogramsPerCubicMeter
+//         force=Kilonewtons temperature=Celsius pressure=Pascals stress=Megapascals
+//         density=KilogramsPerCubicMeter
 //         (any SpecTypeId name as key, any UnitTypeId name as value, optional ",accuracy":
 //          length=Millimeters,1). Unset specs default to these metric units.
 //   project name=... number=... author=... client=... address=... building=... organization=... status=...
@@ -30,6 +31,9 @@
 //   issue    name=I1 type="Clash Test" at=x,y,z    (instance of family "Talrinix Issue": the
 //            loaded one (see loadfamily), else one made with a 1 ft box and no parameters)
 //     Common keys of these six: pinned=1, pinlocked=1 (pinned, and setting Pinned=false throws),
+//     option=<design option name> (the element belongs to that option; without it, to the main
+//     model), lines=x,y,z;x,y,z;... (the geometry is that polyline of Lines, in model
+//     coordinates, instead of the box),
 //     uid=..., material=<material name>, level=<level name>, top=<level name> (walls, columns),
 //     at=x,y,z rot=<degrees about Z> (family instances: the box is then in the instance's own
 //     coordinates and the geometry is a GeometryInstance), line=... (location line of walls and
@@ -63,6 +67,7 @@
 //   loadfamily path=PririRiaIssue.rfa name="Talrinix Issue"   (a family file, relative to the model
 //                                                file; name= renames the family; its types are
 //                                                active unless inactive=1)
+//   designoption name=Opt1 active=1             (a DesignOption; active=1: the active one)
 //   loadcase  name=Dead                         (a LoadCase, category OST_LoadCases)
 //   pointload name=P1 case=Dead at=x,y,z force=x,y,z moment=x,y,z
 //   lineload  name=L1 case=Dead start=x,y,z end=x,y,z force1=... force2=... moment1=... moment2=...
@@ -78,7 +83,7 @@
 //             i*spacing, which is GetShapeDrivenAccessor().GetBarPositionTransform(i))
 //   active "{3D}"                               (active view; default: the first view, or a
 //                                                "{3D}" view made when the file declares none)
-//   select W1 F1                                (initial selection, in order)
+//   select W1 F1                                (initial selection)
 //
 // FAMILY FILE (read by Document.LoadFamily(path, out Family)); the family is named after the file
 // (as Revit does), its types are loaded inactive (FamilySymbol.Activate()):
@@ -318,6 +323,7 @@ namespace Autodesk.Revit.DB
                             foreach (var id in loaded.GetFamilySymbolIds()) ((FamilySymbol)doc.GetElement(id)).active = !line.Flag("inactive");
                             break;
                         case "loadcase": Declare(new LoadCase(), BuiltInCategory.OST_LoadCases); break;
+                        case "designoption": Declare(new DesignOption { active = line.Flag("active") }, BuiltInCategory.INVALID); break;
                         case "pointload": case "lineload": case "areaload": LoadLine(); break;
                         case "rebar": RebarLine(); break;
                         case "active": activeView = line.Get("view") ?? line.Words.FirstOrDefault() ?? throw line.Error("missing view"); break;
@@ -492,7 +498,10 @@ namespace Autodesk.Revit.DB
                 }
                 e.typeId = et.id;
                 e.levelId = level?.id ?? -1;
+                e.designOptionId = line.Get("option") == null ? -1 : Ref(line.Get("option")) is DesignOption option ? option.id : throw line.Error("option= is not a design option");
                 e.boxMin = min; e.boxMax = max;
+                var polyline = Points("lines");
+                if (polyline.Count > 1) e.shape = polyline.Skip(1).Select((end, i) => (GeometryObject)Line.CreateBound(polyline[i], end)).ToList();
                 if (et is HostObjAttributes ht && ht.width == 0 && min != null)
                 {
                     ht.width = kind == "floor" ? max.Z - min.Z : Math.Min(max.X - min.X, max.Y - min.Y);

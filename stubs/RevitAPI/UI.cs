@@ -146,12 +146,13 @@ namespace Autodesk.Revit.UI.Events
 
 namespace Autodesk.Revit.UI.Selection
 {
-    // The selection is kept on the document, in the order it was set.
+    // The selection is kept on the document. Revit keeps it as a set: ids come back in id order,
+    // not in the order they were set.
     public class Selection
     {
         readonly Document doc;
         internal Selection(Document d) { doc = d; }
-        public ICollection<ElementId> GetElementIds() => doc.selection.Where(i => doc.elements.ContainsKey(i)).Select(i => new ElementId(i)).ToList();
+        public ICollection<ElementId> GetElementIds() => doc.selection.Where(i => doc.elements.ContainsKey(i)).OrderBy(i => i).Select(i => new ElementId(i)).ToList();
         public void SetElementIds(ICollection<ElementId> elementIds) => doc.selection = elementIds.Select(i => i.IntegerValue).Distinct().ToList();
     }
 }

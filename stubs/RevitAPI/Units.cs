@@ -309,11 +309,12 @@ namespace Autodesk.Revit.DB
         public static ForgeTypeId Mass { get; } = ForgeTypeId.Spec(nameof(Mass));
         public static ForgeTypeId MassDensity { get; } = ForgeTypeId.Spec(nameof(MassDensity));
         public static ForgeTypeId Number { get; } = ForgeTypeId.Spec(nameof(Number));
+        public static ForgeTypeId Stress { get; } = ForgeTypeId.Spec(nameof(Stress));
         public static ForgeTypeId Volume { get; } = ForgeTypeId.Spec(nameof(Volume));
     }
 
     // Old unit API (removed from Revit in 2022, still present in 2021).
-    public enum UnitType { UT_Length = 0, UT_Area, UT_Volume, UT_Angle, UT_Force = 29, UT_HVAC_Pressure = 9, UT_HVAC_Temperature = 10, UT_MassDensity = 41 }
+    public enum UnitType { UT_Length = 0, UT_Area, UT_Volume, UT_Angle, UT_Force = 29, UT_HVAC_Pressure = 9, UT_HVAC_Temperature = 10, UT_MassDensity = 41, UT_Stress }
 
     public enum DisplayUnitType
     {
@@ -398,6 +399,7 @@ namespace Autodesk.Revit.DB
                 case "MassDensity": u = "KilogramsPerCubicMeter"; acc = 0.01; break;
                 case "Force": u = "Kilonewtons"; acc = 0.01; break;
                 case "HvacPressure": u = "Pascals"; acc = 0.1; break;
+                case "Stress": u = "Megapascals"; acc = 0.1; break;
                 case "HvacTemperature": u = "Celsius"; acc = 1; break;
                 default: u = "General"; acc = 0.01; break;
             }
@@ -455,6 +457,7 @@ namespace Autodesk.Revit.DB
                 case UnitType.UT_HVAC_Pressure: return SpecTypeId.HvacPressure;
                 case UnitType.UT_HVAC_Temperature: return SpecTypeId.HvacTemperature;
                 case UnitType.UT_MassDensity: return SpecTypeId.MassDensity;
+                case UnitType.UT_Stress: return SpecTypeId.Stress;
                 default: return SpecTypeId.Number;
             }
         }

@@ -177,9 +177,11 @@ viewplan name=""Level 1"" level=L1 style=HLR detail=Coarse
         {
             using (TestSupport t = new TestSupport())
             {
-                string scene = Export(t, Model.Replace("units length=Millimeters mass=Kilograms", "units length=FractionalInches mass=Kilonewtons"), null);
+                string scene = Export(t, Model.Replace("units length=Millimeters mass=Kilograms", "units length=FractionalInches mass=Kilonewtons pressure=Kilopascals stress=Megapascals"), null);
                 Assert.Contains("units distance=Inches ", scene);
                 Assert.Contains(" mass=Kilogram ", scene);
+                // The structural pressure takes the stress units, not the HVAC pressure units.
+                Assert.Contains(" pressure=MegaPascals", scene);
             }
         }
 
@@ -220,6 +222,38 @@ grid name=A line=0,0,0,0,50,0
                 Assert.Contains(" type=GridLine\n", Block(scene, "A"));
                 // A material that names no kind is of unknown kind.
                 Assert.Contains("name=\"Paint\" type=Unknown", scene);
+            }
+        }
+
+        [Fact]
+        public void AnElementOfLinesOnlyIsALineDrawingNamedByItsFamily()
+        {
+            using (TestSupport t = new TestSupport())
+            {
+                string sign = Block(Export(t, @"
+level name=L1 elevation=0
+instance name=S1 family=Sign type=A level=L1 lines=0,0,0;2,0,0;2,0,1
+", null), "Sign: A");
+                Assert.Contains("kind=GeneralLineDrawing", sign);
+                Assert.Contains("  segment p0=0,0,0 p1=2,0,0 ", sign);
+                Assert.Contains("  segment p0=2,0,0 p1=2,0,1 ", sign);
+            }
+        }
+
+        [Fact]
+        public void WithADesignOptionActiveTheMainModelAndThatOptionAreExported()
+        {
+            using (TestSupport t = new TestSupport())
+            {
+                string scene = Export(t, @"
+level name=L1 elevation=0
+designoption name=A active=1
+designoption name=B
+wall name=MAIN level=L1 box=0,0,0,10,1,10
+wall name=WA level=L1 box=0,5,0,10,6,10 option=A
+wall name=WB level=L1 box=0,5,0,10,6,10 option=B
+", s => s.IncludeHidden = false);
+                Assert.Equal(new[] { "MAIN", "WA" }, Names(scene, "component"));
             }
         }
     }

@@ -15,6 +15,8 @@ namespace Talrinix.Tests
 level name=L1 elevation=0
 wall name=W1 level=L1 box=0,0,0,20,1,10
 wall name=W2 level=L1 box=0,5,0,10,6,10
+view3d name=""{3D}""
+view3d name=Template template=1
 ";
 
         /// <summary>
@@ -148,6 +150,10 @@ issue number=3 name=""Dup 1"" severity=0 status=0 uid=""ISSUE-3""
                 Assert.True(((LocationPoint)clash.Location).Point.IsAlmostEqualTo(new XYZ(7.5, 3, 10)));
                 Assert.Equal("Talrinix High Severity", t.Doc.GetElement(clash.LookupParameter("Material").AsElementId()).Name);
                 Assert.NotNull(new FilteredElementCollector(t.Doc).OfClass(typeof(View3D)).FirstOrDefault(v => v.Name == "Talrinix Issues"));
+                // The marker of an issue without objects is hidden from the model's views; a view
+                // template, which hides no element, is passed over.
+                Element dupMarker = markers.Single(m => Text(m, "Issue Name") == "Dup 1");
+                Assert.DoesNotContain(dupMarker.Id, new FilteredElementCollector(t.Doc, t.Doc.ActiveView.Id).ToElementIds());
 
                 // Importing again replaces the markers; an unticked operation is left as it was.
                 ElementId dup = markers.Single(m => Text(m, "Issue Name") == "Dup 1").Id, clashId = clash.Id;

@@ -16,15 +16,16 @@ namespace Talrinix.Tests
     /// </summary>
     public class IssuesManagerTests
     {
-        // Ids: L1 1001, W1 1002, W2 1003, W3 1004. Issue 2 names W1 and W2, issue 1 names W3.
+        // Ids: L1 1001, W1 1002, W2 1003, W3 1004, I1 1005, I2 1006. Issue 2 names W1 and W2, issue 1
+        // names W3.
         static readonly string Model = @"
 level name=L1 elevation=0
 wall name=W1 level=L1 box=0,0,0,10,1,10
 wall name=W2 level=L1 box=0,5,0,10,6,10
 wall name=W3 level=L1 box=0,10,0,10,11,10
 loadfamily path=""" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PririRiaIssue.rfa") + @""" name=""Talrinix Issue""
-issue name=I2 type=""Clash Test"" at=5,3,5 param:Number=int:2 param:""Issue Name""=text:""Clash 2"" param:Reporter=text:Ann param:Assignee=text:Bob param:Severity=text:Low param:Status=text:New param:Summary=text:""W1 hits W2"" param:""Creation Date""=text:2024-01-02 param:""Due Date""=text:2024-02-01 param:Operation=text:""Run A"" param:""Unique Id""=text:U2 param:Objects=text:""1002, 1003""
 issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:""Check 1"" param:Severity=text:None param:Status=text:New param:Summary=text:""W3 alone"" param:Operation=text:""Run B"" param:""Unique Id""=text:U1 param:Objects=text:1004
+issue name=I2 type=""Clash Test"" at=5,3,5 param:Number=int:2 param:""Issue Name""=text:""Clash 2"" param:Reporter=text:Ann param:Assignee=text:Bob param:Severity=text:Low param:Status=text:New param:Summary=text:""W1 hits W2"" param:""Creation Date""=text:2024-01-02 param:""Due Date""=text:2024-02-01 param:Operation=text:""Run A"" param:""Unique Id""=text:U2 param:Objects=text:""1002, 1003""
 ";
 
         static PririRiaIssueManagerDialog Dialog() => Application.OpenForms.OfType<PririRiaIssueManagerDialog>().SingleOrDefault();
@@ -102,6 +103,26 @@ issue name=I1 type=Other at=5,10,5 param:Number=int:1 param:""Issue Name""=text:
                 t.Host.UIApplication.ActiveUIDocument.Selection.SetElementIds(new[] { Issue(t.Doc, 2).Id });
                 t.Host.Idle();
                 Assert.Equal(new[] { 1 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+            });
+        }
+
+        [Fact]
+        public void ASelectionRevitReordersSettlesAfterOnePass()
+        {
+            WithManager((t, dialog, grid) =>
+            {
+                // Revit gives the two issues back in id order, not in the order of the grid's
+                // selected rows; the grid and Revit then agree, and no later pass isolates again.
+                Dialogs.Find<CheckBox>(dialog, "mIsolateInViewCheckBox").Checked = true;
+                grid.Rows[1].Selected = true;
+                grid.Rows[0].Selected = true;
+                t.Host.Idle();
+                t.Host.Idle();
+                Autodesk.Revit.DB.View view = t.Doc.ActiveView;
+                view.DisableTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate);
+                t.Host.Idle();
+                Assert.False(view.IsInTemporaryViewMode(TemporaryViewMode.TemporaryHideIsolate));
+                Assert.Equal(2, grid.SelectedRows.Count);
             });
         }
 

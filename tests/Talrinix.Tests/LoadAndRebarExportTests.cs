@@ -45,7 +45,7 @@ areaload name=A1 case=Dead loop=0,0,0;10,0,0;10,10,0;0,10,0 refs=0,0,0;10,0,0 fo
         }
 
         [Fact]
-        public void RebarPositionsAreMovedIntoTheSurveyFrameAfterTheirSpacing()
+        public void RebarPositionsAndAreaLoadPointsAreMovedIntoTheSurveyFrame()
         {
             using (TestSupport t = new TestSupport())
             {
@@ -53,7 +53,11 @@ areaload name=A1 case=Dead loop=0,0,0;10,0,0;10,10,0;0,10,0 refs=0,0,0;10,0,0 fo
 project survey=100,200,0 northangle=90
 level name=L1 elevation=0
 rebar name=R1 type=T12 diameter=0.04 curve=0,0,0;10,0,0;10,0,5 positions=3 spacing=0,1,0
+loadcase name=Dead
+areaload name=A3 case=Dead loop=0,0,0;10,0,0;10,10,0 refs=0,0,0;10,0,0;10,10,0 force1=0,0,-1000 force2=0,0,-2000 force3=0,0,-3000
 ", s => s.ConsiderSurveyPointAndTrueNorth = true);
+                // Three reference points: a non-uniform load, its points moved as its boundary is.
+                Assert.Contains("nonuniform_area_load p0=-200,100,0 f0=0,0,-1000 m0=0,0,0 p1=-200,90,0 f1=0,0,-2000 m1=0,0,0 p2=-190,90,0 ", ExportTests.Block(scene, "A3"));
                 string rebar = ExportTests.Block(scene, "R1");
                 Assert.Contains(" type=Rebar\n", rebar);
                 // The survey frame: x' = y - 200, y' = 100 - x. Bar i lies at y = i before it.

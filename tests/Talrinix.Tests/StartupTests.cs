@@ -40,10 +40,10 @@ wall name=W2 level=L1 box=0,5,0,10,6,10
                 ElementId w1 = t.Named("W1").Id, w2 = t.Named("W2").Id;
                 Selection selection = t.Host.UIApplication.ActiveUIDocument.Selection;
 
-                // Ids the document doesn't hold are left out.
+                // Ids the document doesn't hold are left out; Revit gives the selection in id order.
                 File.WriteAllText(Path.Combine(t.Folder, "selection.txt"), w2.IntegerValue + " " + w1.IntegerValue + " 999999");
                 t.Host.Idle();
-                Assert.Equal(new[] { w2, w1 }, selection.GetElementIds().ToArray());
+                Assert.Equal(new[] { w1, w2 }, selection.GetElementIds().ToArray());
 
                 // An unchanged viewer selection leaves the user's own Revit selection alone.
                 selection.SetElementIds(new[] { w1 });

@@ -266,8 +266,9 @@ namespace DalsaLia
                     fe.BotLevel = null;
                     fe.TalrinixObjectId = 0;
                     // An element counts as hidden only when a design option is active and the
-                    // element is not in that option; with no active option nothing is hidden.
-                    fe.IsHiddenByActiveDesignOption = currentActiveDesignOptionElementId != ElementId.InvalidElementId ? currentActiveDesignOptionElementId != elementDesignOptionElementId : false;
+                    // element is in another option; with no active option nothing is hidden, and
+                    // the main model never is.
+                    fe.IsHiddenByActiveDesignOption = currentActiveDesignOptionElementId != ElementId.InvalidElementId && elementDesignOptionElementId != ElementId.InvalidElementId ? currentActiveDesignOptionElementId != elementDesignOptionElementId : false;
                     Utils.GetElementLevels(ref fe);
                     ElementList.Add(fe);
                 }
@@ -1536,7 +1537,7 @@ namespace DalsaLia
                     break;
             }
             massDensityUnitType = returnUnitType;
-            FormatOptions stressFormatOptions = mRevitDoc.GetUnits().GetFormatOptions(UnitType.UT_HVAC_Pressure);
+            FormatOptions stressFormatOptions = mRevitDoc.GetUnits().GetFormatOptions(UnitType.UT_Stress);
             stressRoundedDecimalPlaces = GetRevitFormatOptionsAccuracyAsDecimalPlaces(stressFormatOptions.Accuracy);
             switch (stressFormatOptions.DisplayUnits)
             {
@@ -1544,8 +1545,10 @@ namespace DalsaLia
                     returnUnitType = TalrinixLibInterface.eUnitType.KipPerInch2;
                     break;
                 case DisplayUnitType.DUT_KILONEWTONS_PER_SQUARE_CENTIMETER:
-                case DisplayUnitType.DUT_KILONEWTONS_PER_SQUARE_MILLIMETER:
                     returnUnitType = TalrinixLibInterface.eUnitType.KiloNewtonsPerCentimeter2;
+                    break;
+                case DisplayUnitType.DUT_KILONEWTONS_PER_SQUARE_MILLIMETER:
+                    returnUnitType = TalrinixLibInterface.eUnitType.KiloNewtonsPerMillimeter2;
                     break;
                 case DisplayUnitType.DUT_NEWTONS_PER_SQUARE_MILLIMETER:
                     returnUnitType = TalrinixLibInterface.eUnitType.NewtonsPerMillimeter2;
@@ -1871,7 +1874,9 @@ namespace DalsaLia
             mExternalCommandData = application;
             mApplication = application.Application.Application;
             mDocument = application.Application.ActiveUIDocument.Document;
-            // Shuts the export library down if the document closes.
+            // Shuts the export library down if the document closes. The handler is removed first,
+            // so each run leaves one.
+            mDocument.DocumentClosing -= rvtDoc_DocumentClosing;
             mDocument.DocumentClosing += new EventHandler<Autodesk.Revit.DB.Events.DocumentClosingEventArgs>(rvtDoc_DocumentClosing);
         }
         public void ShowExportDialog()
