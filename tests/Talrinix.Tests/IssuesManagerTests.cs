@@ -16,8 +16,8 @@ namespace Talrinix.Tests
     /// </summary>
     public class IssuesManagerTests
     {
-        // Ids: L1 1001, W1 1002, W2 1003, W3 1004, I1 1005, I2 1006. Issue 2 names W1 and W2, issue 1
-        // names W3.
+        // Ids: L1 1001, W1 1002, W2 1003, W3 1004, I1 1005, I2 1006. Issue 2 names W1 and W2,
+        // issue 1 names W3.
         static readonly string Model = @"
 level name=L1 elevation=0
 wall name=W1 level=L1 box=0,0,0,10,1,10
