@@ -61,7 +61,7 @@ namespace DalsaLia
                 ProjectLocation Project = doc.ActiveProjectLocation;
                 ProjectPosition position = Project.get_ProjectPosition(projectOrigin);
 
-                Transform linkTransform = Project.GetTransform();
+                Transform locationTransform = Project.GetTransform();
 
                 Transform totalRotTransform = Project.GetTotalTransform();
                 sdi.transform = Autodesk.Revit.DB.Transform.CreateRotation(new Autodesk.Revit.DB.XYZ(0, 0, 1), position.Angle);
@@ -88,8 +88,7 @@ namespace DalsaLia
                 return;
             }
             FilteredElementCollector linksCollector = new FilteredElementCollector(doc);
-            BuiltInCategory categoryFilter = BuiltInCategory.OST_RvtLinks;
-            linksCollector.OfCategory(categoryFilter);
+            linksCollector.OfCategory(BuiltInCategory.OST_RvtLinks);
             if (linksCollector != null)
             {
                 foreach (Element element in linksCollector)
@@ -334,10 +333,10 @@ namespace DalsaLia
             // index because level ids can repeat across linked documents.
             Dictionary<long, uint> levelIdFileIdToTalrinixLevelId = new Dictionary<long, uint>(); // This is a concatenation of the level id and its document index. The document index is required because we won't have a level for all documents necessarily in the exported file.
             Dictionary<String, uint> materialUniqueIdToTalrinixMaterialId = new Dictionary<string, uint>();
-            Dictionary<String, uint> documentGuidToTalrinixDocument = new Dictionary<String, uint>();
+            Dictionary<String, uint> documentNameToTalrinixDocumentId = new Dictionary<String, uint>();
             Dictionary<WorksetId, uint> worksetIdToTalrinixWorksetId = new Dictionary<WorksetId, uint>();
-            Dictionary<String, uint> systemUniqueIdToTalrinixSystemId = new Dictionary<string, uint>();
-            Dictionary<String, uint> loadCasteUniqueIdToTalrinixSystemId = new Dictionary<string, uint>();
+            Dictionary<String, uint> parameterKeyToTalrinixParameterId = new Dictionary<string, uint>();
+            Dictionary<String, uint> typeUniqueIdToTalrinixFamilyId = new Dictionary<string, uint>();
             Dictionary<String, uint> loadCaseNameToTalrinixLoadCaseId = new Dictionary<string, uint>();
 
 
@@ -632,10 +631,10 @@ namespace DalsaLia
                                         TalrinixUtils.SOURCEDOCUMENTINSTANCE sdi = DocumentInstanceList[element.DocumentIndex];
                                         // Documents are keyed by instance name, which the numbered
                                         // suffix keeps distinct for repeated links.
-                                        if (!documentGuidToTalrinixDocument.TryGetValue(sdi.Name, out talrinixDocumentId))
+                                        if (!documentNameToTalrinixDocumentId.TryGetValue(sdi.Name, out talrinixDocumentId))
                                         {
                                             talrinixDocumentId = TalrinixLibInterface.VLIBCreateDocument(sdi.Name, TalrinixLibInterface.eDocumentSource.Revit2016, sdi.RevitDocumentUniqueId);
-                                            documentGuidToTalrinixDocument.Add(sdi.Name, talrinixDocumentId);
+                                            documentNameToTalrinixDocumentId.Add(sdi.Name, talrinixDocumentId);
                                         }
 
                                         // Export the elements, let each one handle the error itself for now
@@ -644,13 +643,13 @@ namespace DalsaLia
                                             if (!Utils.ExportScopeBox(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                                 Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""
                                                 );
                                             }
                                         }
@@ -659,13 +658,13 @@ namespace DalsaLia
                                             if (!Utils.ExportSpatial(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref materialUniqueIdToTalrinixMaterialId, ref settings, settings.GetRevitTessellateDetail(),
                                                 element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                                 Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""
                                                     );
                                             }
                                         }
@@ -675,13 +674,13 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportRebar(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, element.ObjectClass, talrinixWorksetId, ref materialUniqueIdToTalrinixMaterialId, element.Transform,
-                                                    talrinixDocumentId, systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                    talrinixDocumentId, systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                     ))
                                             {
                                                 Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""
                                                 );
                                             }
                                         }
@@ -689,7 +688,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportRevisionCloud(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
 
@@ -699,7 +698,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportDimension(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
 
@@ -709,7 +708,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportTextNote(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
 
@@ -721,7 +720,7 @@ namespace DalsaLia
                                                                         ref element, ref settings, settings.GetRevitTessellateDetail(), element.ObjectClass, talrinixWorksetId,
                                                                         settings.exportCacheSize_Processing, settings.exportCacheSize_FileWrite,
                                                                         element.Transform, talrinixDocumentId,
-                                                                        systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                                        systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                                         ))
                                             {
 
@@ -732,7 +731,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportLoad(ref element, ref levelIdFileIdToTalrinixLevelId, ref settings, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId,
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId,
                                                 ref loadCaseNameToTalrinixLoadCaseId
                                                 ))
                                             {
@@ -743,7 +742,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportGridLine(ref element, ref levelIdFileIdToTalrinixLevelId, ref settings, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
 
@@ -755,7 +754,7 @@ namespace DalsaLia
                                                                         talrinixWorksetId, element.Transform, talrinixDocumentId,
                                                                         systemIds,
                                                                         settings.pointCloudsExportAll, settings.pointCloudsMaximumPointCount, settings.pointCloudsPointAverageDistance,
-                                                                        ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                                        ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
 
@@ -771,7 +770,7 @@ namespace DalsaLia
                                             {
                                                 if (Utils.ExportWall(RevitApp, revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId, ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId))
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId))
                                                 {
                                                     bWallHasBeenExported = true;
                                                 }
@@ -779,7 +778,7 @@ namespace DalsaLia
                                             if (!bWallHasBeenExported && !Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""))
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""))
                                             {
                                             }
                                         }
@@ -789,13 +788,13 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportFloor(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId, ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                                 Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""
                                                     );
                                             }
                                         }
@@ -804,12 +803,12 @@ namespace DalsaLia
                                             if (!Utils.ExportColumn(Cmd, revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId))
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId))
                                             {
                                                 if (!Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""))
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""))
                                                 {
                                                     ElementsToHighlight.Add(element.Element);
                                                 }
@@ -821,13 +820,13 @@ namespace DalsaLia
                                             if (!Utils.ExportBeam(Cmd, revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId, appServices,
                                                 ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                 talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                                 if (!Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                            ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""))
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""))
                                                 {
                                                     ElementsToHighlight.Add(element.Element);
                                                 }
@@ -837,7 +836,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportFabricSheet(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                             }
@@ -846,7 +845,7 @@ namespace DalsaLia
                                         {
                                             if (!Utils.ExportWire(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                 ref settings, element.ObjectClass, talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId
+                                                systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId
                                                 ))
                                             {
                                             }
@@ -864,33 +863,33 @@ namespace DalsaLia
 
                                             if (Utils.GetElementGeometryBounds(revitGeomOptions, element.Element, out minX, out maxX, out minY, out maxY, out minZ, out maxZ, element.Transform))
                                             {
-                                                double cubeWidthAreaX = maxX - minX;
-                                                double cubeWidthAreaY = maxY - minY;
-                                                double cubeWidthAreaZ = maxZ - minZ;
-                                                double cubeWidthAreaXY = Math.Max(cubeWidthAreaX, cubeWidthAreaY);
+                                                double lengthX = maxX - minX;
+                                                double lengthY = maxY - minY;
+                                                double lengthZ = maxZ - minZ;
+                                                double maxLengthXY = Math.Max(lengthX, lengthY);
 
                                                 // A foundation at least twice as tall as its widest
                                                 // plan side is exported as a column, otherwise as a
                                                 // floor; for example 1 x 1 x 3 gives a ratio of 3
                                                 // and becomes a column.
-                                                if (cubeWidthAreaZ / cubeWidthAreaXY >= 2.0)
+                                                if (lengthZ / maxLengthXY >= 2.0)
                                                 {
                                                     bExportedAsFloorOrColumn = Utils.ExportColumn(Cmd, revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                         ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, TalrinixLibInterface.eComponentType.FoundationColumn,
-                                                        talrinixWorksetId, element.Transform, talrinixDocumentId, systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId);
+                                                        talrinixWorksetId, element.Transform, talrinixDocumentId, systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId);
                                                 }
                                                 else
                                                 {
                                                     bExportedAsFloorOrColumn = Utils.ExportFloor(revitGeomOptions, ref element, ref levelIdFileIdToTalrinixLevelId,
                                                         ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, TalrinixLibInterface.eComponentType.FoundationFloor,
-                                                         talrinixWorksetId, element.Transform, talrinixDocumentId, systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId);
+                                                         talrinixWorksetId, element.Transform, talrinixDocumentId, systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId);
                                                 }
 
                                             }
                                             if (!bExportedAsFloorOrColumn && !Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""))
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""))
                                             {
                                             }
                                         }
@@ -899,12 +898,12 @@ namespace DalsaLia
                                             if (!Utils.ExportElementTriangleMeshes(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                         ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0, ""))
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0, ""))
                                             {
                                                 Utils.ExportLineDrawing(ref element, revitGeomOptions, ref levelIdFileIdToTalrinixLevelId,
                                                     ref settings, settings.GetRevitTessellateDetail(), ref materialUniqueIdToTalrinixMaterialId, element.ObjectClass,
                                                     talrinixWorksetId, element.Transform, talrinixDocumentId,
-                                                    systemIds, ref systemUniqueIdToTalrinixSystemId, ref loadCasteUniqueIdToTalrinixSystemId, false, true, 0
+                                                    systemIds, ref parameterKeyToTalrinixParameterId, ref typeUniqueIdToTalrinixFamilyId, false, true, 0
                                                     );
                                             }
                                         }
@@ -966,18 +965,18 @@ namespace DalsaLia
         /// </summary>
         private static int GetRevitFormatOptionsAccuracyAsDecimalPlaces(double Accuracy)
         {
-            int divisor = 1;
+            int factor = 1;
             for (int decimalPlace = 0; decimalPlace < 10; ++decimalPlace)
             {
-                if (Accuracy * divisor >= 0.999)
+                if (Accuracy * factor >= 0.999)
                 {
                     return decimalPlace;
                 }
-                divisor *= 10;
+                factor *= 10;
             }
-            // Reached only when accuracy is below about 1e-9, and then returns the divisor itself,
+            // Reached only when accuracy is below about 1e-9, and then returns the factor itself,
             // not a count of places.
-            return divisor;
+            return factor;
         }
 
 
@@ -1074,13 +1073,12 @@ namespace DalsaLia
                         bool bWasCreatedByPlugin = false;
                         if (settings.forceFineDetail)
                         {
-                            View oldViewV = v;
                             // A non-null result is a view the export created, flagged so it is
                             // deleted after export.
-                            View newViewV = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, oldViewV);
-                            if (newViewV != null)
+                            View newView = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, v);
+                            if (newView != null)
                             {
-                                v = newViewV;
+                                v = newView;
                                 bWasCreatedByPlugin = true;
                             }
                         }
@@ -1100,11 +1098,10 @@ namespace DalsaLia
                     bool bWasCreatedByPlugin = false;
                     if (settings.forceFineDetail)
                     {
-                        View oldViewV = v;
-                        View newViewV = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, oldViewV);
-                        if (newViewV != null)
+                        View newView = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, v);
+                        if (newView != null)
                         {
-                            v = newViewV;
+                            v = newView;
                             bWasCreatedByPlugin = true;
                         }
                     }
@@ -1125,11 +1122,10 @@ namespace DalsaLia
                         bool bWasCreatedByPlugin = false;
                         if (settings.forceFineDetail)
                         {
-                            View oldViewV = v;
-                            View newViewV = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, oldViewV);
-                            if (newViewV != null)
+                            View newView = TalrinixUtils.SetViewFineDetailLevel(rvtDoc, v);
+                            if (newView != null)
                             {
-                                v = newViewV;
+                                v = newView;
                                 bWasCreatedByPlugin = true;
                             }
                         }
@@ -1271,9 +1267,7 @@ namespace DalsaLia
 
                 try
                 {
-                    bool bExportGeometry = appSettings.includeGeometry;
-
-                    if (bExportGeometry)
+                    if (appSettings.includeGeometry)
                     {
                         TalrinixLibInterface.VLIBShowProgress("Importing Geometry...");
 
@@ -1329,8 +1323,8 @@ namespace DalsaLia
                                     // Groups are made after Regenerate so the new elements are in
                                     // place; a failing group is skipped without affecting the
                                     // others.
-                                    var ret = revitDoc.Create.NewGroup(tempGroup.elementIds);
-                                    ret.GroupType.Name = tempGroup.name;
+                                    var newGroup = revitDoc.Create.NewGroup(tempGroup.elementIds);
+                                    newGroup.GroupType.Name = tempGroup.name;
                                 }
                                 catch { }
                             }
@@ -1371,7 +1365,7 @@ namespace DalsaLia
 
             TalrinixLibInterface.eUnitType lengthUnitType = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType forceUnitType = TalrinixLibInterface.eUnitType.None;
-            TalrinixLibInterface.eUnitType dimensionlessScaleFactorUnitType = TalrinixLibInterface.eUnitType.None;
+            TalrinixLibInterface.eUnitType temperatureUnitType = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType areaUnitType = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType volumeUnitType = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType angleUnitType = TalrinixLibInterface.eUnitType.None;
@@ -1380,7 +1374,7 @@ namespace DalsaLia
 
             int lengthRoundedDecimalPlaces = 0;
             int forceRoundedDecimalPlaces = 0;
-            int dimensionlessScaleFactorRoundedDecimalPlaces = 0;
+            int temperatureRoundedDecimalPlaces = 0;
             int areaRoundedDecimalPlaces = 0;
             int volumeRoundedDecimalPlaces = 0;
             int angleRoundedDecimalPlaces = 0;
@@ -1440,10 +1434,9 @@ namespace DalsaLia
                     break;
             }
             forceUnitType = returnUnitType;
-            // Despite the variable name, this takes the HVAC temperature units.
-            FormatOptions dimensionlessScaleFactorFormatOptions = mRevitDoc.GetUnits().GetFormatOptions(UnitType.UT_HVAC_Temperature);
-            dimensionlessScaleFactorRoundedDecimalPlaces = GetRevitFormatOptionsAccuracyAsDecimalPlaces(dimensionlessScaleFactorFormatOptions.Accuracy);
-            switch (dimensionlessScaleFactorFormatOptions.DisplayUnits)
+            FormatOptions temperatureFormatOptions = mRevitDoc.GetUnits().GetFormatOptions(UnitType.UT_HVAC_Temperature);
+            temperatureRoundedDecimalPlaces = GetRevitFormatOptionsAccuracyAsDecimalPlaces(temperatureFormatOptions.Accuracy);
+            switch (temperatureFormatOptions.DisplayUnits)
             {
                 case DisplayUnitType.DUT_FAHRENHEIT:
                     returnUnitType = TalrinixLibInterface.eUnitType.Fahrenheit;
@@ -1457,7 +1450,7 @@ namespace DalsaLia
                     break;
 
             }
-            dimensionlessScaleFactorUnitType = returnUnitType;
+            temperatureUnitType = returnUnitType;
             FormatOptions areaFormatOptions = mRevitDoc.GetUnits().GetFormatOptions(UnitType.UT_Area);
             areaRoundedDecimalPlaces = GetRevitFormatOptionsAccuracyAsDecimalPlaces(areaFormatOptions.Accuracy);
             switch (areaFormatOptions.DisplayUnits)
@@ -1741,8 +1734,8 @@ namespace DalsaLia
 
                             TalrinixLibInterface.VLIBSetOptions(author, orgName, orgDesc, clientName,
                                     projectName, projectNumber, buildingName, projectAddress, projectStatus,
-                                    lengthUnitType, forceUnitType, dimensionlessScaleFactorUnitType, areaUnitType, volumeUnitType, angleUnitType, massDensityUnitType, stressUnitType,
-                                    lengthRoundedDecimalPlaces, forceRoundedDecimalPlaces, dimensionlessScaleFactorRoundedDecimalPlaces, areaRoundedDecimalPlaces, volumeRoundedDecimalPlaces, angleRoundedDecimalPlaces, massDensityRoundedDecimalPlaces, stressRoundedDecimalPlaces,
+                                    lengthUnitType, forceUnitType, temperatureUnitType, areaUnitType, volumeUnitType, angleUnitType, massDensityUnitType, stressUnitType,
+                                    lengthRoundedDecimalPlaces, forceRoundedDecimalPlaces, temperatureRoundedDecimalPlaces, areaRoundedDecimalPlaces, volumeRoundedDecimalPlaces, angleRoundedDecimalPlaces, massDensityRoundedDecimalPlaces, stressRoundedDecimalPlaces,
                                     settings.revitThreadCount, settings.detectCircleSections, settings.lowMemoryMode, settings.autoCompact
                                     );
 

@@ -81,7 +81,7 @@ namespace PririRia
                     XYZ internalOrigin = new XYZ(0, 0, 0);
                     Autodesk.Revit.DB.ProjectLocation activeProjectLocation = doc.ActiveProjectLocation;
                     ProjectPosition pos = activeProjectLocation.GetProjectPosition(internalOrigin);
-                    Autodesk.Revit.DB.Transform current = activeProjectLocation.GetTransform();
+                    Autodesk.Revit.DB.Transform locationTransform = activeProjectLocation.GetTransform();
                     Autodesk.Revit.DB.Transform totalTransform = activeProjectLocation.GetTotalTransform();
 
                     t.transform = Autodesk.Revit.DB.Transform.CreateRotation(new XYZ(0, 0, 1), pos.Angle);
@@ -147,11 +147,11 @@ namespace PririRia
                                             mDocumentList.Add(t);
                                         }
                                     }
-                                    Autodesk.Revit.DB.Transform sinsttransform = curr.GetTransform();
+                                    Autodesk.Revit.DB.Transform linkTransform = curr.GetTransform();
                                     Autodesk.Revit.DB.Transform instTransform = curr.GetTotalTransform();
                                     // Instances whose transforms cannot be read are skipped
                                     // entirely and add no reference.
-                                    if (sinsttransform != null && instTransform != null)
+                                    if (linkTransform != null && instTransform != null)
                                     {
                                         XYZ internalOrigin = new XYZ(0, 0, 0);
 
@@ -178,7 +178,7 @@ namespace PririRia
                                         // then by the host transform, so links land in the same
                                         // frame as the host whatever true-north setting was
                                         // chosen.
-                                        t.transform = (mDocumentInstanceList[0].transform * sinsttransform);
+                                        t.transform = (mDocumentInstanceList[0].transform * linkTransform);
 
                                         Autodesk.Revit.DB.Transform effective_transform = Autodesk.Revit.DB.Transform.CreateRotation(new XYZ(0, 0, 1), pos.Angle);
                                         effective_transform.Origin = new XYZ(pos.EastWest, pos.NorthSouth, pos.Elevation);  // At least according to Revit, no need to take account of Angle Sine/Cos values 
@@ -187,8 +187,8 @@ namespace PririRia
                                         // transform before mapping the survey and base points, so
                                         // those points are expressed relative to the link's own
                                         // shared origin rather than its internal origin.
-                                        sinsttransform *= effective_transform.Inverse;
-                                        Autodesk.Revit.DB.Transform total_effective_transform = mDocumentInstanceList[0].transform * sinsttransform;
+                                        linkTransform *= effective_transform.Inverse;
+                                        Autodesk.Revit.DB.Transform total_effective_transform = mDocumentInstanceList[0].transform * linkTransform;
                                         t.SurveyPoint = total_effective_transform.OfPoint(survey_pos);
                                         t.ProjectBasePoint = total_effective_transform.OfPoint(project_base_point);
 
@@ -275,15 +275,15 @@ namespace PririRia
                     }
                 }
 
-                TalrinixLibInterface.eComponentType rtp = Utils.ClassifyElement(curr);
-                if (rtp != TalrinixLibInterface.eComponentType.Unsupported)
+                TalrinixLibInterface.eComponentType componentType = Utils.ClassifyElement(curr);
+                if (componentType != TalrinixLibInterface.eComponentType.Unsupported)
                 {
                     ElementId element_design_option = (curr.DesignOption != null) ? (curr.DesignOption).Id : ElementId.InvalidElementId;
 
                     TalrinixUtils.FILTEREDELEMENT fe = new TalrinixUtils.FILTEREDELEMENT();
                     fe.Element = curr;
                     fe.LinkInstanceId = (DocumentInstance.linkInstance != null) ? DocumentInstance.linkInstance.Id : ElementId.InvalidElementId;
-                    fe.ObjectClass = rtp;
+                    fe.ObjectClass = componentType;
                     fe.Transform = transform;
                     fe.DocumentIndex = docIndex;
                     fe.VisibleInAtLeastOneView = false;
@@ -364,8 +364,8 @@ namespace PririRia
             Dictionary<string, uint> models_hash_map = new Dictionary<string, uint>();
             Dictionary<WorksetId, uint> worksets_hash_map = new Dictionary<WorksetId, uint>();
 
-            Dictionary<string, uint> mechsys_hash_map = new Dictionary<string, uint>();
-            Dictionary<string, uint> elecsys_hash_map = new Dictionary<string, uint>();
+            Dictionary<string, uint> parameters_hash_map = new Dictionary<string, uint>();
+            Dictionary<string, uint> families_hash_map = new Dictionary<string, uint>();
             Dictionary<string, uint> pipesys_hash_map = new Dictionary<string, uint>();
 
             Dictionary<string, uint> load_hash_map = new Dictionary<string, uint>();
@@ -376,13 +376,13 @@ namespace PririRia
             {
                 try
                 {
-                    TalrinixUtils.SOURCEDOCUMENTINSTANCE RevitDocumentWithFlag = DocumentInstanceList[i];
+                    TalrinixUtils.SOURCEDOCUMENTINSTANCE instanceDoc = DocumentInstanceList[i];
                     {
-                        RevitDocumentWithFlag.TalrinixSceneId = TalrinixLibInterface.VLIBCreateScene(RevitDocumentWithFlag.Name, RevitDocumentWithFlag.RevitDocumentUniqueId, Utils.ConvertVector(RevitDocumentWithFlag.SurveyPoint), Utils.ConvertVector(RevitDocumentWithFlag.ProjectBasePoint), RevitDocumentWithFlag.ProjectBasePointAngle);
+                        instanceDoc.TalrinixSceneId = TalrinixLibInterface.VLIBCreateScene(instanceDoc.Name, instanceDoc.RevitDocumentUniqueId, Utils.ConvertVector(instanceDoc.SurveyPoint), Utils.ConvertVector(instanceDoc.ProjectBasePoint), instanceDoc.ProjectBasePointAngle);
                     }
                     // SOURCEDOCUMENTINSTANCE is a struct, so the copy must be written back or the
                     // scene id is lost. If scene creation throws, the id stays at 0.
-                    DocumentInstanceList[i] = RevitDocumentWithFlag;
+                    DocumentInstanceList[i] = instanceDoc;
                 }
                 catch
                 {
@@ -664,11 +664,11 @@ namespace PririRia
                                             }
                                         }
                                     }
-                                    uint worksetName = 0;
+                                    uint worksetHandle = 0;
                                     // Each workset id is created only once. When no table gives a
                                     // named workset, 0 is stored, so later elements with that id
                                     // also get 0 without another lookup.
-                                    if (!worksets_hash_map.TryGetValue(fe.Element.WorksetId, out worksetName))
+                                    if (!worksets_hash_map.TryGetValue(fe.Element.WorksetId, out worksetHandle))
                                     {
                                         // Every table is checked and the last named match wins.
                                         // Workset ids are not unique across documents, so an
@@ -683,12 +683,12 @@ namespace PririRia
                                                     string worksetID = "";
                                                     Guid worksetGuid = workset.UniqueId;
                                                     worksetID = workset.UniqueId.ToString();
-                                                    worksetName = TalrinixLibInterface.VLIBCreateWorkset(workset.Name, worksetID);
+                                                    worksetHandle = TalrinixLibInterface.VLIBCreateWorkset(workset.Name, worksetID);
                                                 }
                                             }
                                         }
 
-                                        worksets_hash_map.Add(fe.Element.WorksetId, worksetName);
+                                        worksets_hash_map.Add(fe.Element.WorksetId, worksetHandle);
                                     }
                                     uint modelId = 0;
                                     TalrinixUtils.SOURCEDOCUMENTINSTANCE doc_instance = DocumentInstanceList[fe.DocumentIndex];
@@ -706,71 +706,71 @@ namespace PririRia
                                     // report a failure that the user is then offered to select.
                                     if (fe.ObjectClass == TalrinixLibInterface.eComponentType.BoxMarkup3D)
                                     {
-                                        if (!Utils.ExportScopeBox(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportScopeBox(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Area || fe.ObjectClass == TalrinixLibInterface.eComponentType.Room)
                                     {
-                                        if (!Utils.ExportSpatial(options, ref fe, ref levels_hash_map, ref materials_hash_map, ref settings, settings.GetRevitTessellateDetail(), fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportSpatial(options, ref fe, ref levels_hash_map, ref materials_hash_map, ref settings, settings.GetRevitTessellateDetail(), fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Rebar || fe.ObjectClass == TalrinixLibInterface.eComponentType.Pipe || fe.ObjectClass == TalrinixLibInterface.eComponentType.PipeInsulation)
                                     {
-                                        if (!Utils.ExportRebar(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, ref materials_hash_map, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportRebar(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, ref materials_hash_map, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.RevisionCloudMarkup3D)
                                     {
-                                        if (!Utils.ExportRevisionCloud(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportRevisionCloud(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.PointToPointDimension || fe.ObjectClass == TalrinixLibInterface.eComponentType.LineStripDimension)
                                     {
-                                        if (!Utils.ExportDimension(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportDimension(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.TextMarkup3D)
                                     {
-                                        if (!Utils.ExportTextNote(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportTextNote(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.CADFile)
                                     {
-                                        if (!Utils.ExportCADFile(options, ref levels_hash_map, ref materials_hash_map, ref fe, ref settings, settings.GetRevitTessellateDetail(), fe.ObjectClass, worksetName, settings.exportCacheSize_Processing, settings.exportCacheSize_FileWrite, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportCADFile(options, ref levels_hash_map, ref materials_hash_map, ref fe, ref settings, settings.GetRevitTessellateDetail(), fe.ObjectClass, worksetHandle, settings.exportCacheSize_Processing, settings.exportCacheSize_FileWrite, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.AreaLoad || fe.ObjectClass == TalrinixLibInterface.eComponentType.LineLoad || fe.ObjectClass == TalrinixLibInterface.eComponentType.PointLoad)
                                     {
-                                        if (!Utils.ExportLoad(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, ref load_hash_map))
+                                        if (!Utils.ExportLoad(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, ref load_hash_map))
                                         {
                                             ElementsToHighlight.Add(fe.Element);
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.GridLine)
                                     {
-                                        if (!Utils.ExportGridLine(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportGridLine(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.PointCloud)
                                     {
-                                        if (!Utils.ExportPointCloud(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, settings.pointCloudsExportAll, settings.pointCloudsMaximumPointCount, settings.pointCloudsPointAverageDistance, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportPointCloud(ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, settings.pointCloudsExportAll, settings.pointCloudsMaximumPointCount, settings.pointCloudsPointAverageDistance, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
@@ -783,32 +783,32 @@ namespace PririRia
                                         // or panels.
                                         if (wall != null && wall.WallType.Kind != WallKind.Stacked && wall.WallType.Kind != WallKind.Curtain)
                                         {
-                                            if (Utils.ExportWall(RevitApp, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                            if (Utils.ExportWall(RevitApp, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                             {
                                                 bExported = true;
                                             }
                                         }
                                         if (!bExported)
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Floor || fe.ObjectClass == TalrinixLibInterface.eComponentType.StructuralFloor || fe.ObjectClass == TalrinixLibInterface.eComponentType.FoundationFloor || fe.ObjectClass == TalrinixLibInterface.eComponentType.Ceiling || fe.ObjectClass == TalrinixLibInterface.eComponentType.Ramp)
                                     {
-                                        if (!Utils.ExportFloor(options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportFloor(options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Column || fe.ObjectClass == TalrinixLibInterface.eComponentType.StructuralColumn)
                                     {
-                                        if (!Utils.ExportColumn(Cmd, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportColumn(Cmd, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                                 ElementsToHighlight.Add(fe.Element);
                                             }
@@ -816,9 +816,9 @@ namespace PririRia
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Beam || fe.ObjectClass == TalrinixLibInterface.eComponentType.StructuralBeam || fe.ObjectClass == TalrinixLibInterface.eComponentType.Brace)
                                     {
-                                        if (!Utils.ExportBeam(Cmd, options, ref fe, ref levels_hash_map, appServices, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportBeam(Cmd, options, ref fe, ref levels_hash_map, appServices, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                                 ElementsToHighlight.Add(fe.Element);
                                             }
@@ -826,13 +826,13 @@ namespace PririRia
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Fabric)
                                     {
-                                        if (!Utils.ExportFabricSheet(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportFabricSheet(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
                                     else if (fe.ObjectClass == TalrinixLibInterface.eComponentType.Wire)
                                     {
-                                        if (!Utils.ExportWire(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map))
+                                        if (!Utils.ExportWire(options, ref fe, ref levels_hash_map, ref settings, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map))
                                         {
                                         }
                                     }
@@ -855,16 +855,16 @@ namespace PririRia
                                             // column.
                                             if ((lengthZ / maximumWidthInLengthPerpendicularPlane) >= 2.0)
                                             {
-                                                bExported = Utils.ExportColumn(Cmd, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, TalrinixLibInterface.eComponentType.FoundationColumn, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map);
+                                                bExported = Utils.ExportColumn(Cmd, options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, TalrinixLibInterface.eComponentType.FoundationColumn, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map);
                                             }
                                             else
                                             {
-                                                bExported = Utils.ExportFloor(options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, TalrinixLibInterface.eComponentType.FoundationFloor, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map);
+                                                bExported = Utils.ExportFloor(options, ref fe, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, TalrinixLibInterface.eComponentType.FoundationFloor, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map);
                                             }
                                         }
                                         if (!bExported)
                                         {
-                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0, ""))
+                                            if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0, ""))
                                             {
                                             }
                                         }
@@ -873,9 +873,9 @@ namespace PririRia
                                     {
                                         // When no mesh is produced, the element is exported as
                                         // line drawing instead.
-                                        if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0))
+                                        if (!Utils.ExportElementTriangleMeshes(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0))
                                         {
-                                            Utils.ExportLineDrawing(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetName, fe.Transform, modelId, systems, ref mechsys_hash_map, ref elecsys_hash_map, false, true, 0);
+                                            Utils.ExportLineDrawing(ref fe, options, ref levels_hash_map, ref settings, settings.GetRevitTessellateDetail(), ref materials_hash_map, fe.ObjectClass, worksetHandle, fe.Transform, modelId, systems, ref parameters_hash_map, ref families_hash_map, false, true, 0);
                                         }
                                     }
                                 }
@@ -1037,9 +1037,9 @@ namespace PririRia
                             }
                         }
 
-                        Utils.VIEWEX vewex = new Utils.VIEWEX();
-                        vewex.Create(view, modifiedView, Title);
-                        ViewList.Add(vewex);
+                        Utils.VIEWEX vex = new Utils.VIEWEX();
+                        vex.Create(view, modifiedView, Title);
+                        ViewList.Add(vex);
                     }
                 }
             }
@@ -1061,9 +1061,9 @@ namespace PririRia
                         }
                     }
 
-                    Utils.VIEWEX vewex = new Utils.VIEWEX();
-                    vewex.Create(view, modifiedView, Title);
-                    ViewList.Add(vewex);
+                    Utils.VIEWEX vex = new Utils.VIEWEX();
+                    vex.Create(view, modifiedView, Title);
+                    ViewList.Add(vex);
                 }
             }
             else if (settings.exportViews == AppSettings.eExportViews.specified)
@@ -1087,9 +1087,9 @@ namespace PririRia
                             }
                         }
 
-                        Utils.VIEWEX vewex = new Utils.VIEWEX();
-                        vewex.Create(view, modifiedView, Title);
-                        ViewList.Add(vewex);
+                        Utils.VIEWEX vex = new Utils.VIEWEX();
+                        vex.Create(view, modifiedView, Title);
+                        ViewList.Add(vex);
 
                         findViewByName = true;
                         break;
@@ -1238,19 +1238,18 @@ namespace PririRia
         /// </summary>
         public static void HelperImport(Autodesk.Revit.ApplicationServices.Application revitApp, CRevitCommand revitCmd, Autodesk.Revit.DB.Document revitDoc, ExternalCommandData revitExternalCommandData, ref HashSet<TalrinixLibInterface.eComponentType> componentsToExportHashSet, AppSettings appSettings, string importFileName)
         {
-            // Despite its name, this flag is true when the file name is missing.
-            bool bImportFileNameWasSpecified = false;
+            bool bImportFileNameMissing = false;
 
             if (importFileName == null)
             {
-                bImportFileNameWasSpecified = true;
+                bImportFileNameMissing = true;
             }
             else if (importFileName.Length == 0)
             {
-                bImportFileNameWasSpecified = true;
+                bImportFileNameMissing = true;
             }
 
-            if (bImportFileNameWasSpecified)
+            if (bImportFileNameMissing)
             {
                 TaskDialog mainDialog = new TaskDialog("Import Error");
                 mainDialog.MainContent = "The specified file to import is empty. Please enter an existing file that is supported by Talrinix and try again.";
@@ -1386,7 +1385,7 @@ namespace PririRia
         {
             TalrinixLibInterface.VLIBShowProgress("Talrinix Export");
 
-            List<Workset> rva_User_Worksets = new List<Workset>();
+            List<Workset> WorksetList = new List<Workset>();
             List<TalrinixUtils.FILTEREDELEMENT> ElementList = new List<TalrinixUtils.FILTEREDELEMENT>();
             List<TalrinixUtils.SOURCEDOCUMENT> DocumentList = new List<TalrinixUtils.SOURCEDOCUMENT>();
             List<Utils.VIEWEX> ViewList = new List<Utils.VIEWEX>();
@@ -1394,7 +1393,7 @@ namespace PririRia
 
             TalrinixLibInterface.eUnitType Revit_LengthUnits = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType Revit_ForceUnits = TalrinixLibInterface.eUnitType.None;
-            TalrinixLibInterface.eUnitType Revit_LengthUnitsLarge = TalrinixLibInterface.eUnitType.None;
+            TalrinixLibInterface.eUnitType Revit_TemperatureUnits = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType Revit_AreaUnits = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType Revit_VolumeUnits = TalrinixLibInterface.eUnitType.None;
             TalrinixLibInterface.eUnitType Revit_AngleUnits = TalrinixLibInterface.eUnitType.None;
@@ -1460,19 +1459,17 @@ namespace PririRia
                 Revit_ForceUnits = TalrinixLibInterface.eUnitType.KiloPoundForce;
             }
 
-            // Temperature is stored in the variable named for large length units, and that is the
-            // slot it takes in VLIBSetOptions.
-            FormatOptions fo_time = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.HvacTemperature);
-            Revit_TemperatureDP = GetRevitFormatOptionsAccuracyAsDecimalPlaces(fo_time.Accuracy);
-            Revit_LengthUnitsLarge = TalrinixLibInterface.eUnitType.Celsius;
-            ForgeTypeId temperature_UnitTypeId = fo_time.GetUnitTypeId();
+            FormatOptions fo_temperature = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.HvacTemperature);
+            Revit_TemperatureDP = GetRevitFormatOptionsAccuracyAsDecimalPlaces(fo_temperature.Accuracy);
+            Revit_TemperatureUnits = TalrinixLibInterface.eUnitType.Celsius;
+            ForgeTypeId temperature_UnitTypeId = fo_temperature.GetUnitTypeId();
             if (temperature_UnitTypeId.Equals(UnitTypeId.Fahrenheit))
             {
-                Revit_LengthUnitsLarge = TalrinixLibInterface.eUnitType.Fahrenheit;
+                Revit_TemperatureUnits = TalrinixLibInterface.eUnitType.Fahrenheit;
             }
             else if (temperature_UnitTypeId.Equals(UnitTypeId.Kelvin))
             {
-                Revit_LengthUnitsLarge = TalrinixLibInterface.eUnitType.Kelvin;
+                Revit_TemperatureUnits = TalrinixLibInterface.eUnitType.Kelvin;
             }
 
             FormatOptions fo_area = mRevitDoc.GetUnits().GetFormatOptions(SpecTypeId.Area);
@@ -1644,7 +1641,7 @@ namespace PririRia
                 {
                     if (work.Kind == WorksetKind.UserWorkset)
                     {
-                        rva_User_Worksets.Add(work);
+                        WorksetList.Add(work);
                     }
                 }
                 // The group wraps both the view detail changes and the element transaction. The
@@ -1653,7 +1650,7 @@ namespace PririRia
                 {
                     if (tg.Start() == TransactionStatus.Started)
                     {
-                        if (!GetViews(mRevitDoc, ref ViewList, ref rva_User_Worksets, ref settings))
+                        if (!GetViews(mRevitDoc, ref ViewList, ref WorksetList, ref settings))
                         {
                             bExportAborted = true;
                         }
@@ -1795,7 +1792,7 @@ namespace PririRia
                                 projectStatus = "";
                             }
 
-                            TalrinixLibInterface.VLIBSetOptions(projectAuthor, projectOrganizationName, projectOrganizationDescription, projectClientName, projectName, projectNumber, projectBuildingName, projectAddress, projectStatus, Revit_LengthUnits, Revit_ForceUnits, Revit_LengthUnitsLarge, Revit_AreaUnits, Revit_VolumeUnits, Revit_AngleUnits, Revit_MassUnits, Revit_StructuralPressureUnits, Revit_LengthDP, Revit_ForceDP, Revit_TemperatureDP, Revit_AreaDP, Revit_VolumeDP, Revit_AngleDP, Revit_MassDP, Revit_StructuralPressureDP, settings.revitThreadCount, settings.detectCircleSections, settings.lowMemoryMode, settings.autoCompact);
+                            TalrinixLibInterface.VLIBSetOptions(projectAuthor, projectOrganizationName, projectOrganizationDescription, projectClientName, projectName, projectNumber, projectBuildingName, projectAddress, projectStatus, Revit_LengthUnits, Revit_ForceUnits, Revit_TemperatureUnits, Revit_AreaUnits, Revit_VolumeUnits, Revit_AngleUnits, Revit_MassUnits, Revit_StructuralPressureUnits, Revit_LengthDP, Revit_ForceDP, Revit_TemperatureDP, Revit_AreaDP, Revit_VolumeDP, Revit_AngleDP, Revit_MassDP, Revit_StructuralPressureDP, settings.revitThreadCount, settings.detectCircleSections, settings.lowMemoryMode, settings.autoCompact);
 
                             TalrinixLibInterface.VLIBBeginAPIExport(Path.GetFileName(mRevitDoc.PathName));
 
