@@ -41,10 +41,9 @@ public class ConstStringMarshaler : ICustomMarshaler
     public Object MarshalNativeToManaged(IntPtr pNativeData)
     {
         //Convert unicode string to Managed
-        string strOutput = Marshal.PtrToStringUni(pNativeData);
         // Native memory is left to its owner; this method only copies the characters and frees
         // nothing.
-        return strOutput;
+        return Marshal.PtrToStringUni(pNativeData);
     }
 
     /// <summary>

@@ -33,10 +33,8 @@ namespace DalsaLia
       IntPtr gdiBitmapHandle = gdiPlusBitmap.GetHbitmap();
       try
         {
-        BitmapSource bitmapSource = Imaging.CreateBitmapSourceFromHBitmap(gdiBitmapHandle, IntPtr.Zero,
+        return Imaging.CreateBitmapSourceFromHBitmap(gdiBitmapHandle, IntPtr.Zero,
                         System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-
-        return bitmapSource;
         }
       finally
         {
@@ -68,16 +66,12 @@ namespace DalsaLia
       if (_bIncludeVersion)
         {
         Version version = Assembly.GetExecutingAssembly().GetName().Version;
-        int ver0 = version.Major;
-        int ver1 = version.Minor;
-        int ver2 = version.Build;
-        int ver3 = version.Revision;
 
-        sTitle += " " + ver0;
-        sTitle += "." + ver1;
+        sTitle += " " + version.Major;
+        sTitle += "." + version.Minor;
 
-        if (ver2 > 0)
-          sTitle += "." + ver2;
+        if (version.Build > 0)
+          sTitle += "." + version.Build;
         }
 
       return sTitle;

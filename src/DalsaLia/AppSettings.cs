@@ -63,7 +63,7 @@ namespace DalsaLia
         /// </summary>
         public virtual double GetRevitTessellateDetail()
         {
-            return (double)0;
+            return 0;
         }
     }
 }

@@ -384,10 +384,10 @@ namespace DalsaLia
             {
                 // GetFields also returns the enum's value__ instance field; it carries no
                 // Description attribute, so the null check skips it.
-                foreach (FieldInfo i in _enumType.GetFields())
+                foreach (FieldInfo field in _enumType.GetFields())
                 {
                     DescriptionAttribute descAttrib = (DescriptionAttribute)
-                       System.Attribute.GetCustomAttribute(i, typeof(System.ComponentModel.DescriptionAttribute));
+                       System.Attribute.GetCustomAttribute(field, typeof(System.ComponentModel.DescriptionAttribute));
 
                     if (descAttrib != null)
                     {
@@ -395,7 +395,7 @@ namespace DalsaLia
                         // attribute maps back through a description.
                         if ((string)value == descAttrib.Description)
                         {
-                            return Enum.Parse(_enumType, i.Name);
+                            return Enum.Parse(_enumType, field.Name);
                         }
                     }
                 }

@@ -12,16 +12,13 @@ namespace DalsaLia
     // Writes this object into the registry settings
     public void SetToRegistry()
     {
-      Boolean includeGeometry = IncludeGeometry;
-      TalrinixLibInterface.eRegistryVariable registryVariable = TalrinixLibInterface.eRegistryVariable.IncludeGeometry;
-      TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(registryVariable, includeGeometry);
+      TalrinixLibInterface.VLIBStickySettingsSetVariableBoolean(TalrinixLibInterface.eRegistryVariable.IncludeGeometry, IncludeGeometry);
     }
 
     // Updates the current instance of the object from the registry settings values
     public void GetFromRegistry()
     {
-      TalrinixLibInterface.eRegistryVariable registryVariable = TalrinixLibInterface.eRegistryVariable.IncludeGeometry;
-      IncludeGeometry = TalrinixLibInterface.VLIBStickySettingsGetVariableValueBoolean(registryVariable);
+      IncludeGeometry = TalrinixLibInterface.VLIBStickySettingsGetVariableValueBoolean(TalrinixLibInterface.eRegistryVariable.IncludeGeometry);
     }
 
     public void SetDefaults()
