@@ -16,7 +16,7 @@ namespace PririRia
 
         static bool UnitMapInitialized = false;
 
-        static readonly Dictionary<int, TalrinixLibInterface.eUnitType> RevitToVisiconUnitMap = new Dictionary<int, TalrinixLibInterface.eUnitType>();
+        static readonly Dictionary<int, TalrinixLibInterface.eUnitType> RevitToTalrinixUnitMap = new Dictionary<int, TalrinixLibInterface.eUnitType>();
 
         static readonly Dictionary<int, TalrinixLibInterface.eComponentType> RevitCategoryToTalrinixObjectSubClassMap = new Dictionary<int, TalrinixLibInterface.eComponentType>();
 
