@@ -137,8 +137,7 @@ namespace PririRia
                     int objectCount = TalrinixLibInterface.VLIBGetImportedOperationIssueObjectCount(oidx, iidx);
                     for (int oidx2 = 0; oidx2 < objectCount; oidx2++)
                     {
-                        TalrinixLibInterface.kUniqueId id = TalrinixLibInterface.VLIBGetImportedOperationIssueObjectId(oidx, iidx, oidx2);
-                        issue.ObjectIds.Add(id);
+                        issue.ObjectIds.Add(TalrinixLibInterface.VLIBGetImportedOperationIssueObjectId(oidx, iidx, oidx2));
                     }
 
                     operation.Issues.Add(issue);
@@ -315,8 +314,7 @@ namespace PririRia
             List<View> views = new List<View>();
             foreach (Element e in new FilteredElementCollector(mRevitDoc).OfClass(typeof(View)))
             {
-                View v = e as View;
-                views.Add(v);
+                views.Add(e as View);
             }
 
             View3D talrinixIssueView = null;
@@ -455,7 +453,7 @@ namespace PririRia
                         }
                         else
                         {
-                            XYZ issuePos = new XYZ(0, 0, 0); ;
+                            XYZ issuePos = new XYZ(0, 0, 0);
 
                             string objectIdsCommaSeparated = "";
                             int foundObjectCount = 0;
@@ -482,10 +480,10 @@ namespace PririRia
                                         // The marker sits over the middle of the element's
                                         // footprint at the element's top rather than its centre. A
                                         // box from (0,0,0) to (4,2,3) gives (2,1,3).
-                                        XYZ bboxCentreAtElementTop = (bbox.Min + bbox.Max) / 2;
-                                        XYZ bboxCentreAtZero = new XYZ(bboxCentreAtElementTop.X, bboxCentreAtElementTop.Y, bbox.Max.Z);
+                                        XYZ bboxCentre = (bbox.Min + bbox.Max) / 2;
+                                        XYZ bboxCentreAtElementTop = new XYZ(bboxCentre.X, bboxCentre.Y, bbox.Max.Z);
 
-                                        issuePos += bboxCentreAtZero;
+                                        issuePos += bboxCentreAtElementTop;
                                         foundObjectCount++;
 
                                         // This builds a list of the element ids whose boxes were
@@ -507,7 +505,7 @@ namespace PririRia
                             // is found, the marker stays at the origin.
                             if (foundObjectCount > 0)
                             {
-                                issuePos /= (double)foundObjectCount;
+                                issuePos /= foundObjectCount;
                             }
 
                             FamilyInstance issueInstance = TalrinixUtils.CreateTalrinixIssueInstance(mRevitDoc, issueFamilySymbol, issuePos, issue, objectIdsCommaSeparated);

@@ -40,16 +40,16 @@ namespace PririRia
                 Document doc = dim.Document;
                 if (doc == null) return (false);
 
-                string strFamilyName = TalrinixUtils.GetParameterString(dim, BuiltInParameter.ELEM_TYPE_PARAM);
-                string strTypeName = TalrinixUtils.GetParameterString(dim, BuiltInParameter.ELEM_FAMILY_PARAM);
+                string strTypeName = TalrinixUtils.GetParameterString(dim, BuiltInParameter.ELEM_TYPE_PARAM);
+                string strFamilyName = TalrinixUtils.GetParameterString(dim, BuiltInParameter.ELEM_FAMILY_PARAM);
 
                 // A missing top or bottom level is sent as id 0.
-                uint ITopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 uint BottomLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                 string strName;
-                string strDescription;
-                GetElementName(dim, out strDescription, out strName);
+                string strFamilyTypeName;
+                GetElementName(dim, out strFamilyTypeName, out strName);
 
                 // Any other object class returns false, so this method exports only point-to-point
                 // dimensions.
@@ -85,7 +85,7 @@ namespace PririRia
                     objectOpen = true;
                     TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                     TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
-                    TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
+                    TalrinixLibInterface.VLIBSetLevels(BottomLevelId, TopLevelId);
                     TalrinixLibInterface.VLIBSetMarkup3DPointToPointDimension(ConvertVector(transform.OfPoint(start)), ConvertVector(transform.OfPoint(end)), 0xFF000000);
                     TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                     TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
@@ -138,8 +138,7 @@ namespace PririRia
             int theStartingVertexIndex = Vertices.Count;
             for (int i = 0; i < curveVertices.Count; i++)
             {
-                TalrinixUtils.VECTOR3D v = ConvertVector(curveVertices[i]);
-                Vertices.Add(v);
+                Vertices.Add(ConvertVector(curveVertices[i]));
             }
 
             // Starting at 1 yields N-1 segments for N points. A curve of fewer than two points
@@ -234,18 +233,18 @@ namespace PririRia
                 options.SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Center;
                 options.StoreFreeBoundaryFaces = true;
 #pragma warning disable CS0618 // Type or member is obsolete
-                IList<IList<BoundarySegment>> loopLoops = spatialElement.GetBoundarySegments(options);
+                IList<IList<BoundarySegment>> boundaryLoops = spatialElement.GetBoundarySegments(options);
 #pragma warning restore CS0618 // Type or member is obsolete
                 List<TalrinixUtils.VECTOR3D> Vertices = new List<TalrinixUtils.VECTOR3D>();
                 List<Int32> Indices = new List<Int32>();
 
                 // Every segment of every loop goes into one vertex list, so all loops of the
                 // element end up in the same drawing.
-                for (int i = 0; i < loopLoops.Count; i++)
+                for (int i = 0; i < boundaryLoops.Count; i++)
                 {
-                    for (int j = 0; j < loopLoops[i].Count; j++)
+                    for (int j = 0; j < boundaryLoops[i].Count; j++)
                     {
-                        TessellateCurve(loopLoops[i][j].GetCurve(), ref Vertices, ref Indices);
+                        TessellateCurve(boundaryLoops[i][j].GetCurve(), ref Vertices, ref Indices);
                     }
                 }
 
@@ -254,10 +253,10 @@ namespace PririRia
                 if (Vertices.Count >= 2 && Indices.Count >= 2)
                 {
                     string strName;
-                    string strDescription;
-                    GetElementName(spatialElement, out strDescription, out strName);
-                    uint ITopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
-                    int BottomLevelId = FE.BotLevel == null ? 0 : (int)TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                    string strFamilyTypeName;
+                    GetElementName(spatialElement, out strFamilyTypeName, out strName);
+                    uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                    uint BottomLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                     List<UInt32> parameterIdList = new List<uint>();
                     List<Parameter> parameterList = new List<Parameter>();
@@ -279,7 +278,7 @@ namespace PririRia
                     // ExportElementFamily runs inside the open drawing in the spatial, fabric
                     // sheet and wire exports. The dimension and scope box exports do not call it.
                     ExportElementFamily(spatialElement, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
-                    TalrinixLibInterface.VLIBSetLevels((uint)BottomLevelId, ITopLevelId);
+                    TalrinixLibInterface.VLIBSetLevels(BottomLevelId, TopLevelId);
                     // Indices always come in pairs, so stepping by two reads one segment's start
                     // and end vertex.
                     for (int i = 0; i < Indices.Count; i += 2)
@@ -335,9 +334,9 @@ namespace PririRia
                 if (doc == null) return (false);
 
                 Autodesk.Revit.DB.Color RGB = el.Category.LineColor;
-                TalrinixUtils.CreateColorRGBA8(RGB.Red, RGB.Green, RGB.Blue, (byte)255 /*A*/);
+                TalrinixUtils.CreateColorRGBA8(RGB.Red, RGB.Green, RGB.Blue, 255 /*A*/);
 
-                uint ITopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 uint BottomLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                 List<TalrinixUtils.VECTOR3D> Vertices = new List<TalrinixUtils.VECTOR3D>();
@@ -377,8 +376,8 @@ namespace PririRia
                 }
 
                 string strName;
-                string strDescription;
-                GetElementName(el, out strDescription, out strName);
+                string strFamilyTypeName;
+                GetElementName(el, out strFamilyTypeName, out strName);
 
                 List<UInt32> parameterIdList = new List<uint>();
                 List<Parameter> parameterList = new List<Parameter>();
@@ -391,7 +390,7 @@ namespace PririRia
                 objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
-                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
+                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, TopLevelId);
                 TalrinixLibInterface.VLIBSetBoxLines(Vertices.Count, Vertices.ToArray(), EdgesIndices.Count, EdgesIndices.ToArray());
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                 TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
@@ -442,15 +441,15 @@ namespace PririRia
                 Document doc = fs.Document;
                 if (doc == null) return (false);
 
-                string strFamilyName = TalrinixUtils.GetParameterString(fs, BuiltInParameter.ELEM_TYPE_PARAM);
-                string strTypeName = TalrinixUtils.GetParameterString(fs, BuiltInParameter.ELEM_FAMILY_PARAM);
+                string strTypeName = TalrinixUtils.GetParameterString(fs, BuiltInParameter.ELEM_TYPE_PARAM);
+                string strFamilyName = TalrinixUtils.GetParameterString(fs, BuiltInParameter.ELEM_FAMILY_PARAM);
 
-                uint ITopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 uint BottomLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                 string strName = "";
-                string strDescription = "";
-                GetElementName(fs, out strDescription, out strName);
+                string strFamilyTypeName = "";
+                GetElementName(fs, out strFamilyTypeName, out strName);
 
                 List<TalrinixUtils.VECTOR3D> Vertices = new List<TalrinixUtils.VECTOR3D>();
                 List<int> Indices = new List<int>();
@@ -463,8 +462,7 @@ namespace PririRia
                     int theStartingVertexIndex = Vertices.Count;
                     for (int i = 0; i < curveVertices.Count; i++)
                     {
-                        TalrinixUtils.VECTOR3D v = ConvertVector(curveVertices[i]);
-                        Vertices.Add(v);
+                        Vertices.Add(ConvertVector(curveVertices[i]));
                     }
 
                     for (int i = 1; i < curveVertices.Count; i++)
@@ -488,7 +486,6 @@ namespace PririRia
                     ExportElementInstanceParameters(fs, ref parameterIdList, ref parameterList, ref RevitToTalrinixParameterMap);
                 }
 
-                ElementId revitElementId = fs.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
                 objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
@@ -497,12 +494,10 @@ namespace PririRia
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                 TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
+                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, TopLevelId);
                 for (int i = 0; i < Indices.Count; i += 2)
                 {
-                    int index0 = Indices[i];
-                    int index1 = Indices[i + 1];
-                    TalrinixLibInterface.VLIBAddLineDrawingSegment(Vertices[index0], Vertices[index1], 0);
+                    TalrinixLibInterface.VLIBAddLineDrawingSegment(Vertices[Indices[i]], Vertices[Indices[i + 1]], 0);
                 }
                 for (int i = 0; i < parameterIdList.Count; i++)
                 {
@@ -551,22 +546,21 @@ namespace PririRia
                 Document doc = w.Document;
                 if (doc == null) return (false);
 
-                string strFamilyName = TalrinixUtils.GetParameterString(w, BuiltInParameter.ELEM_TYPE_PARAM);
-                string strTypeName = TalrinixUtils.GetParameterString(w, BuiltInParameter.ELEM_FAMILY_PARAM);
+                string strTypeName = TalrinixUtils.GetParameterString(w, BuiltInParameter.ELEM_TYPE_PARAM);
+                string strFamilyName = TalrinixUtils.GetParameterString(w, BuiltInParameter.ELEM_FAMILY_PARAM);
 
-                uint ITopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 uint BottomLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                 string strName = "";
-                string strDescription = "";
-                GetElementName(w, out strDescription, out strName);
+                string strFamilyTypeName = "";
+                GetElementName(w, out strFamilyTypeName, out strName);
 
                 List<TalrinixUtils.VECTOR3D> Vertices = new List<TalrinixUtils.VECTOR3D>();
                 for (int i = 0; i < w.NumberOfVertices; i++)
                 {
                     // The transform is applied to every vertex, whether or not it is the identity.
-                    XYZ v = transform.OfPoint(w.GetVertex(i));
-                    Vertices.Add(ConvertVector(v));
+                    Vertices.Add(ConvertVector(transform.OfPoint(w.GetVertex(i))));
                 }
 
                 List<Int32> Indices = new List<Int32>();
@@ -592,7 +586,6 @@ namespace PririRia
                     ExportElementInstanceParameters(w, ref parameterIdList, ref parameterList, ref RevitToTalrinixParameterMap);
                 }
 
-                ElementId revitElementId = w.Id;
                 UInt32 TalrinixObjectId = TalrinixLibInterface.VLIBBeginCADLineDrawing(0);
                 objectOpen = true;
                 TalrinixLibInterface.VLIBSetName(strName, "", "", "");
@@ -601,12 +594,10 @@ namespace PririRia
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                 TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, ITopLevelId);
+                TalrinixLibInterface.VLIBSetLevels(BottomLevelId, TopLevelId);
                 for (int i = 0; i < Indices.Count; i += 2)
                 {
-                    int index0 = Indices[i];
-                    int index1 = Indices[i + 1];
-                    TalrinixLibInterface.VLIBAddLineDrawingSegment(Vertices[index0], Vertices[index1], 0);
+                    TalrinixLibInterface.VLIBAddLineDrawingSegment(Vertices[Indices[i]], Vertices[Indices[i + 1]], 0);
                 }
                 for (int i = 0; i < parameterIdList.Count; i++)
                 {

@@ -519,13 +519,13 @@ namespace PririRia
 
                 string InstanceName, FamilyName;
                 GetElementName(element, out FamilyName, out InstanceName);
-                string gLevel = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
-                string DIN = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
+                string comments = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+                string mark = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
 
-                // A missing level gives id 0. The TopLevel value goes to lowLevelId and the
-                // BotLevel value to highLevelId, and VLIBSetLevels receives them in that order.
-                uint lowLevelId = (uint)(FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
-                uint highLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
+                // A missing level gives id 0. The TopLevel value goes to topLevelId and the
+                // BotLevel value to botLevelId, and VLIBSetLevels receives the bottom one first.
+                uint topLevelId = FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
+                uint botLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
 
                 bool bMirrored, bIsWinding;
                 // The element transform travels with the object as basis vectors and an origin.
@@ -567,8 +567,8 @@ namespace PririRia
                                                                      , bIsWinding
                                                                      , InstanceName
                                                                      , FamilyName
-                                                                     , gLevel
-                                                                     , DIN
+                                                                     , comments
+                                                                     , mark
                                                                      ,""
                                                                      , (byte)(_ObjectClass)
                                                                      , WorksetUniqueId
@@ -593,7 +593,7 @@ namespace PririRia
                     TalrinixLibInterface.VLIBSetSurfaceMaterial(surfaceMaterialId);
                 }
 
-                TalrinixLibInterface.VLIBSetLevels(highLevelId, lowLevelId);              
+                TalrinixLibInterface.VLIBSetLevels(botLevelId, topLevelId);              
 
                 for (int i = 0; i < IParamIdList.Count; i++)
                 {
@@ -750,11 +750,11 @@ namespace PririRia
 
 
 
-                string DIN = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
-                string gLevel = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
+                string mark = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
+                string comments = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
 
-                uint lowLevelId = (uint)(FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
-                uint highLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
+                uint topLevelId = FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
+                uint botLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
                 
                 string InstanceName, FamilyName;
                 GetElementName(element, out FamilyName, out InstanceName);
@@ -772,8 +772,8 @@ namespace PririRia
                 uint objectId = TalrinixLibInterface.VLIBBeginGeneralLineDrawing();
                 objectOpen = true;
 
-                TalrinixLibInterface.VLIBSetLevels( highLevelId, lowLevelId);
-                TalrinixLibInterface.VLIBSetName(FamilyName, "", DIN, gLevel);
+                TalrinixLibInterface.VLIBSetLevels( botLevelId, topLevelId);
+                TalrinixLibInterface.VLIBSetName(FamilyName, "", mark, comments);
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);

@@ -5,8 +5,6 @@ using System.Windows;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 
-using talrinix = TalrinixLibInterface;
-using vutils = TalrinixUtils;
 using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Structure;
 using Autodesk.Revit.DB.Mechanical;
@@ -23,7 +21,7 @@ namespace PririRia
         /// FE.TalrinixObjectId. Returns false, with nothing written to FE, when the element is not
         /// one of the three load kinds or when anything throws.
         /// </summary>
-        public static bool ExportLoad(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap, ref Dictionary<string, uint> RevitToTalrinixLoadCaseMap)
+        public static bool ExportLoad(ref TalrinixUtils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, TalrinixLibInterface.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap, ref Dictionary<string, uint> RevitToTalrinixLoadCaseMap)
         {
             bool objectOpen = false;
             try
@@ -48,22 +46,21 @@ namespace PririRia
                 // TryGetValue leaves the id at 0 when the load case name is not in the map, so the
                 // load is still exported, with case 0.
                 RevitToTalrinixLoadCaseMap.TryGetValue(loadbase.LoadCaseName, out talrinixLoadCaseId);
-                string description = vutils.GetParameterString(element, BuiltInParameter.ALL_MODEL_DESCRIPTION);
-                string tag = vutils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
-                // The reaction flag is what gets passed as the selectable argument to
-                // VLIBBeginLoad.
-                Boolean _ObjectSelectable = vutils.GetParameterBoolean(element, BuiltInParameter.LOAD_IS_REACTION);
+                string description = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_DESCRIPTION);
+                string tag = TalrinixUtils.GetParameterString(element, BuiltInParameter.ALL_MODEL_MARK);
+                // The reaction flag is passed to VLIBBeginLoad.
+                Boolean isReaction = TalrinixUtils.GetParameterBoolean(element, BuiltInParameter.LOAD_IS_REACTION);
                 // A missing top or bottom level is sent as id 0.
-                uint idLevelTop = (uint)((FE.TopLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                uint idLevelBottom = (uint)((FE.BotLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
+                uint idLevelTop = (FE.TopLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint idLevelBottom = (FE.BotLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 string type, name;
                 GetElementName(element, out type, out name);
-                List<vutils.VECTOR3D> areaBoundaryPointList = new List<vutils.VECTOR3D>();
+                List<TalrinixUtils.VECTOR3D> areaBoundaryPointList = new List<TalrinixUtils.VECTOR3D>();
                 // Three slots cover the most reference points an area load uses here. A point load
                 // fills slot 0 and a line load fills slots 0 and 1.
-                vutils.VECTOR3D[] loadRefPoint = new vutils.VECTOR3D[3];
-                vutils.VECTOR3D[] loadForceVector = new vutils.VECTOR3D[3];
-                vutils.VECTOR3D[] loadMomentVector = new vutils.VECTOR3D[3];
+                TalrinixUtils.VECTOR3D[] loadRefPoint = new TalrinixUtils.VECTOR3D[3];
+                TalrinixUtils.VECTOR3D[] loadForceVector = new TalrinixUtils.VECTOR3D[3];
+                TalrinixUtils.VECTOR3D[] loadMomentVector = new TalrinixUtils.VECTOR3D[3];
                 // Only the area-load branch sets this, and only for its uniform cases.
                 bool isUniform = false;
                 {
@@ -72,8 +69,7 @@ namespace PririRia
                     {
                         // Only the application point goes through transform. The force and moment
                         // vectors are taken as they are.
-                        var pnt = transform.OfPoint(pointLoad.Point);
-                        loadRefPoint[0] = ConvertVector(pnt);
+                        loadRefPoint[0] = ConvertVector(transform.OfPoint(pointLoad.Point));
                         loadForceVector[0] = ConvertVector(pointLoad.ForceVector);
                         loadMomentVector[0] = ConvertVector(pointLoad.MomentVector);
                         loadForceVector[0].x = Autodesk.Revit.DB.UnitUtils.ConvertFromInternalUnits(loadForceVector[0].x, UnitTypeId.Newtons);
@@ -143,8 +139,7 @@ namespace PririRia
                                 int j = cnt == 0 ? 0 : 1;
                                 for (; j < pLst.Count; j++)
                                 {
-                                    var point = ConvertVector(transform.OfPoint(pLst[j]));
-                                    areaBoundaryPointList.Add(point);
+                                    areaBoundaryPointList.Add(ConvertVector(transform.OfPoint(pLst[j])));
                                 }
                                 cnt++;
                             }
@@ -153,9 +148,9 @@ namespace PririRia
                         // moments are zeroed and ForceVector1 is copied to every slot.
                         if (areaLoad.NumRefPoints == 1)
                         {
-                            loadRefPoint[0] = loadRefPoint[1] = loadRefPoint[2] = new vutils.VECTOR3D(0, 0, 0);
+                            loadRefPoint[0] = loadRefPoint[1] = loadRefPoint[2] = new TalrinixUtils.VECTOR3D(0, 0, 0);
                             loadForceVector[0] = loadForceVector[1] = loadForceVector[2] = ConvertVector(areaLoad.ForceVector1);
-                            loadMomentVector[0] = loadMomentVector[1] = loadMomentVector[2] = new vutils.VECTOR3D(0, 0, 0);
+                            loadMomentVector[0] = loadMomentVector[1] = loadMomentVector[2] = new TalrinixUtils.VECTOR3D(0, 0, 0);
                             isUniform = true;
                         }
                         else if (areaLoad.NumRefPoints == 3)
@@ -165,15 +160,15 @@ namespace PririRia
                             // vector and a zero moment.
                             loadRefPoint[0] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(0)));
                             loadForceVector[0] = ConvertVector(areaLoad.ForceVector1);
-                            loadMomentVector[0] = new vutils.VECTOR3D(0, 0, 0);
+                            loadMomentVector[0] = new TalrinixUtils.VECTOR3D(0, 0, 0);
 
                             loadRefPoint[1] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(1)));
                             loadForceVector[1] = ConvertVector(areaLoad.ForceVector2);
-                            loadMomentVector[1] = new vutils.VECTOR3D(0, 0, 0);
+                            loadMomentVector[1] = new TalrinixUtils.VECTOR3D(0, 0, 0);
 
                             loadRefPoint[2] = ConvertVector(transform.OfPoint(areaLoad.GetRefPoint(2)));
                             loadForceVector[2] = ConvertVector(areaLoad.ForceVector3);
-                            loadMomentVector[2] = new vutils.VECTOR3D(0, 0, 0);
+                            loadMomentVector[2] = new TalrinixUtils.VECTOR3D(0, 0, 0);
                         }
                         else
                         {
@@ -191,9 +186,9 @@ namespace PririRia
                                     v = r;
                                 }
                             }
-                            loadRefPoint[0] = loadRefPoint[1] = loadRefPoint[2] = new vutils.VECTOR3D(0, 0, 0);
+                            loadRefPoint[0] = loadRefPoint[1] = loadRefPoint[2] = new TalrinixUtils.VECTOR3D(0, 0, 0);
                             loadForceVector[0] = loadForceVector[1] = loadForceVector[2] = ConvertVector(v);
-                            loadMomentVector[0] = loadMomentVector[1] = loadMomentVector[2] = new vutils.VECTOR3D(0, 0, 0);
+                            loadMomentVector[0] = loadMomentVector[1] = loadMomentVector[2] = new TalrinixUtils.VECTOR3D(0, 0, 0);
                             isUniform = true;
                         }
                         // All three slots are converted to newtons per square metre. The moments
@@ -222,53 +217,53 @@ namespace PririRia
                 }
                 // Every setter up to VLIBEndLoad applies to the load opened here, so these calls
                 // must stay between Begin and End.
-                uint ObjectId = talrinix.VLIBBeginLoad(talrinixLoadCaseId, _ObjectSelectable);
+                uint ObjectId = TalrinixLibInterface.VLIBBeginLoad(talrinixLoadCaseId, isReaction);
                 objectOpen = true;
-                talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
-                talrinix.VLIBSetScene(FE.TalrinixSceneId);
-                talrinix.VLIBSetComponentType(_ObjectClass);
-                talrinix.VLIBSetDocument(DocumentUniqueId);
-                talrinix.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                talrinix.VLIBSetWorkset(WorksetUniqueId);
+                TalrinixLibInterface.VLIBSetName(name, "" /*object name*/, tag, description);
+                TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
+                TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
+                TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
+                TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
+                TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 if (areaBoundaryPointList.Count > 0)
                 {
-                    talrinix.VLIBSetAreaLoadBoundary(areaBoundaryPointList.Count, areaBoundaryPointList.ToArray());
+                    TalrinixLibInterface.VLIBSetAreaLoadBoundary(areaBoundaryPointList.Count, areaBoundaryPointList.ToArray());
                 }
                 // The setter is chosen from _ObjectClass, not from the cast that matched above.
                 // The caller must pass the class that matches the element, or the wrong slots, or
                 // no geometry at all, get sent.
-                if (_ObjectClass == talrinix.eComponentType.PointLoad)
+                if (_ObjectClass == TalrinixLibInterface.eComponentType.PointLoad)
                 {
-                    talrinix.VLIBSetPointLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0]);
+                    TalrinixLibInterface.VLIBSetPointLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0]);
                 }
-                else if (_ObjectClass == talrinix.eComponentType.LineLoad)
+                else if (_ObjectClass == TalrinixLibInterface.eComponentType.LineLoad)
                 {
-                    talrinix.VLIBSetLineLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0], loadRefPoint[1], loadForceVector[1], loadMomentVector[1]);
+                    TalrinixLibInterface.VLIBSetLineLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0], loadRefPoint[1], loadForceVector[1], loadMomentVector[1]);
                 }
-                else if (_ObjectClass == talrinix.eComponentType.AreaLoad)
+                else if (_ObjectClass == TalrinixLibInterface.eComponentType.AreaLoad)
                 {
                     if (isUniform)
                     {
-                        talrinix.VLIBSetUniformAreaLoad(loadForceVector[0], loadMomentVector[0]);
+                        TalrinixLibInterface.VLIBSetUniformAreaLoad(loadForceVector[0], loadMomentVector[0]);
                     }
                     else
                     {
-                        talrinix.VLIBSetNonUniformAreaLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0], loadRefPoint[1], loadForceVector[1], loadMomentVector[1], loadRefPoint[2], loadForceVector[2], loadMomentVector[2]);
+                        TalrinixLibInterface.VLIBSetNonUniformAreaLoad(loadRefPoint[0], loadForceVector[0], loadMomentVector[0], loadRefPoint[1], loadForceVector[1], loadMomentVector[1], loadRefPoint[2], loadForceVector[2], loadMomentVector[2]);
                     }
                 }
-                talrinix.VLIBSetLevels(idLevelBottom, idLevelTop);
+                TalrinixLibInterface.VLIBSetLevels(idLevelBottom, idLevelTop);
                 // The index and value lists are filled in pairs, so entry k of one belongs to
                 // entry k of the other.
                 for (int k = 0; k < FamilyParameterIndexList.Count; k++)
                 {
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
-                talrinix.VLIBSetRevitId(element.Id.IntegerValue);
+                TalrinixLibInterface.VLIBSetRevitId(element.Id.IntegerValue);
                 // When the element has no UniqueId, an id generated from the component type and
                 // name is used instead.
-                talrinix.VLIBSetUniqueId((element.UniqueId != null && element.UniqueId.Length > 0) ? element.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId((element.UniqueId != null && element.UniqueId.Length > 0) ? element.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
                 ExportElementFamily(element, settings.exportFamilyParameters, ref RevitToTalrinixParameterMap, ref RevitToTalrinixFamilyMap);
-                talrinix.VLIBEndLoad();
+                TalrinixLibInterface.VLIBEndLoad();
                 // This is reached only when every library call above returned without throwing.
                 FE.TalrinixObjectId = ObjectId;
             }
@@ -276,7 +271,7 @@ namespace PririRia
             {
                 if (objectOpen)
                 {
-                    talrinix.VLIBEndLoad();
+                    TalrinixLibInterface.VLIBEndLoad();
                 }
                 return false;
             }
@@ -287,7 +282,7 @@ namespace PririRia
         /// Exports a straight grid as a line between its two end points, in the grid type's line
         /// colour. Curved grids return false before any library object is begun.
         /// </summary>
-        public static bool ExportGridLine(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
+        public static bool ExportGridLine(ref TalrinixUtils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, TalrinixLibInterface.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
             bool objectOpen = false;
             try
@@ -302,10 +297,10 @@ namespace PririRia
                 {
                     return false;
                 }
-                var description = vutils.GetParameterString(grid, BuiltInParameter.ALL_MODEL_DESCRIPTION);
-                var tag = vutils.GetParameterString(grid, BuiltInParameter.ALL_MODEL_MARK);
-                uint idLevelTop = (uint)((FE.TopLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                uint idLevelBottom = (uint)((FE.BotLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
+                var description = TalrinixUtils.GetParameterString(grid, BuiltInParameter.ALL_MODEL_DESCRIPTION);
+                var tag = TalrinixUtils.GetParameterString(grid, BuiltInParameter.ALL_MODEL_MARK);
+                uint idLevelTop = (FE.TopLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint idLevelBottom = (FE.BotLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 uint lineColorCode = 0;
                 // When the type cannot be found, the colour stays 0 before the top byte is forced.
                 ElementType el_type = doc.GetElement(grid.GetTypeId()) as ElementType;
@@ -318,8 +313,8 @@ namespace PririRia
                 lineColorCode = lineColorCode | 0xFF000000;
                 string type, name;
                 GetElementName(grid, out type, out name);
-                vutils.VECTOR3D ptStart = new vutils.VECTOR3D(0, 0, 0);
-                vutils.VECTOR3D ptEnd = new vutils.VECTOR3D(0, 0, 0);
+                TalrinixUtils.VECTOR3D ptStart = new TalrinixUtils.VECTOR3D(0, 0, 0);
+                TalrinixUtils.VECTOR3D ptEnd = new TalrinixUtils.VECTOR3D(0, 0, 0);
                 Curve gCurve = grid.Curve;
                 if (grid.IsCurved)
                 {
@@ -337,30 +332,30 @@ namespace PririRia
                 {
                     ExportElementInstanceParameters(grid, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
-                uint ObjectId = talrinix.VLIBBeginGridLine();
+                uint ObjectId = TalrinixLibInterface.VLIBBeginGridLine();
                 objectOpen = true;
-                talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
-                talrinix.VLIBSetScene(FE.TalrinixSceneId);
-                talrinix.VLIBSetWorkset(WorksetUniqueId);
-                talrinix.VLIBSetComponentType(_ObjectClass);
-                talrinix.VLIBSetDocument(DocumentUniqueId);
-                talrinix.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                talrinix.VLIBSetGridLineEndPoints(ptStart, ptEnd, lineColorCode);
-                talrinix.VLIBSetLevels(idLevelBottom, idLevelTop);
+                TalrinixLibInterface.VLIBSetName(name, "" /*object name*/, tag, description);
+                TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
+                TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
+                TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
+                TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
+                TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
+                TalrinixLibInterface.VLIBSetGridLineEndPoints(ptStart, ptEnd, lineColorCode);
+                TalrinixLibInterface.VLIBSetLevels(idLevelBottom, idLevelTop);
                 for (int k = 0; k < FamilyParameterIndexList.Count; k++)
                 {
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
-                talrinix.VLIBSetRevitId(grid.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((grid.UniqueId != null && grid.UniqueId.Length > 0) ? grid.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
-                talrinix.VLIBEndGridLine();
+                TalrinixLibInterface.VLIBSetRevitId(grid.Id.IntegerValue);
+                TalrinixLibInterface.VLIBSetUniqueId((grid.UniqueId != null && grid.UniqueId.Length > 0) ? grid.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
+                TalrinixLibInterface.VLIBEndGridLine();
                 FE.TalrinixObjectId = ObjectId;
             }
             catch
             {
                 if (objectOpen)
                 {
-                    talrinix.VLIBEndGridLine();
+                    TalrinixLibInterface.VLIBEndGridLine();
                 }
                 return false;
             }
@@ -372,7 +367,7 @@ namespace PririRia
         /// chooses the complete sampler; otherwise sampling is capped by MaxPointCloudPoints. Any
         /// exception, including a missing bounding box, returns false.
         /// </summary>
-        public static bool ExportPointCloud(ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, bool ExportAllPointCloudData, int MaxPointCloudPoints, double AveragePointCloudDistance, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
+        public static bool ExportPointCloud(ref TalrinixUtils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, TalrinixLibInterface.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, bool ExportAllPointCloudData, int MaxPointCloudPoints, double AveragePointCloudDistance, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
             bool objectOpen = false;
             try
@@ -387,14 +382,13 @@ namespace PririRia
                 {
                     return false;
                 }
-                var description = vutils.GetParameterString(pointCloud, BuiltInParameter.ALL_MODEL_DESCRIPTION);
-                var tag = vutils.GetParameterString(pointCloud, BuiltInParameter.ALL_MODEL_MARK);
-                uint idLevelTop = (uint)((FE.TopLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                // The bottom level is kept as an int here and cast back to uint when sent.
-                int idLevelBottom = (FE.BotLevel == null) ? 0 : (int)vutils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                var description = TalrinixUtils.GetParameterString(pointCloud, BuiltInParameter.ALL_MODEL_DESCRIPTION);
+                var tag = TalrinixUtils.GetParameterString(pointCloud, BuiltInParameter.ALL_MODEL_MARK);
+                uint idLevelTop = (FE.TopLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint idLevelBottom = (FE.BotLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 string type, name;
                 GetElementName(pointCloud, out type, out name);
-                List<vutils.VECTOR3DC> points = new List<vutils.VECTOR3DC>();
+                List<TalrinixUtils.VECTOR3DC> points = new List<TalrinixUtils.VECTOR3DC>();
                 BoundingBoxXYZ box = pointCloud.get_BoundingBox(null);
                 if (ExportAllPointCloudData)
                 {
@@ -413,30 +407,30 @@ namespace PririRia
                 {
                     ExportElementInstanceParameters(pointCloud, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
-                uint ObjectId = talrinix.VLIBPointCloudBegin();
+                uint ObjectId = TalrinixLibInterface.VLIBPointCloudBegin();
                 objectOpen = true;
-                talrinix.VLIBSetName(name, "" /*object name*/, tag, description);
-                talrinix.VLIBSetScene(FE.TalrinixSceneId);
-                talrinix.VLIBSetLevels((uint)idLevelBottom, idLevelTop);
-                talrinix.VLIBSetWorkset(WorksetUniqueId);
-                talrinix.VLIBSetComponentType(_ObjectClass);
-                talrinix.VLIBSetDocument(DocumentUniqueId);
-                talrinix.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-                talrinix.VLIBPointCloudSetPoints((uint)points.Count, points.ToArray());
+                TalrinixLibInterface.VLIBSetName(name, "" /*object name*/, tag, description);
+                TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
+                TalrinixLibInterface.VLIBSetLevels(idLevelBottom, idLevelTop);
+                TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
+                TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
+                TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
+                TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
+                TalrinixLibInterface.VLIBPointCloudSetPoints((uint)points.Count, points.ToArray());
                 for (int k = 0; k < FamilyParameterIndexList.Count; k++)
                 {
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
-                talrinix.VLIBSetRevitId(pointCloud.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((pointCloud.UniqueId != null && pointCloud.UniqueId.Length > 0) ? pointCloud.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
-                talrinix.VLIBPointCloudEnd();
+                TalrinixLibInterface.VLIBSetRevitId(pointCloud.Id.IntegerValue);
+                TalrinixLibInterface.VLIBSetUniqueId((pointCloud.UniqueId != null && pointCloud.UniqueId.Length > 0) ? pointCloud.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
+                TalrinixLibInterface.VLIBPointCloudEnd();
                 FE.TalrinixObjectId = ObjectId;
             }
             catch
             {
                 if (objectOpen)
                 {
-                    talrinix.VLIBPointCloudEnd();
+                    TalrinixLibInterface.VLIBPointCloudEnd();
                 }
                 return false;
             }
@@ -448,7 +442,7 @@ namespace PririRia
         /// _ObjectClass still seeds the fallback unique id. This method leaves FE.TalrinixObjectId
         /// unchanged.
         /// </summary>
-        public static bool ExportTextNote(Options opt, ref vutils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, talrinix.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
+        public static bool ExportTextNote(Options opt, ref TalrinixUtils.FILTEREDELEMENT FE, ref Dictionary<long, uint> RevitToTalrinixLevelMap, ref AppSettings settings, TalrinixLibInterface.eComponentType _ObjectClass, uint WorksetUniqueId, Transform transform, uint DocumentUniqueId, List<uint> SystemUniqueIdList, ref Dictionary<string, uint> RevitToTalrinixParameterMap, ref Dictionary<string, uint> RevitToTalrinixFamilyMap)
         {
             bool objectOpen = false;
             try
@@ -463,12 +457,12 @@ namespace PririRia
                 {
                     return false;
                 }
-                var description = vutils.GetParameterString(tNote, BuiltInParameter.ALL_MODEL_DESCRIPTION);
-                var tag = vutils.GetParameterString(tNote, BuiltInParameter.ALL_MODEL_MARK);
+                var description = TalrinixUtils.GetParameterString(tNote, BuiltInParameter.ALL_MODEL_DESCRIPTION);
+                var tag = TalrinixUtils.GetParameterString(tNote, BuiltInParameter.ALL_MODEL_MARK);
 
-                vutils.VECTOR3D widthAxis = ConvertVector(transform.OfVector(tNote.BaseDirection));
-                vutils.VECTOR3D heightAxis = ConvertVector(transform.OfVector(tNote.UpDirection));
-                vutils.VECTOR3D origin = ConvertVector(transform.OfPoint(tNote.Coord));
+                TalrinixUtils.VECTOR3D widthAxis = ConvertVector(transform.OfVector(tNote.BaseDirection));
+                TalrinixUtils.VECTOR3D heightAxis = ConvertVector(transform.OfVector(tNote.UpDirection));
+                TalrinixUtils.VECTOR3D origin = ConvertVector(transform.OfPoint(tNote.Coord));
 
                 // When the note has a location point, that point replaces the transformed Coord as
                 // the origin.
@@ -477,13 +471,13 @@ namespace PririRia
                 {
                     origin = ConvertVector(location.Point);
                 }
-                uint idLevelTop = (uint)((FE.TopLevel == null) ? 0 : vutils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                int idLevelBottom = (FE.BotLevel == null) ? 0 : (int)vutils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint idLevelTop = (FE.TopLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint idLevelBottom = (FE.BotLevel == null) ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                 string type, name;
                 GetElementName(tNote, out type, out name);
                 bool hasLeader = false;
-                vutils.VECTOR3D leaderStart = new vutils.VECTOR3D(0, 0, 0);
-                vutils.VECTOR3D leaderEndPoint = new vutils.VECTOR3D(0, 0, 0);
+                TalrinixUtils.VECTOR3D leaderStart = new TalrinixUtils.VECTOR3D(0, 0, 0);
+                TalrinixUtils.VECTOR3D leaderEndPoint = new TalrinixUtils.VECTOR3D(0, 0, 0);
                 IList<Leader> tLeaders = tNote.GetLeaders();
                 // A leader is exported only when there is exactly one. With none or several,
                 // hasLeader stays false and both points stay at zero.
@@ -503,32 +497,32 @@ namespace PririRia
                 {
                     ExportElementInstanceParameters(tNote, ref FamilyParameterIndexList, ref FamilyParameterValueList, ref RevitToTalrinixParameterMap);
                 }
-                talrinix.VLIBBeginMarkup3D(talrinix.eComponentType.TextMarkup3D);
+                TalrinixLibInterface.VLIBBeginMarkup3D(TalrinixLibInterface.eComponentType.TextMarkup3D);
                 objectOpen = true;
-                talrinix.VLIBSetName(name, "" /*object name*/, "", "");
-                talrinix.VLIBSetScene(FE.TalrinixSceneId);
-                talrinix.VLIBSetLevels((uint)idLevelBottom, idLevelTop);
-                talrinix.VLIBSetMarkup3DTextNote(tNote.Text, tNote.Width, tNote.Height, origin, widthAxis, heightAxis, GetTalrinixTextAlignment(tNote.HorizontalAlignment, tNote.VerticalAlignment), lineColorCode, hasLeader, leaderStart, leaderEndPoint);
-                talrinix.VLIBSetDocument(DocumentUniqueId);
-                talrinix.VLIBSetWorkset(WorksetUniqueId);
+                TalrinixLibInterface.VLIBSetName(name, "" /*object name*/, "", "");
+                TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
+                TalrinixLibInterface.VLIBSetLevels(idLevelBottom, idLevelTop);
+                TalrinixLibInterface.VLIBSetMarkup3DTextNote(tNote.Text, tNote.Width, tNote.Height, origin, widthAxis, heightAxis, GetTalrinixTextAlignment(tNote.HorizontalAlignment, tNote.VerticalAlignment), lineColorCode, hasLeader, leaderStart, leaderEndPoint);
+                TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
+                TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 // Unlike the other exports, systems are sent only when the list is not empty.
                 if (SystemUniqueIdList.Count > 0)
                 {
-                    talrinix.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
+                    TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
                 }
                 for (int k = 0; k < FamilyParameterIndexList.Count; k++)
                 {
                     AddInstanceParameter(doc, FamilyParameterIndexList[k], FamilyParameterValueList[k]);
                 }
-                talrinix.VLIBSetRevitId(tNote.Id.IntegerValue);
-                talrinix.VLIBSetUniqueId((tNote.UniqueId != null && tNote.UniqueId.Length > 0) ? tNote.UniqueId : talrinix.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
-                talrinix.VLIBEndMarkup3D();
+                TalrinixLibInterface.VLIBSetRevitId(tNote.Id.IntegerValue);
+                TalrinixLibInterface.VLIBSetUniqueId((tNote.UniqueId != null && tNote.UniqueId.Length > 0) ? tNote.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, name).AsTalrinixUniqueIdString(), false);
+                TalrinixLibInterface.VLIBEndMarkup3D();
             }
             catch
             {
                 if (objectOpen)
                 {
-                    talrinix.VLIBEndMarkup3D();
+                    TalrinixLibInterface.VLIBEndMarkup3D();
                 }
                 return false;
             }

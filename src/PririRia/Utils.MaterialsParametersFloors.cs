@@ -84,11 +84,11 @@ namespace PririRia
                         int inpos = i;
                         // Step past the wildcard. Consecutive multiple wildcards still work: the
                         // next one stops the advance at once and becomes a new state.
-                        int pitrn = patternPos + 1;
+                        int patpos = patternPos + 1;
                         //
                         // Advance as far as we can while the input and pattern matches
                         //
-                        if (pitrn == pattern.Length)
+                        if (patpos == pattern.Length)
                         {
                             // A trailing multiple wildcard swallows the rest of the input, so the
                             // only successor is the end of the input.
@@ -96,11 +96,11 @@ namespace PririRia
                         }
                         else
                         {
-                            while (inpos < input.Length && pitrn < pattern.Length && pattern[pitrn] != multipleWildcard
-                                    && (input[inpos] == pattern[pitrn] || pattern[pitrn] == singleWildcard))
+                            while (inpos < input.Length && patpos < pattern.Length && pattern[patpos] != multipleWildcard
+                                    && (input[inpos] == pattern[patpos] || pattern[patpos] == singleWildcard))
                             {
                                 ++inpos;
-                                ++pitrn;
+                                ++patpos;
                             }
                         }
 
@@ -108,21 +108,21 @@ namespace PririRia
                         //
                         // Check if we reach the end of the pattern and input
                         //
-                        if (((pitrn == pattern.Length && inpos == input.Length)
-                              || (pitrn < pattern.Length && pattern[pitrn] == multipleWildcard)))
+                        if (((patpos == pattern.Length && inpos == input.Length)
+                              || (patpos < pattern.Length && pattern[patpos] == multipleWildcard)))
                         {
                             //
                             // Check if we already traversed this state
                             //
-                            if (!backtrackStateVisitedCache[inpos, pitrn])
+                            if (!backtrackStateVisitedCache[inpos, patpos])
                             {
                                 //
                                 // Add the state to the stack
                                 //
 
                                 backtrackInputStack[++backtrackStackDepth] = inpos;
-                                backtrackPatternStack[backtrackStackDepth] = pitrn;
-                                backtrackStateVisitedCache[inpos, pitrn] = true;
+                                backtrackPatternStack[backtrackStackDepth] = patpos;
+                                backtrackStateVisitedCache[inpos, patpos] = true;
                             }
                         }
                     }
@@ -399,9 +399,9 @@ namespace PririRia
                         eMaterialWoodConstruction woodConstr = eMaterialWoodConstruction.Natural;
                         // Only construction type values 0 to 4 are cast. Any other value stays
                         // Natural.
-                        if (woodConstrType >= 0 && woodConstrType < 5)
+                        if (woodConstrType >= 0 && woodConstrType < (int)eMaterialWoodConstruction.COUNT)
                         {
-                            woodConstr = (eMaterialWoodConstruction)((byte)woodConstrType);
+                            woodConstr = (eMaterialWoodConstruction)woodConstrType;
                         }
                         TalrinixLibInterface.VLIBSetMaterialWoodProperties(
                             asset.WoodSpecies,
@@ -542,10 +542,9 @@ namespace PririRia
             var pi = e.Parameters.ForwardIterator();
             if (pi == null)
                 return;
-            var it = pi;
-            while (it.MoveNext())
+            while (pi.MoveNext())
             {
-                var myPar = (Parameter)it.Current;
+                var myPar = (Parameter)pi.Current;
                 if (myPar != null)
                 {
                     ExportParameter(ref myPar, ref RevitToTalrinixParameterMap, ref ExportedParameterUniqueIDs, ref ExportedParameters);
@@ -598,10 +597,9 @@ namespace PririRia
             }
             if (pspi == null)
                 return;
-            var it = pspi;
-            while (it.MoveNext())
+            while (pspi.MoveNext())
             {
-                var myPar = (Parameter)it.Current;
+                var myPar = (Parameter)pspi.Current;
                 if (myPar != null)
                 {
                     ExportParameter(ref myPar, ref RevitToTalrinixParameterMap, ref ExportedParameterUniqueIDs, ref ExportedParameters);
@@ -646,8 +644,8 @@ namespace PririRia
                 // A missing level is passed on as 0.
                 uint topLevel = (FE.TopLevel != null) ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
                 uint bottomLevel = (FE.BotLevel != null) ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
-                string n3, n1;
-                GetElementName(elem, out n1, out n3);
+                string instanceName, familyName;
+                GetElementName(elem, out familyName, out instanceName);
                 // Elements that are not CeilingAndFloor keep the default +Z normal.
                 TalrinixUtils.VECTOR3D normal = new VECTOR3D(0, 0, 1);
                 {
@@ -674,16 +672,16 @@ namespace PririRia
                 }
                 uint LocalObjectId = TalrinixLibInterface.VLIBBeginFloor();
                 objectOpen = true;
-                TalrinixLibInterface.VLIBSetName(n3, "", mark, comments); // object name
+                TalrinixLibInterface.VLIBSetName(instanceName, "", mark, comments); // object name
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
-                TalrinixLibInterface.VLIBSetGeometryName(n1);
+                TalrinixLibInterface.VLIBSetGeometryName(familyName);
                 TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
                 TalrinixLibInterface.VLIBSetComponentType(_ObjectClass);
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
                 TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
                 TalrinixLibInterface.VLIBSetLevels(
                     // bottom level
-                    (uint)(bottomLevel),
+                    bottomLevel,
                     // top level
                     topLevel
                     );
@@ -706,7 +704,7 @@ namespace PririRia
                 }
                 // An element without a unique id gets one built from the component class and its
                 // name.
-                TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, n3).AsTalrinixUniqueIdString(), false);
+                TalrinixLibInterface.VLIBSetUniqueId((elem.UniqueId != null && elem.UniqueId.Length > 0) ? (elem.UniqueId) : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, instanceName).AsTalrinixUniqueIdString(), false);
                 TalrinixLibInterface.VLIBSetRevitId(elem.Id.IntegerValue);
 
                 {

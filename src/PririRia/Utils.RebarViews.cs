@@ -48,17 +48,17 @@ namespace PririRia
           GetElementName(rvAreaReinforcement, out family, out fullname);
 
           string rvTypeMark = TalrinixUtils.GetParameterString(rvAreaReinforcement, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-          string rvResource = TalrinixUtils.GetParameterString(rvAreaReinforcement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+          string rvManufacturer = TalrinixUtils.GetParameterString(rvAreaReinforcement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
           // A missing top or bottom level is passed on as level id 0.
-          uint _TopLevelId = (uint)(FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
-          uint _BotLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
+          uint _TopLevelId = FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
+          uint _BotLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
 
-          List<UInt32> _ClassificationIdList = new List<UInt32>();
+          List<UInt32> _ParameterIdList = new List<UInt32>();
           List<Parameter> revitParameters = new List<Parameter>();
 
           if (settings.exportInstanceParameters == true)
-            ExportElementInstanceParameters(rvAreaReinforcement, ref _ClassificationIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
+            ExportElementInstanceParameters(rvAreaReinforcement, ref _ParameterIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
 
           UInt32 TalrinixCoreMaterialId = 0;
           UInt32 TalrinixSurfaceMaterialId = 0;
@@ -131,7 +131,7 @@ namespace PririRia
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
             objectOpen = true;
 
-            TalrinixLibInterface.VLIBSetName(fullname, "", rvResource, rvTypeMark);
+            TalrinixLibInterface.VLIBSetName(fullname, "", rvManufacturer, rvTypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
             TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
             TalrinixLibInterface.VLIBSetComponentType(TalrinixLibInterface.eComponentType.AreaRebar);
@@ -140,8 +140,8 @@ namespace PririRia
             TalrinixLibInterface.VLIBSetLevels(_BotLevelId, _TopLevelId);
 
             // Instance parameters
-            for (int index = 0; index < _ClassificationIdList.Count; index++)
-              AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
+            for (int index = 0; index < _ParameterIdList.Count; index++)
+              AddInstanceParameter(rvDocument, _ParameterIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvAreaReinforcement.Id.IntegerValue);
             // An element without a Revit unique id gets one generated from the object class and
@@ -193,11 +193,11 @@ namespace PririRia
           GetElementName(rvPathReinforcement, out family, out fullname);
 
           string rvTypeMark = TalrinixUtils.GetParameterString(rvPathReinforcement, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-          string rvResource = TalrinixUtils.GetParameterString(rvPathReinforcement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+          string rvManufacturer = TalrinixUtils.GetParameterString(rvPathReinforcement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
 
-          uint _TopLevelId = (uint)(FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
-          uint _BotLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
+          uint _TopLevelId = FE.TopLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
+          uint _BotLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
 
           List<kRebarBar> barList = new List<kRebarBar>();
 
@@ -255,18 +255,18 @@ namespace PririRia
             }
           }
 
-          List<UInt32> _ClassificationIdList = new List<UInt32>();
+          List<UInt32> _ParameterIdList = new List<UInt32>();
           List<Parameter> revitParameters = new List<Parameter>();
 
           if (settings.exportInstanceParameters == true)
-            ExportElementInstanceParameters(rvPathReinforcement, ref _ClassificationIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
+            ExportElementInstanceParameters(rvPathReinforcement, ref _ParameterIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
 
           if (barList.Count > 0)
           {
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
             objectOpen = true;
 
-            TalrinixLibInterface.VLIBSetName(fullname, "", rvResource, rvTypeMark);
+            TalrinixLibInterface.VLIBSetName(fullname, "", rvManufacturer, rvTypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
             TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
             TalrinixLibInterface.VLIBSetComponentType(TalrinixLibInterface.eComponentType.PathRebar);
@@ -275,8 +275,8 @@ namespace PririRia
             TalrinixLibInterface.VLIBSetLevels(_BotLevelId, _TopLevelId);
 
             // Instance parameters
-            for (int index = 0; index < _ClassificationIdList.Count; index++)
-              AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
+            for (int index = 0; index < _ParameterIdList.Count; index++)
+              AddInstanceParameter(rvDocument, _ParameterIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvPathReinforcement.Id.IntegerValue);
             TalrinixLibInterface.VLIBSetUniqueId(rvPathReinforcement.UniqueId != null && rvPathReinforcement.UniqueId.Length > 0 ? rvPathReinforcement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, fullname).AsTalrinixUniqueIdString(), false);
@@ -325,12 +325,12 @@ namespace PririRia
           GetTalrinixMaterialIdFromRevitElement(rebarType, ref RevitToTalrinixMaterialMap, out TalrinixCoreMaterialId, out TalrinixSurfaceMaterialId);
 
           FamilyInstance rvInstance = rvElement as FamilyInstance;
-          uint talrinixLevelId = (uint)(FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0);
+          uint talrinixLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
           string _Family = rvInstance != null && rvInstance.Symbol != null ? rvInstance.Symbol.FamilyName : "";
           string _UniqueId = rvElement.UniqueId != null && rvElement.UniqueId.Length > 0 ? rvElement.UniqueId : "";
 
           string _TypeMark = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-          string _Resource = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+          string _Manufacturer = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
           List<kRebarBar> barList = new List<kRebarBar>();
 
@@ -345,13 +345,13 @@ namespace PririRia
             bar.Diameter = rebarType.BarDiameter;
             bar.Curve = new List<TalrinixUtils.VECTOR3D>();
 
-            var curve = rvRebar.GetCenterlineCurves(false, false, false, MultiplanarOption.IncludeOnlyPlanarCurves, barIndex);
+            var curves = rvRebar.GetCenterlineCurves(false, false, false, MultiplanarOption.IncludeOnlyPlanarCurves, barIndex);
 
             var transformation = rvRebar.GetShapeDrivenAccessor().GetBarPositionTransform(barIndex);
 
-            for (int curveIndex = 0; curveIndex < curve.Count; curveIndex++)
+            for (int curveIndex = 0; curveIndex < curves.Count; curveIndex++)
             {
-              var transformedCurve = curve[curveIndex].CreateTransformed(transformation);
+              var transformedCurve = curves[curveIndex].CreateTransformed(transformation);
 
               // transform
               if (transform.IsIdentity == false)
@@ -364,19 +364,18 @@ namespace PririRia
                 // Drops the joining point repeated at the start of each following curve.
                 if (pointIndex == 0 && curveIndex > 0) continue;
 
-                var point = points[pointIndex];
-                bar.Curve.Add(ConvertVector(point));
+                bar.Curve.Add(ConvertVector(points[pointIndex]));
               }
             }
 
             barList.Add(bar);
           }
 
-          List<UInt32> _ClassificationIdList = new List<UInt32>();
+          List<UInt32> _ParameterIdList = new List<UInt32>();
           List<Parameter> revitParameters = new List<Parameter>();
 
           if (settings.exportInstanceParameters == true)
-            ExportElementInstanceParameters(rvRebar, ref _ClassificationIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
+            ExportElementInstanceParameters(rvRebar, ref _ParameterIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
 
           if (barList.Count > 0)
           {
@@ -385,7 +384,7 @@ namespace PririRia
 
             // Unlike the reinforcement systems, a single rebar is named by its own Name and
             // carries a family name.
-            TalrinixLibInterface.VLIBSetName(rvRebar.Name, _Family, _Resource, _TypeMark);
+            TalrinixLibInterface.VLIBSetName(rvRebar.Name, _Family, _Manufacturer, _TypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
             TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
             TalrinixLibInterface.VLIBSetComponentType(TalrinixLibInterface.eComponentType.Rebar);
@@ -394,8 +393,8 @@ namespace PririRia
             TalrinixLibInterface.VLIBSetLevel(talrinixLevelId);
 
             // Instance parameters
-            for (int index = 0; index < _ClassificationIdList.Count; index++)
-              AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
+            for (int index = 0; index < _ParameterIdList.Count; index++)
+              AddInstanceParameter(rvDocument, _ParameterIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvRebar.Id.IntegerValue);
             TalrinixLibInterface.VLIBSetUniqueId(rvRebar.UniqueId != null && rvRebar.UniqueId.Length > 0 ? rvRebar.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvRebar.Name).AsTalrinixUniqueIdString(), false);
@@ -435,7 +434,7 @@ namespace PririRia
         {
           // For pipes and ducts, Diameter must be above zero or the element is rejected further
           // down.
-          double diameter = (double)mep.Diameter;
+          double diameter = mep.Diameter;
           double diameter_inner = 0.0;
           Parameter rv_diameter = rvElement.get_Parameter(BuiltInParameter.RBS_CURVE_INNER_DIAMETER);
           if (rv_diameter != null)
@@ -531,18 +530,18 @@ namespace PririRia
           {
             points = pointList.ToArray();
 
-            List<UInt32> _ClassificationIdList = new List<UInt32>();
+            List<UInt32> _ParameterIdList = new List<UInt32>();
             List<Parameter> revitParameters = new List<Parameter>();
 
             if (settings.exportInstanceParameters == true)
-              ExportElementInstanceParameters(rvElement, ref _ClassificationIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
+              ExportElementInstanceParameters(rvElement, ref _ParameterIdList, ref revitParameters, ref RevitToTalrinixParameterMap);
 
             UInt32 TalrinixCoreMaterialId;
             UInt32 TalrinixSurfaceMaterialId;
             GetTalrinixMaterialIdFromRevitElement(rvElement, ref RevitToTalrinixMaterialMap, out TalrinixCoreMaterialId, out TalrinixSurfaceMaterialId);
 
             FamilyInstance rvInstance = rvElement as FamilyInstance;
-            int talrinixLevelId = FE.BotLevel != null ? (int)TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
+            uint talrinixLevelId = FE.BotLevel != null ? TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap) : 0;
             string _Family = (rvInstance != null && rvInstance.Symbol != null) ? rvInstance.Symbol.FamilyName : "";
             string _UniqueId = (rvElement.UniqueId != null && rvElement.UniqueId.Length > 0) ? rvElement.UniqueId : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, rvElement.Name).AsTalrinixUniqueIdString();
             // The inset is half the difference of the two diameters, and is used only when the
@@ -554,12 +553,12 @@ namespace PririRia
             pointList.Clear();
 
             string _TypeMark = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-            string _Resource = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+            string _Manufacturer = TalrinixUtils.GetParameterString(rvElement, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
             UInt32 tempTalrinixObjectId = TalrinixLibInterface.VLIBBeginCircularExtrusion();
             objectOpen = true;
 
-            TalrinixLibInterface.VLIBSetName(rvElement.Name, _Family, _Resource, _TypeMark);
+            TalrinixLibInterface.VLIBSetName(rvElement.Name, _Family, _Manufacturer, _TypeMark);
             TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
             TalrinixLibInterface.VLIBSetWorkset(WorksetUniqueId);
             // Pipes and ducts keep the component type set on the filtered element. The rebar
@@ -567,11 +566,11 @@ namespace PririRia
             TalrinixLibInterface.VLIBSetComponentType(FE.ObjectClass);
             TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
             TalrinixLibInterface.VLIBSetSystems(SystemUniqueIdList.Count, SystemUniqueIdList.ToArray());
-            TalrinixLibInterface.VLIBSetLevel((uint)talrinixLevelId);
+            TalrinixLibInterface.VLIBSetLevel(talrinixLevelId);
 
             // Instance parameters
-            for (int index = 0; index < _ClassificationIdList.Count; index++)
-              AddInstanceParameter(rvDocument, _ClassificationIdList[index], revitParameters[index]);
+            for (int index = 0; index < _ParameterIdList.Count; index++)
+              AddInstanceParameter(rvDocument, _ParameterIdList[index], revitParameters[index]);
 
             TalrinixLibInterface.VLIBSetRevitId(rvElement.Id.IntegerValue);
             TalrinixLibInterface.VLIBSetUniqueId(_UniqueId, false);
@@ -635,7 +634,7 @@ namespace PririRia
         // Only a null unique id triggers a generated one, built from the view title.
         var _UniqueId = (rvView.UniqueId != null) ? rvView.UniqueId : TalrinixLibInterface.VLIBCreateNamedResourceUniqueId(TalrinixLibInterface.eResourceType.View, _Title).AsTalrinixUniqueIdString();
         string _TypeMark = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_TYPE_MARK);
-        string _Resource = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_MANUFACTURER);
+        string _Manufacturer = TalrinixUtils.GetParameterString(rvView, BuiltInParameter.ALL_MODEL_MANUFACTURER);
 
         // Basis X is right, Y is the view direction and Z is up. Multiplying by the export
         // transform puts the camera in the same space as the exported geometry.
@@ -665,7 +664,7 @@ namespace PririRia
         // come before VLIBEndView.
         TalrinixLibInterface.VLIBBeginView(_UniqueId);
 
-        TalrinixLibInterface.VLIBSetName(_Title, "", _Resource, _TypeMark);
+        TalrinixLibInterface.VLIBSetName(_Title, "", _Manufacturer, _TypeMark);
 
         TalrinixLibInterface.VLIBSetViewCamera(ConvertVector(Origin), ConvertVector(ViewDirection), ConvertVector(RightDirection), ConvertVector(UpDirection), _Perspective, 0.0);
 

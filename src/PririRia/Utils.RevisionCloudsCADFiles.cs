@@ -39,12 +39,12 @@ namespace PririRia
                 string ElementCategoryTypeCode = TalrinixUtils.GetParameterString(RevElement, Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_MARK);
 
                 // A missing level gives id 0.
-                uint TopLevelId = (uint)(FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                uint BotLevelId = (uint)(FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint BotLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
-                string NamedComponentKey;
-                string SystemName;
-                GetElementName(RevElement, out NamedComponentKey, out SystemName);
+                string FamilyTypeName;
+                string RevitElementName;
+                GetElementName(RevElement, out FamilyTypeName, out RevitElementName);
 
                 Autodesk.Revit.DB.GeometryElement geomElement = RevElement.get_Geometry(opt);
 
@@ -85,9 +85,9 @@ namespace PririRia
 
                 // The Set calls up to VLIBEndRevisionCloud apply to the cloud opened here, so they
                 // must stay between Begin and End.
-                uint NewContainer = TalrinixLibInterface.VLIBBeginRevisionCloud();
+                uint RevisionCloudId = TalrinixLibInterface.VLIBBeginRevisionCloud();
                 objectOpen = true;
-                TalrinixLibInterface.VLIBSetName(SystemName, "", ElementCategoryTypeCode, ElementClassificationCode);
+                TalrinixLibInterface.VLIBSetName(RevitElementName, "", ElementCategoryTypeCode, ElementClassificationCode);
                 TalrinixLibInterface.VLIBSetScene(FE.TalrinixSceneId);
                 TalrinixLibInterface.VLIBSetLevels(BotLevelId, TopLevelId);
                 TalrinixLibInterface.VLIBSetDocument(DocumentUniqueId);
@@ -105,12 +105,12 @@ namespace PririRia
                 // from the component class and the name.
                 TalrinixLibInterface.VLIBSetUniqueId(RevElement.UniqueId != null && RevElement.UniqueId.Length > 0 
                     ? RevElement.UniqueId
-                    : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, SystemName).AsTalrinixUniqueIdString(),
+                    : TalrinixLibInterface.VLIBCreateNamedComponentUniqueId(_ObjectClass, RevitElementName).AsTalrinixUniqueIdString(),
                     false);
                 TalrinixLibInterface.VLIBEndRevisionCloud();
                 // The object id is stored only after the cloud is closed, so it is never set on a
                 // failed export.
-                FE.TalrinixObjectId = NewContainer;
+                FE.TalrinixObjectId = RevisionCloudId;
             }
             catch
             {
@@ -153,8 +153,8 @@ namespace PririRia
                 string ElementClassificationCode = TalrinixUtils.GetParameterString(_Element, Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS);
                 string ElementCategoryTypeCode = TalrinixUtils.GetParameterString(_Element, Autodesk.Revit.DB.BuiltInParameter.ALL_MODEL_MARK);
 
-                uint TopLevelId = (uint)(FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
-                uint BotLevelId = (uint)(FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap));
+                uint TopLevelId = FE.TopLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.TopLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                uint BotLevelId = FE.BotLevel == null ? 0 : TalrinixUtils.GetElementTalrinixLevelId(FE.BotLevel.Id, FE.DocumentIndex, ref RevitToTalrinixLevelMap);
 
                 // When both levels are known and the element has its own level parameter, that
                 // level replaces both. Bottom and top then carry the same id.
@@ -163,15 +163,15 @@ namespace PririRia
                     Autodesk.Revit.DB.Parameter p = _Element.get_Parameter(Autodesk.Revit.DB.BuiltInParameter.CURVE_ELEM_LEVEL_PARAM);
                     if (p != null)
                     {
-                        BotLevelId = TopLevelId = (uint)TalrinixUtils.GetElementTalrinixLevelId(p.AsElementId(), FE.DocumentIndex, ref RevitToTalrinixLevelMap);
+                        BotLevelId = TopLevelId = TalrinixUtils.GetElementTalrinixLevelId(p.AsElementId(), FE.DocumentIndex, ref RevitToTalrinixLevelMap);
                     }
                 }
                 // get line work
-                List<COLOREDLINE> Lines2 = new List<COLOREDLINE>();
-                List<PRIMITIVE3D> Primitives3 = new List<PRIMITIVE3D>();
+                List<COLOREDLINE> Lines = new List<COLOREDLINE>();
+                List<PRIMITIVE3D> Primitives = new List<PRIMITIVE3D>();
 
-                string NamedComponentKey, RevitElementName;
-                GetElementName(_Element, out NamedComponentKey, out RevitElementName);
+                string FamilyTypeName, RevitElementName;
+                GetElementName(_Element, out FamilyTypeName, out RevitElementName);
 
                 string _UniqueId = "";
                 // Reading UniqueId is guarded, so a throw here leaves the id empty and the
@@ -227,8 +227,8 @@ namespace PririRia
 				    _Document, 
 				    opt, 
 				    _Element, 
-				    ref Lines2,
-                    ref Primitives3,
+				    ref Lines,
+                    ref Primitives,
                     transform))
                 {
                     return false;
@@ -259,13 +259,13 @@ namespace PririRia
                     AddInstanceParameter(_Document, instanceParameterIds[iParm], instanceParameters[iParm]);
                 }
                 // Straight segments are written first, then the curved primitives.
-                foreach (COLOREDLINE L in Lines2)
+                foreach (COLOREDLINE L in Lines)
                 {
                     TalrinixLibInterface.VLIBAddLineDrawingSegment(L.Pt0, L.Pt1, L.Color);
                 }
                 // Each primitive is written once, by the first type it matches. A primitive
                 // matching none of these types is not written.
-                foreach (PRIMITIVE3D P in Primitives3)
+                foreach (PRIMITIVE3D P in Primitives)
                 {
                     kArc3D _Arc = P as kArc3D;
                     if (_Arc != null)

@@ -183,10 +183,10 @@ namespace PririRia
         {
             try
             {
-                FilteredElementCollector MEPSystemcOllector = new FilteredElementCollector(doc);
-                MEPSystemcOllector.OfClass(typeof(MEPSystem));
+                FilteredElementCollector MEPSystemCollector = new FilteredElementCollector(doc);
+                MEPSystemCollector.OfClass(typeof(MEPSystem));
 
-                foreach (MEPSystem s in MEPSystemcOllector)
+                foreach (MEPSystem s in MEPSystemCollector)
                 {
                     if (s.IsEmpty)
                     {
@@ -199,7 +199,7 @@ namespace PririRia
                         TalrinixUtils.MECHSYS vms = new TalrinixUtils.MECHSYS();
                         try
                         {
-                            Parameter p1 = ms.get_Parameter((BuiltInParameter)(-1150468));// BuiltInParameter.RBS_DUCT_PIPE_SYSTEM_ABBREVIATION_PARAM);
+                            Parameter p1 = ms.get_Parameter(BuiltInParameter.RBS_DUCT_PIPE_SYSTEM_ABBREVIATION_PARAM);
                             
                             if (p1 != null)
                             {
@@ -210,7 +210,7 @@ namespace PririRia
                             // abbreviation is read only when the first comes back empty.
                             if (vms.Abbreviation.Length == 0)
                             {
-                                Parameter p3 = ms.get_Parameter((BuiltInParameter)(-1140332));// BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
+                                Parameter p3 = ms.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
                                 if (p3 != null)
                                 {
                                     vms.Abbreviation = p3.AsString();
@@ -227,7 +227,7 @@ namespace PririRia
                             // The equipment name is copied only when both the equipment and its
                             // name exist. Otherwise the field keeps its default.
                             if (ms.BaseEquipment != null && ms.BaseEquipment.Name != null)
-                                vms.BaseEquipment = (string)ms.BaseEquipment.Name;
+                                vms.BaseEquipment = ms.BaseEquipment.Name;
                         }
                         catch
                         {
@@ -314,7 +314,7 @@ namespace PririRia
 
                         try
                         {
-                            Parameter p1 = es.get_Parameter((BuiltInParameter)(-1140332));// BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
+                            Parameter p1 = es.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
                             if (p1 != null)
                             {
                                 elecs.Abbreviation = p1.AsString();
@@ -329,7 +329,7 @@ namespace PririRia
                         try
                         {
                             if (es.BaseEquipment != null && es.BaseEquipment.Name != null)
-                                elecs.BaseEquipment = (string)es.BaseEquipment.Name;
+                                elecs.BaseEquipment = es.BaseEquipment.Name;
                         }
                         catch
                         {
@@ -719,7 +719,7 @@ namespace PririRia
 
                         try
                         {
-                            Parameter p1 = ps.get_Parameter((BuiltInParameter)(-1150468));// BuiltInParameter.RBS_DUCT_PIPE_SYSTEM_ABBREVIATION_PARAM);
+                            Parameter p1 = ps.get_Parameter(BuiltInParameter.RBS_DUCT_PIPE_SYSTEM_ABBREVIATION_PARAM);
 
                             if (p1 != null)
                             {
@@ -728,7 +728,7 @@ namespace PririRia
 
                             if (vps.Abbreviation.Length == 0)
                             {
-                                Parameter p3 = ps.get_Parameter((BuiltInParameter)(-1140332));// BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
+                                Parameter p3 = ps.get_Parameter(BuiltInParameter.RBS_SYSTEM_ABBREVIATION_PARAM);
                                 if (p3 != null)
                                 {
                                     vps.Abbreviation = p3.AsString();
@@ -743,7 +743,7 @@ namespace PririRia
                         try
                         {
                             if (ps.BaseEquipment != null && ps.BaseEquipment.Name != null)
-                                vps.BaseEquipment = (string)ps.BaseEquipment.Name;
+                                vps.BaseEquipment = ps.BaseEquipment.Name;
                         }
                         catch
                         {
@@ -1175,13 +1175,13 @@ namespace PririRia
                 // Each material's faces are walked twice. Pass 0 takes planar faces and pass 1
                 // takes all the others, so triangles from planar faces always come before curved
                 // ones within each mesh.
-                for (int dummy = 0; dummy < 2; dummy++)
+                for (int pass = 0; pass < 2; pass++)
                 {
                     foreach (Face f in FacesMaterialList[index])
                     {
                         PlanarFace pf = f as PlanarFace;
 
-                        if ((dummy == 0 && pf != null) || (dummy == 1 && pf == null))
+                        if ((pass == 0 && pf != null) || (pass == 1 && pf == null))
                         {
                             Mesh m = null;
 
